@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace AnimationOrTween
+{
+    public enum EnableCondition
+    {
+        DoNothing,
+        EnableThenPlay,
+        IgnoreDisabledState
+    }
+}

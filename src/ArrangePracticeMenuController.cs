@@ -1,0 +1,111 @@
+using System;
+using System.Collections.Generic;
+using TeldaDor;
+using UnityEngine;
+
+public class ArrangePracticeMenuController : MonoBehaviour
+{
+	public event Action OnGameSelected;
+	
+	public UIGrid buttonGrid;
+	
+	public ArrangePracticeOptionDialog optionDialog;
+	
+	void OnEnable ()
+	{
+		optionDialog.OnOptionSelected += OnOpitonSelected;
+	}
+	
+	void OnDisable ()
+	{
+		optionDialog.OnOptionSelected -= OnOpitonSelected;
+	}
+	
+	void Start ()
+	{
+		optionDialog.Hide ();
+		
+		List<Transform> buttons = buttonGrid.GetChildList ();
+		
+		for(int i = 0; i < buttons.Count; ++i)
+		{
+			UIButton button = buttons [i].GetComponent<UIButton> ();
+			EventDelegate.Add (button.onClick, OnButtonClick);
+		}
+	}
+	
+	private string getGameDescription (int position)
+	{
+		string desc = string.Empty;
+		
+		switch (position) {
+		case 0:
+			desc = "ArrangeCalculation";
+			break;
+		case 1:
+			desc = "TimeAttack";
+			break;
+		case 2:
+			desc = "NumberCalculation";
+			break;
+		case 3:
+			desc = "TimeAttack";
+			break;
+		}
+		
+		return desc;
+	}
+	
+	public void OnButtonClick ()
+	{
+		UIButton button = UIButton.current;
+		
+		// Button order in the grid decides the game type; index 4 starts at once without the
+		// soft/hard dialog.
+		switch (buttonGrid.GetIndex (button.transform)) {
+		case 0:
+			ArrangePracticeTempDataHolder.GameType = ArrangePractice.GameType.GameTypeEndressMode;
+			optionDialog.Show ();
+			break;
+			
+		case 5:
+			ArrangePracticeTempDataHolder.GameType = ArrangePractice.GameType.GameTypeAdvancedMode;
+			optionDialog.Show ();
+			break;
+			
+		case 1:
+			ArrangePracticeTempDataHolder.GameType = ArrangePractice.GameType.GameTypeTimeAtack;
+			optionDialog.Show ();
+			break;
+			
+		case 4:
+			ArrangePracticeTempDataHolder.GameType = ArrangePractice.GameType.GameTypeArrangeStudy;
+			// OnGameSelected is raised without a null check, so a listener must be attached first.
+			OnGameSelected ();
+			break;
+			
+		case 2:
+			ArrangePracticeTempDataHolder.GameType = ArrangePractice.GameType.GameTypeNumberCalculation;
+			optionDialog.Show ();
+			break;
+			
+		case 3:
+			ArrangePracticeTempDataHolder.GameType = ArrangePractice.GameType.GameTypeTimeAtackNumberCalculation;
+			optionDialog.Show ();
+			break;
+		}
+		
+		ArrangePracticeDataManager.instance.PlaySE (SE.CoinGameChannel.TopBtnTap);
+	}
+	
+	private void OnOpitonSelected ()
+	{
+		optionDialog.Hide ();
+		OnGameSelected ();
+	}
+	
+	public void Back2Home ()
+	{
+		GM.PM.LoadScene (Conster.SceneName.UI);
+	}
+}

@@ -1,0 +1,40 @@
+using DRAVOVIA.Conster;
+using DRAVOVIA.GBEntities;
+using DRAVOVIA.Main.UI;
+using DRAVOVIA.System;
+using DRAVOVIA.Utility;
+using GBB.Render;
+using LitJson;
+using TeldaDor;
+using TeldaDor.NetManager;
+using TeldaDor.NGUI;
+using UnityEngine;
+
+namespace DRAVOVIA.Account.UI
+{
+    /// <summary>
+    /// Portrait picker used during registration; it edits the register panel's photo through a
+    /// shared reference.
+    /// </summary>
+    public class Panel_PlayerIconRegster : AirPanel
+    {
+        public PortraitObject _PortraitIcon;
+
+        public override void Open()
+        {
+            base.Open();
+
+            // Starts from the register panel's current photo so reopening shows the earlier
+            // choice.
+            _PortraitIcon.Photo = GM.PM.GetPage<Panel_MainPlayer_Register>()._Portrait.Photo;
+        }
+
+        public void Confirm()
+        {
+            // Copies the photo back only on Confirm, so leaving another way keeps the register
+            // panel's photo.
+            GM.PM.GetPage<Panel_MainPlayer_Register>()._Portrait.Photo = _PortraitIcon.Photo;
+            Close();
+        }
+    }
+}

@@ -1,0 +1,75 @@
+using System;
+using DRAVOVIA.Game.LocalFortune;
+using DRAVOVIA.Main.Conster;
+using TeldaDor;
+using TeldaDor.GM;
+using TeldaDor.NGUI;
+using UnityEngine;
+
+namespace DRAVOVIA.Game.UI
+{
+    /// <summary>
+    /// Fills one row of the result list with a player's rank badge, name and portrait.
+    /// </summary>
+    public class GameResultPlayerItem : MonoBehaviour
+    {
+        public URLTexture _Portrait;
+        public Texture2D[] _DefaultPortraits;
+        public UILabel _Name;
+        public UISprite _Rank;
+
+        void Start()
+        {
+        }
+
+        public void Init(GBPlayer player)
+        {
+            // In VS mode the rank sprite is left untouched.
+            if (!GJ.IsVSMod)
+            {
+                switch (player.Rank)
+                {
+                    case 1:
+                        _Rank.spriteName = "win";
+                        break;
+                    case 2:
+                        _Rank.spriteName = "second";
+                        break;
+                    case 3:
+                        _Rank.spriteName = "third";
+                        break;
+                    case 4:
+                        _Rank.spriteName = "fourth";
+                        break;
+                    // Ranks outside 1 to 4 hide the badge instead of showing a sprite.
+                    default:
+                        _Rank.gameObject.SetActive(false);
+                        break;
+                }
+            }
+
+            _Name.text = player.PlayerEntiy.nickname;
+            // A server image path takes priority over the built-in default portraits.
+            if (!String.IsNullOrEmpty(player.PlayerEntiy.imagePass))
+            {
+                _Portrait.LoadPic(player.PlayerEntiy.imagePass, false, -1);
+            }
+            else
+            {
+                // Players whose nickname contains "fake player" get no portrait load at all.
+                if (!player.PlayerEntiy.nickname.Contains("fake player"))
+                {
+                    // In animal games this stays 0, so the lookup below reads index -1.
+                    int originalIndex = 0;
+                    if (!GJ.AnimalGame)
+                    {
+                        string tIndex = player.PlayerEntiy.nickname.Substring(5, 1);
+                        originalIndex = int.Parse(tIndex);
+                    }
+
+                    _Portrait.LoadPic(_DefaultPortraits[originalIndex - 1]);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using DRAVOVIA.PlayerRecord;
+using DRAVOVIA.Record;
+using TeldaDor;
+using UnityEngine;
+using TeldaDor.UI;
+
+namespace DRAVOVIA.Main.UI
+{
+    /// <summary>
+    /// How-to-use help page; all of its behavior comes from AirPanel.
+    /// </summary>
+    public class Panel_Help_HowToUse : AirPanel
+    {
+
+    }
+
+
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+using TeldaDor;
+
+namespace DRAVOVIA.Online.Game
+{
+    public class Panel_OnlineTip_SelfRestore : AirPanel
+    {
+        #region Override AirPanel
+        public override void Open()
+        {
+            base.Open();
+            Invoke("Close", 2);
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,12 @@
+using BestHTTP;
+using UnityEngine;
+using System.Net.Sockets;
+using BestHTTP.JSON;
+using UnityEngine.Networking;
+
+/// <summary>
+/// Has no members. Requests go through HueNetCore.
+/// </summary>
+public class HueCore
+{
+}

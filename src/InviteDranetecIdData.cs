@@ -1,0 +1,8 @@
+public class InviteDranetecIdData
+{
+    public InviteDranetecIdData()
+    {
+
+    }
+    public string retmsg { get; set; }
+}

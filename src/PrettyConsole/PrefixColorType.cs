@@ -1,0 +1,8 @@
+namespace PrettyConsole
+{
+    public enum PrefixColorType
+    {
+        MultipleColors,
+        SingleColor
+    }
+}

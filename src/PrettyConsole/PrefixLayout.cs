@@ -1,0 +1,14 @@
+namespace PrettyConsole
+{
+
+    public enum PrefixLayout
+    {
+        Brackets,
+        Parentheses,
+        Braces,
+        AngleBrackets,
+        Hyphen,
+        Tilde,
+        JustName
+    }
+}

@@ -1,0 +1,9 @@
+namespace PrettyConsole
+{
+    public enum PrefixType
+    {
+        ClassName,
+        MethodName,
+        NoPrefix
+    }
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+using TeldaDor;
+using TeldaDor.Extension;
+using DRAVOVIA.Game.Medley;
+
+/// <summary>
+/// Confirmation dialog that restarts the game by reloading the current scene.
+/// </summary>
+public class ResetGameDialog : Dialog<ResetGameDialog> {
+
+	public void OnYesButtonClicked() {
+		// Reloading the scene resets all game state, with no fade.
+		GM.PM.LoadScene(GM.PM.CurrentSceneName, false);
+	}
+
+	public void OnNoButtonClicked() {
+		DismissInBack();
+	}
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum StarType
+{
+	First,
+	Second,
+	Third,
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+namespace TeldaDor.NGUI
+{
+    public class ThemeChanger : MonoBehaviour
+    {
+        /// <summary>
+        /// Derived classes set the max level in Awake.
+        /// </summary>
+        protected int mMaxLevel;
+        protected int mCurrentLevel;
+
+        public virtual void ChangTheme(int level)
+        {
+            // Only mCurrentLevel is clamped; subclasses still index with the raw level.
+            if (level < 0)
+            {
+                mCurrentLevel = 0;
+            }
+            else if (level > mMaxLevel)
+            {
+                mCurrentLevel = mMaxLevel;
+            }
+        }
+    }
+}

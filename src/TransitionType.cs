@@ -1,0 +1,7 @@
+public enum TransitionType
+{
+    FadeIn,
+    FadeOut,
+    FlashIn,
+    FlashOut,
+}
