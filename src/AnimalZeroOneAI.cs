@@ -1,4 +1,3 @@
-using Lorrenia.Game.KWLive.FakeData.DataAccessor;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using TeldaDor.GM;
+using static TeldaDor.GM;
 
 /// <summary>
 /// Holds the computer opponent's data for 01 games. InitDictonary must run before any getter,

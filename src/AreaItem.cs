@@ -1,4 +1,4 @@
-using TeldaDor.GameJudge;
+using static TeldaDor.GameJudge;
 using UnityEngine;
 
 public class AreaItem : MonoBehaviour

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System;
 using System.IO;
 using LitJson;
-using TeldaDor.Module.Common;
 
 
 /// <summary>

@@ -2,7 +2,7 @@ using UnityEngine;
 
 using System;
 using System.Collections.Generic;
-using TeldaDor.GM;
+using static TeldaDor.GM;
 
 /// <summary>
 /// Collects the area keys hit in the current turn and maps the first three darts to award events;

@@ -1,7 +1,7 @@
 using DRAVOVIA.Game;
 using DRAVOVIA.Game.BeyondTop;
 using DRAVOVIA.Game.UI;
-using TeldaDor.GM;
+using static TeldaDor.GM;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using TeldaDor;
+using static TeldaDor.GameJudge;
 
 /// <summary>
 /// Per-player state for the mode. All per-round lists hold MaxRound entries and take 1-based round

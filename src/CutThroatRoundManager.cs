@@ -1,4 +1,4 @@
-using TeldaDor.GM;
+using static TeldaDor.GM;
 using System.Collections.Generic;
 using UnityEngine;
 

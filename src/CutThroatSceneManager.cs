@@ -1,6 +1,6 @@
 using System.Collections;
-using TeldaDor.GM;
-using Conster;
+using static TeldaDor.GM;
+using static Conster;
 using UnityEngine;
 
 /// <summary>
@@ -144,7 +144,7 @@ public class CutThroatSceneManager : MonoSingleton<CutThroatSceneManager>
         // count awards leave before any movie or light.
         switch (award)
         {
-            case Award.Type.NoAward:
+            case (Award.Type)0: // no award
                 break;
             case Award.Type.HatTrick:
                 lightUpAwards = 5;

@@ -1,3 +1,4 @@
+using VELVATOR = GBB; // GBB holds player_num, the count these arrays are sized by
 public class CutThroatScoreManager : MonoSingleton<CutThroatScoreManager>
 {
     public bool[] OverKillFlag { get; set; }

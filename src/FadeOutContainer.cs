@@ -1,8 +1,6 @@
 using UnityEngine;
 
 using TeldaDor;
-using TeldaDor.Extension;
-using DRAVOVIA.Game.Medley;
 
 /// <summary>
 /// Singleton wrapper that fades the child named "FadeOut" to full alpha and then calls back.

@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using TeldaDor;
-using TeldaDor.Extension;
 
 /// <summary>
 /// Shows or hides the fence by enabling its sprite; the GameObject stays active.

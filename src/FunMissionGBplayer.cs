@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using DRAVOVIA.Game;
-using TeldaDor.GM;
-using TeldaDor.Nets.GameServer;
+using static TeldaDor.GM;
 using UnityEngine;
 
 /// <summary>

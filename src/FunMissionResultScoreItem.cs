@@ -1,6 +1,6 @@
 using DRAVOVIA.Game;
 using DRAVOVIA.Game.UI;
-using TeldaDor.GM;
+using TeldaDor;
 using UnityEngine;
 
 public class FunMissionResultScoreItem : BaseGameResultScoreItem {

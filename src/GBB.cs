@@ -26,6 +26,19 @@ public static class GBB
 
 
     public static bool[] option_flgs = new bool[5];
+
+    /// <summary>
+    /// Indexes into option_flgs.
+    /// </summary>
+    public enum OPTION_FLG
+    {
+        SEPARATE_BULL,
+        DBL_IN,
+        DBL_OUT,
+        MASTER_IN,
+        MASTER_OUT
+    }
+
     public static int user_no = 0;
 
     public static Player_Info player_info1;

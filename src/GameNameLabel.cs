@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using TeldaDor;
-using DRAVOVIA.Game.Medley;
 
 /// <summary>
 /// Positions the game name label by scene and sets its text.

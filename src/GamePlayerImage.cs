@@ -1,9 +1,7 @@
 using UnityEngine;
 using TeldaDor;
 using TeldaDor.NGUI;
-using DRAVOVIA.Game.Medley;
 
-using TeldaDor.Extension;
 
 /// <summary>
 /// Shows a player's portrait and name; the Right slot shows player 2 and the Left slot shows player

@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using TeldaDor;
-using DRAVOVIA.Game.Medley;
 
 public class GameSelectLabel : MonoBehaviour {
 

@@ -1,5 +1,5 @@
 using UnityEngine;
-using TeldaDor.GM;
+using static TeldaDor.GM;
 
 public class GetScore : FunMissionGame {
 

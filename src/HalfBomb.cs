@@ -1,5 +1,5 @@
 using UnityEngine;
-using TeldaDor.GM;
+using TeldaDor;
 
 public class HalfBomb : FunMissionGame {
 

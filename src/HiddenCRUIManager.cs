@@ -1,5 +1,4 @@
 using UnityEngine;
-using Utility;
 using DRAVOVIA.Data;
 using System.Collections.Generic;
 using System;

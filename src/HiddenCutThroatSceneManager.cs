@@ -1,9 +1,6 @@
 using TeldaDor;
-using TeldaDor.HID;
-using TeldaDor.IO;
 using UnityEngine;
 using System.Collections;
-using CommonConstant;
 
 /// <summary>
 /// Per-game coordinator for the cut-throat mode: counts darts in the current turn, moves play

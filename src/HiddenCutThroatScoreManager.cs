@@ -1,5 +1,4 @@
 using UnityEngine;
-using CommonConstant;
 
 
 /// <summary>
@@ -358,7 +357,7 @@ public class HiddenCutThroatScoreManager : MonoSingleton<HiddenCutThroatScoreMan
         HiddenCutThroatUIManager.GetInstance.ClosePlayer_Num = this.beforeClosePlayer_Num;
         this.mprCount[currentPlayerNumber] -= this.gotCount;
         thrower.MPR100Persent = this.mprCount[currentPlayerNumber];
-        if (HiddenCutThroatUIManager.GetInstance.ClosePlayer_Num > Conster.ClosePlayerNum.TwoPlayer)
+        if (HiddenCutThroatUIManager.GetInstance.ClosePlayer_Num > 2)
         {
             this.NotCheckSpoiler = false;
         }
@@ -434,7 +433,7 @@ public class HiddenCutThroatScoreManager : MonoSingleton<HiddenCutThroatScoreMan
             thrower.AwardList.RemoveAt(thrower.AwardList.Count - 1);
         }
 
-        if(this.gotCount >=Conster.AwardCount.Five && HiddenCutThroatSceneManager.instance.ThrewDartsCount == 3)
+        if(this.gotCount >=5 && HiddenCutThroatSceneManager.instance.ThrewDartsCount == 3)
         {
             Log.i("5Count以上なのでCountAward削除");
             thrower.AwardList.RemoveAt(thrower.AwardList.Count - 1);
@@ -584,7 +583,7 @@ public class HiddenCutThroatScoreManager : MonoSingleton<HiddenCutThroatScoreMan
             HiddenCutThroatUIManager.GetInstance.ActivePlayer_Num -= 1;
             this.minusCount += 1;
         }
-        if(HiddenCutThroatUIManager.GetInstance.ClosePlayer_Num == Conster.ClosePlayerNum.TwoPlayer)
+        if(HiddenCutThroatUIManager.GetInstance.ClosePlayer_Num == 2)
         {
             this.NotCheckSpoiler = true;
         }

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using DG.Tweening;
 
 public class HiddenCutThroatTargetManager : MonoSingleton<HiddenCutThroatTargetManager>
 {

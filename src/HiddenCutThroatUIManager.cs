@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
-using DG.Tweening;
 
-using Deb = BeeNetDebug;
 using TeldaDor;
 using System.Collections.Generic;
 

@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-using TeldaDor.GM;
+using static TeldaDor.GM;
 using UnityEngine;
 
 /// <summary>

@@ -1,9 +1,8 @@
 using System.Collections.Generic;
 using DRAVOVIA.Game.Condition;
-using TeldaDor.GameJudge;
-using TeldaDor.GM;
+using static TeldaDor.GameJudge;
+using static TeldaDor.GM;
 using UnityEngine;
-using AppConst = TeldaDor.GM.AppConst;
 
 public class HitBoardTarget : FunMissionGame {
 

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
-using AppConst = TeldaDor.GM.AppConst;
 using UnityEngine;
+using TeldaDor;
 
 public class HitTarget : FunMissionGame {
     public UILabel _Titlelabel;

@@ -1,7 +1,6 @@
 using BestHTTP;
 using UnityEngine;
 using System.Net.Sockets;
-using BestHTTP.JSON;
 using UnityEngine.Networking;
 
 /// <summary>

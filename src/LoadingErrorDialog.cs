@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using TeldaDor;
-using TeldaDor.Extension;
 using DRAVOVIA.Game.UI.Nomal;
 
 /// <summary>

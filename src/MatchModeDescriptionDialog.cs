@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using DRAVOVIA.PlayerSelect.DB;
 using DRAVOVIA.PlayerSelect.UI;
 
 /// <summary>

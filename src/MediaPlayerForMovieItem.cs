@@ -1,6 +1,6 @@
 using UnityEngine;
 using TeldaDor;
-using TeldaDor.GM;
+using static TeldaDor.GM;
 
 public class MediaPlayerForMovieItem : MediaPlayerCtrl
 {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using TeldaDor;
 
 public class MedleyManager : MonoSingleton<MedleyManager>
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using TeldaDor;
-using Conster = CommonConstants;
 
 /// <summary>
 /// マッチモードUIマネージャー

@@ -90,14 +90,14 @@ public class Multiple : FunMissionGame
     {
         base.Clear();
         _GameResult.alpha = 1;
-        TeldaDor.GM.Sound.PlaySE(DRAVOVIA.SE.Channel.Funmission_Success, true);
+        TeldaDor.GM.Sound.PlaySE(SE.Channel.Funmission_Success, true);
         _GameResult.spriteName = "CorrectAnswer";
     }
 
     public override void Miss()
     {
         _GameResult.alpha = 1;
-        TeldaDor.GM.Sound.PlaySE(DRAVOVIA.SE.Channel.Funmission_Miss, true);
+        TeldaDor.GM.Sound.PlaySE(SE.Channel.Funmission_Miss, true);
         _GameResult.spriteName = "IncorrectAnswer";
     }
 

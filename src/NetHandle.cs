@@ -1,5 +1,4 @@
 using BestHTTP;
-using DRAVOVIA.Net;
 using LitJson;
 using System;
 using UnityEngine;

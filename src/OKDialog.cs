@@ -21,7 +21,7 @@ public class OKDialog : Dialog<OKDialog> {
 	public UILabel titleLabel;
 
 	public void Show( LocalizeKies localizeKey ) {
-		var localize = titleLabel.GetComponent<TeldaDor.UILocalize>();
+		var localize = titleLabel.GetComponent<UILocalize>();
 		// The title is localized before ShowOutBack so the dialog never appears with the old text.
 		localize.Localize( localizeKey.ToString() );
 		ShowOutBack();

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using TeldaDor.Network;
 
 /// <summary>
 /// オニレンの管理クラス
@@ -209,7 +208,7 @@ public class OnirenSceneManager : MonoSingleton<OnirenSceneManager>
             }
 
             TeldaDor.GM.NM.GameNet.PrepareResult(
-                GameNetworkManager.RequestType.Put,
+                0,
                 dranetecId,
                 404,
                 GBB.player_num,

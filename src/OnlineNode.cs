@@ -1,13 +1,11 @@
-using BestHttp;
+using BestHTTP;
 using LitJson;
 using TeldaDor;
-using TeldaDor.GM;
+using static TeldaDor.GM;
 using TeldaDor.NGUI;
-using TeldaDor.NET;
 using System.Collections;
 using System.Collections.Generic;
 using System.Net.Sockets;
-using TeldaDor.NetWork;
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.SocialPlatforms;

@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using TeldaDor.GM;
+using static TeldaDor.GM;
 
 /// <summary>
 /// Plays the hit sound for the dart that landed in an area. It reacts only while enabled, because

@@ -1,15 +1,12 @@
-using TeldaDor.Exam;
-using TeldaDor.GM;
+using static TeldaDor.GM;
 using TeldaDor.NGUI;
 using UnityEngine;
 using SA.Common.Models;
 using System;
-using DRAVOVIA.Main.Conster;
 using SA.Common.Pattern;
 using TeldaDor;
 using LitJson;
-using TeldaDor.NetManager;
-using GB.Cloud3x3;
+using static TeldaDor.NetManager;
 
 
 /// <summary>

@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using TeldaDor;
-using Conster;
+using static Conster;
 
 public class Panel_ConnetToGb : AirPanel
 {

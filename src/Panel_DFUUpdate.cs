@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using TeldaDor;
 using DRAVOVIA.Main.UI;
-using Conster;
+using static Conster;
 
 public class Panel_DFUUpdate : AirPanel
 {

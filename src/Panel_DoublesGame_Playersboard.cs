@@ -2,7 +2,7 @@ using UnityEngine;
 using DRAVOVIA.Game;
 using System.Collections.Generic;
 using DRAVOVIA.Game.UI;
-using TeldaDor.GM;
+using static TeldaDor.GM;
 using TeldaDor;
 
 /// <summary>

@@ -5,7 +5,7 @@ public class Panel_Load : AirPanel
 {
 	private void Start () {
         // Loading is delayed 0.1s rather than done inside Start.
-        if (GM.GJ.OnlineGameIndex == Conster.GameIndex.Online) {
+        if (GM.GJ.OnlineGameIndex == GameJudge.OnlineGameCode.ONLINE_GAMECODE_OUT) {
             Invoke("LoadOnline", 0.1f);
         } else {
             Invoke("LoadGame", 0.1f);

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Conster;
+using static Conster;
 
 public class Panel_OKDialog : TeldaDor.AirPanel
 {

@@ -136,7 +136,7 @@ public class Panel_Online_Continue_InviteIn : AirPanel
         Log.i("configurs: " + mConfigurInfo);
 
         // Answer code 1 means accept, code 2 means refuse.
-        GM.NM.OnlineNet.ReplyOnlineReInvite(GM.NM.OnlineNet.Rival.dranetecId, 1, mConfigurInfo);
+        SendReply(1, mConfigurInfo);
 
         Close();
     }
@@ -152,7 +152,7 @@ public class Panel_Online_Continue_InviteIn : AirPanel
         }
         else
         {
-            GM.NM.OnlineNet.ReplyOnlineReInvite(GM.NM.OnlineNet.Rival.dranetecId, 2, string.Empty);
+            SendReply(2, string.Empty);
         }
 
         Close();
@@ -166,8 +166,29 @@ public class Panel_Online_Continue_InviteIn : AirPanel
         base.Close();
     }
 
+    /// <summary>
+    /// A rematch answers in the room; the first invite of a match overrides this.
+    /// </summary>
+    protected virtual void SendReply(int type, string msg)
+    {
+        GM.NM.OnlineNet.ReplyOnlineReInvite(GM.NM.OnlineNet.Rival.dranetecId, type, msg);
+    }
+
+    /// <summary>
+    /// No answer within 30 seconds refuses the invite.
+    /// </summary>
+    private void ReplyPlayerWithRefuse()
+    {
+        SendReply(2, string.Empty);
+        Close();
+    }
+
     private void QuitOlineGame()
     {
-        GM.GJ.GameCtl.GetComponent<Online_GameControllor>().LeaveRoom();
+        // Outside a game (the first invite, in the hall) there is no room to leave.
+        if (GM.GJ.GameCtl != null)
+        {
+            GM.GJ.GameCtl.GetComponent<Online_GameControllor>().LeaveRoom();
+        }
     }
 }

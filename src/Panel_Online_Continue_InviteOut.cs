@@ -45,7 +45,7 @@ public class Panel_Online_Continue_InviteOut : AirPanel
         else 
         {
             // Without a random start, the order is swapped when player 1 won the last game.
-            if (GM.GJ.GetPlayer(1).PlayerEntiy.dranetecId.Equals(GM.NM.OnlineNet.Winner))
+            if (GM.GJ.PlayerCount > 0 && GM.GJ.GetPlayer(1).PlayerEntiy.dranetecId.Equals(GM.NM.OnlineNet.Winner))
             {
                 mPlayOrder = 2;
                 GM.GJ.ChangePlayerOrder = true;
@@ -66,8 +66,16 @@ public class Panel_Online_Continue_InviteOut : AirPanel
                                             + (((GM.NM.OnlineNet.Rival.IsAutoHandicapInGame || GM.DBM.CurrentPlayer.IsAutoHandicapInGame)) ? 1 : 0);
         mConfigurInfo = configurInfo;
         // Message format is "options#settings", which the invitee splits on "#".
-        GM.NM.OnlineNet.ReInviteOnlinePlayer(gameCode, msg + "#" + mConfigurInfo);
+        SendInvite(gameCode, msg + "#" + mConfigurInfo);
 
         Close();
+    }
+
+    /// <summary>
+    /// A rematch goes to the room's rival; the first invite of a match overrides this.
+    /// </summary>
+    protected virtual void SendInvite(int gameCode, string msg)
+    {
+        GM.NM.OnlineNet.ReInviteOnlinePlayer(gameCode, msg);
     }
 }

@@ -1,6 +1,6 @@
 using UnityEngine;
-using Conster;
-using TeldaDor.GM;
+using static Conster;
+using static TeldaDor.GM;
 using TeldaDor;
 using LitJson;
 using System;

@@ -1,7 +1,8 @@
 using DRAVOVIA.Game.UI;
 using TeldaDor;
 using UnityEngine;
-using TeldaDor.GameJudge;
+using static TeldaDor.GameJudge;
+using DRAVOVIA.Game;
 
 /// <summary>
 /// Class For Handle Socket RotationPlayerChange UI.

@@ -1,7 +1,7 @@
 using DRAVOVIA.Game.UI;
 using TeldaDor;
 using UnityEngine;
-using TeldaDor.GameJudge;
+using static TeldaDor.GameJudge;
 
 /// <summary>
 /// Announces a new round about one second after ShowUp. The label slides in, holds, then slides out

@@ -1,11 +1,6 @@
 using UnityEngine;
 using TeldaDor;
-using TeldaDor.GameJudge;
-using TeldaDor.PowerUI;
-using BestHttp.SignalR.Transports;
-using LCUI;
-using LCProtocol;
-using DRAVOVIA.Game.Item.Target;
+using static TeldaDor.GameJudge;
 using DRAVOVIA.Game.UI;
 
 public class Panel_TargetSet : MonoBehaviour

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using Conster;
+using static Conster;
 
 
 public class Panel_TipDialog : TeldaDor.AirPanel

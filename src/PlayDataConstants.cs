@@ -1,4 +1,3 @@
-using PhotoUtil;
 using TeldaDor;
 using System.Collections.Generic;
 using DRAVOVIA.Data.UI;

@@ -179,7 +179,7 @@ public class PlayDataNetManager {
 		}
 		// The max is capped per period (300/600/3000), so larger values clip at the top bar
 		// instead of squashing the rest.
-		if (tag == AwardTag.DAY) {
+		if (tag == AwardTag.TODAY) {
 			if (max > 300) {
 				max = 300;
 			}

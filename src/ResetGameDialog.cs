@@ -1,8 +1,6 @@
 using UnityEngine;
 
 using TeldaDor;
-using TeldaDor.Extension;
-using DRAVOVIA.Game.Medley;
 
 /// <summary>
 /// Confirmation dialog that restarts the game by reloading the current scene.

@@ -3,6 +3,7 @@ using LitJson;
 using TeldaDor.NGUI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using TeldaDor;
 
 public class ResultPlayerWindow : MonoBehaviour
 {

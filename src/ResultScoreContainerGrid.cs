@@ -1,4 +1,5 @@
 using UnityEngine;
+using TeldaDor;
 
 public class ResultScoreContainerGrid : MonoBehaviour {
 

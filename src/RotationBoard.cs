@@ -1,7 +1,7 @@
 using DRAVOVIA;
 using DRAVOVIA.Game.UI;
 using TeldaDor;
-using TeldaDor.GameJudge;
+using static TeldaDor.GameJudge;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using TeldaDor.GM;
-using DRAVOVIA.Game.GBEntities;
+using static TeldaDor.GM;
 /// <summary>
 /// Per-player state for the rotation game, with a one-level snapshot of each field used to undo a
 /// turn.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DRAVOVIA.Game.Medley;
 using TeldaDor.NGUI;
 
 public class SingleMatchModeWindow : MonoBehaviour{

@@ -1,4 +1,3 @@
-using DRAVOVIA.Game.WavesTaunton;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -150,7 +149,7 @@ public class SlotGame : FunMissionGame
                 // reset.
                 if (left != mResetLeftNumber && mReset == false)
                 {
-                    TeldaDor.GM.Sound.PlaySE(DRAVOVIA.SE.Channel.FunMission_Slotreel, true);
+                    TeldaDor.GM.Sound.PlaySE(SE.Channel.FunMission_Slotreel, true);
                 }
                 break;
             }
@@ -164,7 +163,7 @@ public class SlotGame : FunMissionGame
                 mResetCenterNumber = int.Parse(t.name);
                 if (center != mResetCenterNumber && mReset == false)
                 {
-                    TeldaDor.GM.Sound.PlaySE(DRAVOVIA.SE.Channel.FunMission_Slotreel, true);
+                    TeldaDor.GM.Sound.PlaySE(SE.Channel.FunMission_Slotreel, true);
                 }
                 break;
             }
@@ -178,7 +177,7 @@ public class SlotGame : FunMissionGame
                 mResetRightNumber = int.Parse(t.name);
                 if (right != mResetRightNumber && mReset == false)
                 {
-                    TeldaDor.GM.Sound.PlaySE(DRAVOVIA.SE.Channel.FunMission_Slotreel, true);
+                    TeldaDor.GM.Sound.PlaySE(SE.Channel.FunMission_Slotreel, true);
                 }
                 break;
             }
@@ -315,7 +314,7 @@ public class SlotGame : FunMissionGame
         for (int i = 0; i < 3; i++)
         {
             Neon.SetActive(true);
-            TeldaDor.GM.Sound.PlaySE(DRAVOVIA.SE.Channel.FunMission_SlotCoin, true);
+            TeldaDor.GM.Sound.PlaySE(SE.Channel.FunMission_SlotCoin, true);
             yield return new WaitForSeconds(0.5f);
             Neon.SetActive(false);
         }

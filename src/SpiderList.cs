@@ -1,5 +1,5 @@
 using TeldaDor;
-using TeldaDor.GM;
+using static TeldaDor.GM;
 using UnityEngine;
 
 public class SpiderList : MonoBehaviour

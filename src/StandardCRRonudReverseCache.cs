@@ -1,6 +1,5 @@
 using System;
 using TeldaDor;
-using TeldaDor.CricketGame_MM.Data;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
-using IxlavioUtility;
-using TeldaDor.GameJudge;
+using static TeldaDor.GameJudge;
 
 public class TargetBoard : MonoBehaviour
 {

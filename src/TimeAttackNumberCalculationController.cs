@@ -107,7 +107,7 @@ public class TimeAttackNumberCalculationController : MonoBehaviour
     /// </summary>
     public void StartGame()
     {
-        if (ArrangePracticeTempDataHolder.GameOption == ArrangePractice.GameOption.soft)
+        if (ArrangePracticeTempDataHolder.GameOption == ArrangePractice.GameOption.GameOptionSoftMode)
         {
             mSoftMode = true;
         }

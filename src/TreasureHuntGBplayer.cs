@@ -1,6 +1,6 @@
 using UnityEngine;
 using TeldaDor;
-using TeldaDor.GM;
+using static TeldaDor.GM;
 using DRAVOVIA.Game.Treasure;
 
 public class TreasureHuntGBplayer {

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using TeldaDor.GM;
+using static TeldaDor.GM;
 
 /// <summary>
 /// Spawns hit, line, bingo and bull effects as NGUI children of targetObject and plays their

@@ -1,6 +1,6 @@
 using System;
 
-using TeldaDor.GM;
+using static TeldaDor.GM;
 
 /// <summary>
 /// Rules for a hit on an orange cell that is blinking after a red player's single. Orange reclaims

@@ -16,6 +16,11 @@ public abstract class UIManager : MonoSingleton<UIManager> {
 	int ble_ccnt = 0;
 	
 	public int StopFinishAnime { get; set; }
+	// Values of StopFinishAnime, as HiddenCutThroatSceneManager names them.
+	public static class FinishAnimeStopFlag
+	{
+		public const int Foundation = 0, Got_Final_Mark_Only = 1, Game_End = 2;
+	}
 
 	int finishCount = 0;
     protected UIManager() {}

@@ -1,6 +1,5 @@
 using UnityEngine;
 using TeldaDor;
-using DRAVOVIA.Game.Medley;
 
 public class WrapLabel : MonoBehaviour {
 

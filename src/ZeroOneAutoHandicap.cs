@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using DRAVOVIA.Game;
-using DRAVOVIA.Game.Controller;
+using TeldaDor;
 
 /// <summary>
 /// 01自動讓分

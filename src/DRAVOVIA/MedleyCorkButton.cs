@@ -1,6 +1,5 @@
 using UnityEngine;
 using TeldaDor;
-using GH;
 namespace DRAVOVIA { namespace PlayerSelect { namespace UI
 {
 

@@ -111,7 +111,7 @@ namespace TeldaDor
 
                 if (MoMoUtils.AndroidPlatform)
                 {
-                    if (Singleton<GooglePlayManager>.Instance.GetPlayServicesStatus() == GP_PlayServicesStatus.AVAILABLE)
+                    if (Singleton<GooglePlayManager>.Instance.GetPlayServicesStatus() == GP_PlayServicesStatus.SUCCESS)
                     {
                         GoogleCloudMessageService.ActionGCMPushLaunched += HandleActionGCMPushLaunched;
                     }

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using TeldaDor;
 using DRAVOVIA;
 using DRAVOVIA.Game;
-using GameInfo;
+using static GameInfo;
 using LitJson;
 
 namespace TeldaDor{

@@ -1,4 +1,3 @@
-using EasyJson;
 using UnityEngine;
 using DRAVOVIA.NET;
 using System;
@@ -24,8 +23,9 @@ namespace TeldaDor
             OFFLINE
         }
 
-        private const string API_URL = "https://api.scoreboard.example/board/inter/";
-        private const string API_FILE_URL = "https://file.scoreboard.example";
+        // Settings: the host and the tests point these at a server on this machine.
+        public static string API_URL = "https://api.scoreboard.example/board/inter/";
+        public static string API_FILE_URL = "https://file.scoreboard.example";
         private const string API_KEY = "YOUR_API_KEY";
         /// <summary>
         /// Expiry values of 600 seconds or more serve stale cache without forcing a refresh;
@@ -181,7 +181,7 @@ namespace TeldaDor
         /// callback twice. Failures reach exceptionAction with "ex": -1 for offline, 0 when the
         /// server returns result 0, 1 for other errors and 2 for a timeout.
         /// </summary>
-        public void CallNet(string api, Hashtable fields, Del_RequestBack callback, bool needLoading = true, float expireTime = 0, Hashtable conditionData = null, Del_RequestBack conditionAction = null, Del_RequestBack exceptionAction = null)
+        public void CallNet(string api, Hashtable fields, Del_RequestBack callback = null, bool needLoading = true, float expireTime = 0, Hashtable conditionData = null, Del_RequestBack conditionAction = null, Del_RequestBack exceptionAction = null)
         {
             if (!IsNetReachable())//无网络直接回调
             {

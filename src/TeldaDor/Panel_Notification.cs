@@ -1,11 +1,11 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using GBEntities;
+using static GBEntities;
 using TeldaDor;
 using TeldaDor.NGUI;
 using LitJson;
-using Conster;
+using static Conster;
 using System.Text;
 using System.Collections.Generic;
 namespace TeldaDor

@@ -1,5 +1,4 @@
 using DRAVOVIA.Game.UI;
-using MGSdk;
 using TeldaDor;
 using System.Collections.Generic;
 using UnityEngine;

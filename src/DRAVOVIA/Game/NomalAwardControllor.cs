@@ -1,10 +1,8 @@
 using UnityEngine;
-using Facebook.MiniJSON;
 using System;
 using System.Collections.Generic;
 using TeldaDor;
-using TeldaDor.GameJudge;
-using TeldaDor.GamePlay;
+using static TeldaDor.GameJudge;
 
 namespace DRAVOVIA.Game
 {

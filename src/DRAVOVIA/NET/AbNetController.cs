@@ -3,10 +3,7 @@ using System.IO;
 using TeldaDor;
 
 using LitJson;
-using BestHttp;
-using Net;
-using Net.EntityData;
-using Net.SendData;
+using BestHTTP;
  
 namespace DRAVOVIA.NET
 {
@@ -80,7 +77,7 @@ namespace DRAVOVIA.NET
                     else
                     {
                         Log.i("wrong md5");
-                        GM.NM.CallNetByStream(url , tPath, OnDownloadAbSceneFinishCallback, OnDownloadAbSceneProgressCallback, 20, 120, null, null);
+                        GM.NM.CallNetByStream(url , tPath, OnDownloadAbSceneFinishCallback, OnDownloadAbSceneProgressCallback, 20, 120);
                     }
                     
                 }, false);
@@ -89,7 +86,7 @@ namespace DRAVOVIA.NET
             }
             else
             {
-                GM.NM.CallNetByStream(url, tPath, OnDownloadAbSceneFinishCallback, OnDownloadAbSceneProgressCallback, 20, 120, null, null);
+                GM.NM.CallNetByStream(url, tPath, OnDownloadAbSceneFinishCallback, OnDownloadAbSceneProgressCallback, 20, 120);
 
             }
                 

@@ -1,8 +1,7 @@
-using TeldaDor.PostSetting;
 using TeldaDor;
 
 using LitJson;
-using BestHttp;
+using BestHTTP;
 namespace DRAVOVIA.NET
 {
     public class EmailNetController : NetController

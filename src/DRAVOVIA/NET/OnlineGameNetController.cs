@@ -610,7 +610,7 @@ namespace DRAVOVIA.NET
                     int ret = (int) jsonData["ret"];
                     if (ret != 1)
                     {
-                        LogWarn("需要处理如果不是1怎么办");
+                        Log.w("需要处理如果不是1怎么办");
                     }
                     else
                     {

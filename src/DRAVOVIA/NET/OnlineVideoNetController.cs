@@ -5,9 +5,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
-using Core;
 using LitJson;
-using Core.GDLog;
 using TeldaDor;
 using UnityEngine;
 using System.IO;
@@ -117,7 +115,7 @@ namespace DRAVOVIA.NET
             Hashtable hs = new Hashtable();
             if (datas.Length % 2 != 0)
             {
-                Core.GDLog.Log.e("sorry, wrong URL data lenght");
+                Log.e("sorry, wrong URL data lenght");
                 return null;
             }
             for (int i = 0; i < datas.Length; i += 2)

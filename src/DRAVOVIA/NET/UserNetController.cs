@@ -211,7 +211,7 @@ namespace DRAVOVIA.NET
                         }
                     });
                 }
-                else if (MoMoUtils.AndroidPlatform && GooglePlayManager.Instance.GetPlayServicesStatus() == GP_PlayServicesStatus.AVAILABLE)
+                else if (MoMoUtils.AndroidPlatform && GooglePlayManager.Instance.GetPlayServicesStatus() == GP_PlayServicesStatus.SUCCESS)
                 {
                     // This handler is added on every first login without a matching removal, so
                     // repeated sessions can stack it and upload the token more than once.

@@ -1,7 +1,8 @@
 using UnityEngine;
 using System.Collections;
+using static TeldaDor.GM;
 
-namespace TeldaDor.GM
+namespace TeldaDor
 {
 	/// <summary>
 	/// Sends hex light codes to the dartboard over BLE and drives the matching lamp effects through

@@ -136,7 +136,8 @@ namespace TeldaDor.NGUI
         {
             Normal,
             Acive,
-            Disabled
+            Disabled,
+            On = Acive, Off = Normal
         }
     }
 }

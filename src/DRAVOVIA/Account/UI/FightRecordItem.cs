@@ -1,15 +1,10 @@
 using System;
-using DRAVOVIA.GBEntities;
 using DRAVOVIA.Main.UI;
-using GBB.Render;
-using DRAVOVIA.System;
 using LitJson;
 using TeldaDor;
-using TeldaDor.NetManager;
+using static TeldaDor.NetManager;
 using TeldaDor.NGUI;
 using UnityEngine.SceneManagement;
-using DRAVOVIA.Utility;
-using DRAVOVIA.Utility.Tween;
 using UnityEngine;
 
 namespace DRAVOVIA.Account.UI

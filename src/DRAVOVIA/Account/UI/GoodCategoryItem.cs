@@ -3,7 +3,7 @@ using System.Collections;
 using System.IO;
 using TeldaDor;
 using DRAVOVIA.Account.UI.Shop;
-using Conster;
+using static Conster;
 using TeldaDor.NGUI;
 using LitJson;
 

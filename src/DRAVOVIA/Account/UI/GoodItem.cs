@@ -1,7 +1,7 @@
 using UnityEngine;
 using TeldaDor;
 using DRAVOVIA.Account.UI.Shop;
-using Conster;
+using static Conster;
 using TeldaDor.NGUI;
 
 namespace DRAVOVIA.Account.UI

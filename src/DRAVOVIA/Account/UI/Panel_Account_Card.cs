@@ -1,15 +1,10 @@
 using System;
 using DRAVOVIA;
-using DRAVOVIA.GBEntities;
+using static GBEntities;
 using DRAVOVIA.Main.UI;
-using DRAVOVIA.Utility;
-using DRAVOVIA.Utility.Tween;
-using DRAVOVIA.System;
-using GBB.Render;
-using GBB.ConnectServer;
 using LitJson;
 using TeldaDor;
-using TeldaDor.NetManager;
+using static TeldaDor.NetManager;
 using TeldaDor.NGUI;
 using UnityEngine;
 using Random = UnityEngine.Random;

@@ -1,4 +1,3 @@
-using DRAVOVIA.Conster;
 using DRAVOVIA.Main.UI;
 using TeldaDor;
 

@@ -1,6 +1,6 @@
-using Conster;
+using static Conster;
 using TeldaDor;
-using TeldaDor.GM;
+using static TeldaDor.GM;
 using TeldaDor.NGUI;
 using System;
 using UnityEngine;

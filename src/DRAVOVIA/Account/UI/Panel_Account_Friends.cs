@@ -8,7 +8,7 @@ using LitJson;
 
 using TeldaDor;
 
-using GBEntities;
+using static GBEntities;
 using DRAVOVIA.Main.UI;
 using DRAVOVIA.Account.UI.Friend;
 using DRAVOVIA.Account.UI.Message;

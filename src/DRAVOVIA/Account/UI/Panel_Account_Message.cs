@@ -3,9 +3,9 @@ using System.Collections;
 using TeldaDor;
 using TeldaDor.NGUI;
 
-using Conster;
+using static Conster;
 
-using GBEntities;
+using static GBEntities;
 
 using LitJson;
 

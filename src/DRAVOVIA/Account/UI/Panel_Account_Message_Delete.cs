@@ -5,8 +5,8 @@ using LitJson;
 using TeldaDor;
 using TeldaDor.NGUI;
 
-using Conster;
-using GBEntities;
+using static Conster;
+using static GBEntities;
 namespace DRAVOVIA.Account.UI
 {
     /// <summary>

@@ -3,7 +3,7 @@ using System.Collections;
 using TeldaDor;
 using TeldaDor.NGUI;
 
-using Micphoner;
+using static Micphoner;
 
 namespace DRAVOVIA.Account.UI
 {

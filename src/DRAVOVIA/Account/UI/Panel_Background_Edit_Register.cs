@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using TeldaDor;
-using TeldaDor.GM;
+using static TeldaDor.GM;
 using TeldaDor.NGUI;
 using UnityEngine;
 

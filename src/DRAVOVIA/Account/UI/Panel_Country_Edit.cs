@@ -1,7 +1,7 @@
 using DRAVOVIA.Main.UI;
 using LitJson;
 using TeldaDor;
-using TeldaDor.GM;
+using static TeldaDor.GM;
 using TeldaDor.NGUI;
 using UnityEngine;
 

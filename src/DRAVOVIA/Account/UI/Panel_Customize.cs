@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Conster;
+using static Conster;
 using LitJson;
 using TeldaDor;
 using DRAVOVIA.Account.UI;

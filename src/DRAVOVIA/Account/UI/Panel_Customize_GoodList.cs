@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Conster;
+using static Conster;
 using LitJson;
 using TeldaDor;
 using DRAVOVIA.Account.UI.Shop;

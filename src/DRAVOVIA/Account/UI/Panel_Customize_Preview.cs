@@ -1,6 +1,6 @@
 using UnityEngine;
 using DRAVOVIA.Account.UI.Shop;
-using Conster;
+using static Conster;
 using BestHTTP;
 using System;
 using System.IO;

@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using TeldaDor;
-using TeldaDor.GM;
+using static TeldaDor.GM;
 using TeldaDor.NGUI;
 using UnityEngine;
 

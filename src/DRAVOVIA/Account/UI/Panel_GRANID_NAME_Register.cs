@@ -1,4 +1,4 @@
-using TeldaDor.GM;
+using TeldaDor;
 using TeldaDor.NGUI;
 using UnityEngine;
 

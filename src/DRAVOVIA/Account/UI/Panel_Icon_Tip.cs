@@ -1,5 +1,6 @@
 using UnityEngine;
 using DRAVOVIA.Main.UI;
+using TeldaDor;
 
 namespace DRAVOVIA.Account.UI
 {

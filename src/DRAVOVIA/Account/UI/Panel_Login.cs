@@ -1,6 +1,5 @@
-using GB.Byte2World;
 using LitJson;
-using TeldaDor.GM;
+using static TeldaDor.GM;
 using TeldaDor.NGUI;
 using UnityEngine;
 using TeldaDor;

@@ -2,7 +2,7 @@ using UnityEngine;
 using TeldaDor;
 using DRAVOVIA.Main.UI;
 using DRAVOVIA.NET;
-using GBEntities;
+using static GBEntities;
 using LitJson;
 
 namespace DRAVOVIA.Account.UI

@@ -1,6 +1,6 @@
 using UnityEngine;
 using TeldaDor.NGUI;
-using TeldaDor.GM;
+using static TeldaDor.GM;
 using TeldaDor;
 using LitJson;
 using System;

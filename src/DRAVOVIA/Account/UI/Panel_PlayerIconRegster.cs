@@ -1,12 +1,7 @@
-using DRAVOVIA.Conster;
-using DRAVOVIA.GBEntities;
 using DRAVOVIA.Main.UI;
-using DRAVOVIA.System;
-using DRAVOVIA.Utility;
-using GBB.Render;
 using LitJson;
 using TeldaDor;
-using TeldaDor.NetManager;
+using static TeldaDor.NetManager;
 using TeldaDor.NGUI;
 using UnityEngine;
 

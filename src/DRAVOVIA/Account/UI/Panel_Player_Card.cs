@@ -1,9 +1,8 @@
-using UnityEngine;using System.Collections;using System.Collections.Generic;using LitJson;using GBEntities;
+using UnityEngine;using System.Collections;using System.Collections.Generic;using LitJson;using static GBEntities;
 using TeldaDor.NGUI;
 using TeldaDor;
-using TeldaDor.NetManager;
+using static TeldaDor.NetManager;
 using System;
-using DRAVOVIA.Player.UI;
 
 namespace DRAVOVIA.Account.UI{
 	/// <summary>

@@ -1,4 +1,4 @@
-using DRAVOVIA.Player.UI;using LitJson;using TeldaDor;using TeldaDor.NetManager;using System;using System.Collections;using System.Collections.Generic;using UnityEngine;
+using LitJson;using TeldaDor;using static TeldaDor.NetManager;using System;using System.Collections;using System.Collections.Generic;using UnityEngine;
 
 namespace DRAVOVIA.Account.UI
 {

@@ -1,7 +1,7 @@
-using UnityEngine;using System.Collections;using System.Collections.Generic;using System;using LitJson;using GBEntities;
+using UnityEngine;using System.Collections;using System.Collections.Generic;using System;using LitJson;using static GBEntities;
 using TeldaDor.NGUI;
 using TeldaDor;
-using TeldaDor.NetManager;
+using static TeldaDor.NetManager;
 
 namespace DRAVOVIA.Account.UI {
     /// <summary>

@@ -1,7 +1,7 @@
 using System;
 using LitJson;
 using TeldaDor;
-using TeldaDor.GM;
+using static TeldaDor.GM;
 using System.Text;
 using UnityEngine;
 

@@ -1,8 +1,6 @@
-using DRAVOVIA.Conster;
-using DRAVOVIA.MyData;
 using LitJson;
 using TeldaDor;
-using TeldaDor.NetManager;
+using static TeldaDor.NetManager;
 using UnityEngine;
 
 namespace DRAVOVIA.Account.UI

@@ -1,14 +1,9 @@
-using DRAVOVIA.Conster;
-using DRAVOVIA.GBEntities;
-using DRAVOVIA.Utility.IO;
 using LitJson;
 using TeldaDor;
-using TeldaDor.NetManager;
+using static TeldaDor.NetManager;
 using UnityEngine;
 using DRAVOVIA.Main.UI;
-using GBB.Render;
 using System;
-using DRAVOVIA.System;
 using Random = UnityEngine.Random;
 
 namespace DRAVOVIA.Account.UI

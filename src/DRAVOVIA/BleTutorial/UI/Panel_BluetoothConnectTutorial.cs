@@ -1,7 +1,7 @@
 using UnityEngine;
 using TeldaDor;
 using System;
-using Conster;
+using static Conster;
 using DRAVOVIA.Main.UI;
 
 namespace DRAVOVIA.BleTutorial.UI

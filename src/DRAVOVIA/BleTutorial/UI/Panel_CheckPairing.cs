@@ -1,7 +1,7 @@
 using UnityEngine;
 using TeldaDor;
 using DRAVOVIA.Main.UI;
-using Conster;
+using static Conster;
 
 namespace DRAVOVIA.BleTutorial.UI
 {

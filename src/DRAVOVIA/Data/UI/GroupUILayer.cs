@@ -1,4 +1,3 @@
-using DRAVOVIA.Net;
 using TeldaDor;
 using UnityEngine;
 using UnityEngine.UI;

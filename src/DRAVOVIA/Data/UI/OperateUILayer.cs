@@ -1,9 +1,7 @@
-using TeldaDor.Singleton;
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using TeldaDor.GM;
-using TeldaDor.Net;
+using static TeldaDor.GM;
 using DRAVOVIA.Data.UI;
 
 namespace DRAVOVIA.Data.UI

@@ -22,7 +22,7 @@ namespace DRAVOVIA.Data.UI {
 
 			// Non-score tabs strip the fixed two-decimal text to at most one decimal. "##.#" would
 			// render 0 as empty, hence the explicit "0".
-			if(RankingUILayer.CurrentItemTag != RankingItemTag.SCORE && RankingUILayer.CurrentItemTag != RankingItemTag.CRICKET)
+			if(RankingUILayer.CurrentItemTag != RankingItemTag.A01_GAME && RankingUILayer.CurrentItemTag != RankingItemTag.CRICKET)
 			{
                 float val = float.Parse(data.weekVal);
                 if (val == 0)

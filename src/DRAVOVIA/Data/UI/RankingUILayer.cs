@@ -135,7 +135,7 @@ namespace DRAVOVIA.Data.UI
                     texts[0].text = myData.name;
                     texts[2].text = myData.weekVal;
 
-                    if ((CurrentItemTag != RankingItemTag.BLACK) && (CurrentItemTag != RankingItemTag.CRICKET))
+                    if ((CurrentItemTag != RankingItemTag.A01_GAME) && (CurrentItemTag != RankingItemTag.CRICKET))
                     {
                         // float.Parse throws on an empty or non-numeric weekVal and uses the
                         // current culture's decimal separator.

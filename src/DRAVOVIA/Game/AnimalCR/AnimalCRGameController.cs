@@ -3,8 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using TeldaDor;
 using DRAVOVIA.Game.UI.AnimalCR;
-using GBEntities;
-using DRAVOVIA.Analysis;
+using static GBEntities;
 using System;
 
 namespace DRAVOVIA.Game.AnimalCR

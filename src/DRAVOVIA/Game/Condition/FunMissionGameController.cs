@@ -1,7 +1,6 @@
 namespace DRAVOVIA.Game.Condition
 {
     using DRAVOVIA;
-    using DRAVOVIA.Credits;
     using DRAVOVIA.Game.UI.Condition;
     using TeldaDor;
     using System;

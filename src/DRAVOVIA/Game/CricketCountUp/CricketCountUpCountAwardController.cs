@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using DRAVOVIA.Game.UI.CricketCountUp;
 using TeldaDor;
-using TeldaDor.DartCore;
 
 namespace DRAVOVIA.Game.CricketCountUp
 {

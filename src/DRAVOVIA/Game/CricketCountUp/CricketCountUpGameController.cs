@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using DRAVOVIA;
-using DRAVOVIA.Net.Cmd;
 using TeldaDor;
-using TeldaDor.DartCore;
 using UnityEngine;
-using GBEntities;
-using TeldaDor.GameJudge;
+using static GBEntities;
+using static TeldaDor.GameJudge;
 using DRAVOVIA.Game.UI.CricketCountUp;
 
 namespace DRAVOVIA.Game.CricketCountUp

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
-using TeldaDor.BaseFramework.Util;
-using TeldaDor.GM;
+using static TeldaDor.GM;
 using UnityEngine;
 
 namespace DRAVOVIA.Game.DoublesZeroOne

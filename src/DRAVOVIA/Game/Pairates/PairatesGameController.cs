@@ -2,16 +2,9 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using DRAVOVIA.Game.UI.Pairates;
-using TeldaDor.GM;
-using TeldaDor.GM.UI;
+using static TeldaDor.GM;
 using DRAVOVIA;
-using DRAVOVIA.GManager;
-using TeldaDor.GM.GUI;
-using TeldaDor.GM.Network;
-using TeldaDor.GM.LED;
-using TeldaDor.GM.Input;
-using TeldaDor.GM.Prepare;
-using GBEntities;
+using static GBEntities;
 
 namespace DRAVOVIA.Game.Pairates
 {

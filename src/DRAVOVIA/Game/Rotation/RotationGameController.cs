@@ -3,9 +3,10 @@ using System.Xml.Serialization;
 using UnityEngine;
 using UnityEngine.UI;
 using DRAVOVIA.Game.UI;
-using TeldaDor.GM;
+using static TeldaDor.GM;
 using DRAVOVIA.Game.UI.Rotation;
-using DRAVOVIA.Game.GBEntities;
+using static GBEntities;
+using TeldaDor;
 
 namespace DRAVOVIA.Game.Rotation
 {

@@ -5,7 +5,6 @@ using UnityEngine;
 
 using DRAVOVIA.Game.UI.Spider;
 using TeldaDor;
-using TeldaDor.Net.EW;
 
 namespace DRAVOVIA.Game.Spider {
     public class SpiderGameController : BaseGameControllor

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using TeldaDor;
-using TeldaDor.GM;
+using static TeldaDor.GM;
 using DRAVOVIA.Game.AnimalCR;
 using DRAVOVIA.Online.Game.CR;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using TeldaDor;
-using TeldaDor.GameJudge;
-using NGUITools = NGUITools;
+using static TeldaDor.GameJudge;
 
 namespace DRAVOVIA.Game.TargetShoot
 {

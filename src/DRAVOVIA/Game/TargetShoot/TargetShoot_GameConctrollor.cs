@@ -1,6 +1,6 @@
 using UnityEngine;
 using TeldaDor;
-using TeldaDor.GameJudge;
+using static TeldaDor.GameJudge;
 
 
 namespace DRAVOVIA.Game.TargetShoot

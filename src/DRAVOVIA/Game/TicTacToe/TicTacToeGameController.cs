@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using GBEntities;
+using static GBEntities;
 using static TeldaDor.GM;
 using DRAVOVIA.Game.UI.TicTacToe;
 

@@ -3,7 +3,7 @@ using UnityEngine;
 using System.Linq;
 using System;
 using TeldaDor;
-using TeldaDor.GM;
+using static TeldaDor.GM;
 using DRAVOVIA.Game;
 using DRAVOVIA.Game.UI;
 using DRAVOVIA.Game.UI.Treasure;

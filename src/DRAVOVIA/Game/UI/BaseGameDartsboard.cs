@@ -1,5 +1,4 @@
 using DRAVOVIA.Game;
-using MGSdk;
 using TeldaDor;
 using UnityEngine;
 

@@ -1,14 +1,8 @@
 using UnityEngine;
 using System.Collections;
-using NGUITools = NGUITools;
-using DRAVOVIA.Equipment;
 using DRAVOVIA.NET;
 using TeldaDor;
 using System.Collections.Generic;
-using Studio.Pattern;
-using Core;
-using DRAVOVIA.Util;
-using DRAVOVIA.NET.GameScore;
 
 namespace DRAVOVIA.Game.UI
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using TeldaDor;
-using NGUITools = NGUITools;
 
 namespace DRAVOVIA.Game.UI
 {

@@ -1,8 +1,6 @@
 using System;
-using DRAVOVIA.Game.LocalFortune;
-using DRAVOVIA.Main.Conster;
 using TeldaDor;
-using TeldaDor.GM;
+using static TeldaDor.GM;
 using TeldaDor.NGUI;
 using UnityEngine;
 

@@ -1,7 +1,7 @@
 using TeldaDor;
 using UnityEngine;
 using DRAVOVIA.Game.UI;
-using GBEntities;
+using static GBEntities;
 
 namespace DRAVOVIA.Game.UI {
 	public class ShootForceResultScoreItem : BaseGameResultScoreItem {

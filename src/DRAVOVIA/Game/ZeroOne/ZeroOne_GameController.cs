@@ -1,13 +1,8 @@
-using BestHttp;
-using DRAVOVIA.Card;
+using BestHTTP;
 using DRAVOVIA.Game;
 using DRAVOVIA.Game.UI.ZeroOne;
-using GBTournmentAdapter;
 using LitJson;
-using Luna.Rabbit;
-using Luna.Rabbit.Resource;
 using TeldaDor;
-using TeldaDor.GM.NetworkUtil;
 using System;
 using System.Collections.Generic;
 using System.Net.NetworkInformation;

@@ -2,7 +2,7 @@ namespace DRAVOVIA.Main.UI
 {
     using UnityEngine;
     using TeldaDor;
-    using GBEntities;
+    using static GBEntities;
     public class CountryItem : MonoBehaviour
     {
 

@@ -1,5 +1,5 @@
 using UnityEngine;
-using GBEntities;
+using static GBEntities;
 using TeldaDor;
 
 namespace DRAVOVIA.Main.UI

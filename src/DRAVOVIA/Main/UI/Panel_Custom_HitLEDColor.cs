@@ -1,6 +1,5 @@
 namespace DRAVOVIA.Main.UI
 {
-    using GBLogic;
     using TeldaDor;
     using System.Collections;
     using UnityEngine;

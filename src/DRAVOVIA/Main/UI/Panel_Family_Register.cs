@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using LitJson;
 using TeldaDor;
-using TeldaDor.GM;
+using static TeldaDor.GM;
 using TeldaDor.NGUI;
 using UnityEngine;
 

@@ -1,5 +1,5 @@
 using TeldaDor;
-using GBEntities;
+using static GBEntities;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;

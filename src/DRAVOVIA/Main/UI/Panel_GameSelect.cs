@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using DRAVOVIA.NET;
-using GBEntities;
+using static GBEntities;
 using LitJson;
 using TeldaDor;
 using UnityEngine;
@@ -330,7 +330,7 @@ namespace DRAVOVIA.Main.UI
 
         public void GoPlayerSelect()
         {
-            TeldaDor.GM.Sound.PlaySE(TeldaDor.SE.Channel.GAME_SELECT_TAP, true);
+            TeldaDor.GM.Sound.PlaySE(SE.Channel.GAME_SELECT_TAP, true);
             // Each case must give the same LED group as ReadyGame for the same id; passing false
             // here is the second LED step before leaving the screen.
             switch (GM.DBM.CurrentGameId)

@@ -1,9 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using com.google.zxing.qrcode.decoder;
-using com.google.zxing.common;
-using DRAVOVIA.MoMoNet;
 using TeldaDor.NGUI;
 
 namespace DRAVOVIA.Main.UI

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using TeldaDor;
-using TeldaDor.GameJudge;
+using static TeldaDor.GameJudge;
 using DRAVOVIA.Game.UI.Nomal;
 using DRAVOVIA.Main.UI.Rule;
 

@@ -1,9 +1,6 @@
 using System;
-using DRAVOVIA.PlayerRecord;
-using DRAVOVIA.Record;
 using TeldaDor;
 using UnityEngine;
-using TeldaDor.UI;
 using DRAVOVIA.Main.UI.Rule;
 
 namespace DRAVOVIA.Main.UI

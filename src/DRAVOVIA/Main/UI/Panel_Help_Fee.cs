@@ -1,8 +1,5 @@
-using DRAVOVIA.PlayerRecord;
-using DRAVOVIA.Record;
 using TeldaDor;
 using UnityEngine;
-using TeldaDor.UI;
 
 namespace DRAVOVIA.Main.UI
 {

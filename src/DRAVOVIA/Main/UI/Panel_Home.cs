@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 using TeldaDor;
-using GBEntities;
+using static GBEntities;
 using LitJson;
 using DRAVOVIA.NET;
 using SA.Common.Pattern;
@@ -561,7 +561,7 @@ namespace DRAVOVIA.Main.UI
 			}
 
 			int count = 0;
-			foreach (NewsEntity news in GM.NM.NewsNet.News)
+			foreach (GBEntities.NewsEntity news in GM.NM.NewsNet.News)
 			{
                 // When showAll is false, only items with push equal to 1 are counted.
                 if (!showAll && news.push != 1)

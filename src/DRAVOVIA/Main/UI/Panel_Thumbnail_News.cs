@@ -5,7 +5,7 @@ using DRAVOVIA.NET;
 using System.Collections.Generic;
 using System.Collections;
 using LitJson;
-using GBEntities;
+using static GBEntities;
 
 namespace DRAVOVIA.Main.UI {
     /// <summary>

@@ -1,15 +1,12 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Conster;
-using GBEntities;
+using static Conster;
+using static GBEntities;
 using DRAVOVIA.Account.UI;
 using TeldaDor;
-using TeldaDor.Interface;
 
-using DRAVOVIA.GameModel;
 using LitJson;
 using ICSharpCode.SharpZipLib.Zip;
-using DRAVOVIA.Setting;
 using DRAVOVIA.Account;
 using DRAVOVIA.Main;
 using DRAVOVIA.NET;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using TeldaDor.NGUI;
 using DRAVOVIA.PlayerSelect.UI;
-using TeldaDor.GM;
+using static TeldaDor.GM;
 
 namespace DRAVOVIA.Main.UI
 {

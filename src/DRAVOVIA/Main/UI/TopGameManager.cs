@@ -1,6 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using GBEntities;
+using static GBEntities;
 using LitJson;
 using TeldaDor;
 using UnityEngine;

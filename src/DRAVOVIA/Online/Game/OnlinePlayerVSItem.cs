@@ -1,4 +1,4 @@
-using TeldaDor.GM;
+using TeldaDor;
 using UnityEngine;
 
 namespace DRAVOVIA.Online.Game

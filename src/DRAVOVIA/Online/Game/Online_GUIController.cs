@@ -5,10 +5,7 @@ using DRAVOVIA.Game;
 using LitJson;
 
 using System.Collections;
-using DRAVOVIA.Game.Award;
-using DRAVOVIA.Game.Board;
 using System.Collections.Generic;
-using DRAVOVIA.Localization;
 
 namespace DRAVOVIA.Online.Game
 {

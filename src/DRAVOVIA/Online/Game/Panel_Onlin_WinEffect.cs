@@ -1,5 +1,4 @@
 using UnityEngine;
-using DRAVOVIA.Localization;
 namespace DRAVOVIA.Online.Game {
     public class Panel_Onlin_WinEffect : MonoBehaviour
     {

@@ -1,17 +1,14 @@
 using DRAVOVIA.Game;
 using DRAVOVIA.Game.UI;
-using DRAVOVIA.Game.UI.ZeroOne.Shootforce;
 using DRAVOVIA.Online.Game.CricketCountUp;
 using DRAVOVIA.Online.Game.CR;
 using DRAVOVIA.Online.Game.HalfIt;
 using DRAVOVIA.Online.Game.ZeroOne;
-using DRAVOVIA.Online.Game.ZeroOne.Shootforce;
 using LitJson;
 using TeldaDor;
-using TeldaDor.GM;
+using static TeldaDor.GM;
 using TeldaDor.NGUI;
-using TeldaDor.NetManager;
-using TeldaDor.UIPanel;
+using static TeldaDor.NetManager;
 using UnityEngine;
 
 namespace DRAVOVIA.Online.Game

@@ -1,9 +1,9 @@
-using Conster;
+using static Conster;
 
 using LitJson;
 
 using TeldaDor;
-using TeldaDor.GameJudge;
+using static TeldaDor.GameJudge;
 
 using UnityEngine;
 

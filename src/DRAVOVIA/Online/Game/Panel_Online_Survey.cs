@@ -1,7 +1,6 @@
 using TeldaDor;
 using System;
-using DRAVOVIA.Logic;
-using GBEntities;
+using static GBEntities;
 
 namespace DRAVOVIA.Online.Game
 {

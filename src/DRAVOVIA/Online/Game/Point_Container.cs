@@ -1,5 +1,4 @@
 using UnityEngine;
-using DRAVOVIA.Game.Controller;
 
 namespace DRAVOVIA.Online.Game
 {

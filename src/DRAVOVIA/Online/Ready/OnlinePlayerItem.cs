@@ -1,13 +1,12 @@
-using BestHttp;
+using BestHTTP;
 using LitJson;
 using TeldaDor;
-using TeldaDor.GM;
+using static TeldaDor.GM;
 using System;
 using UnityEngine;
 
 namespace DRAVOVIA.Online.Ready
 {
-    using TeldaDor.NET;
 
     /// <summary>
     /// Player card used in lists and profiles. _No picks the layout: 1 returns before the status

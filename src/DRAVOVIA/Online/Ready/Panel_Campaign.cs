@@ -1,6 +1,6 @@
 using DRAVOVIA.Online.Ready;
 using TeldaDor;
-using TeldaDor.GM;
+using static TeldaDor.GM;
 using UnityEngine;
 
 namespace DRAVOVIA.Online.Ready

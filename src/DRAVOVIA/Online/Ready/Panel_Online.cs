@@ -5,7 +5,7 @@ using System.Linq;
 using LitJson;
 
 using TeldaDor;
-using TeldaDor.GameJudge;
+using static TeldaDor.GameJudge;
 
 using UnityEngine;
 

@@ -13,7 +13,7 @@ namespace DRAVOVIA.PlayerSelect.UI
     public class FamilyPlayerItem : MonoBehaviour
     {
         
-        public NGUI.URLTexture _Portrait;
+        public TeldaDor.NGUI.URLTexture _Portrait;
         public UILabel _Lab_Name;
         public UISprite _Flame;
         public Texture2D _DefaultGuestSprite;

@@ -17,7 +17,7 @@ namespace DRAVOVIA.PlayerSelect.UI
 
 		protected bool mIsEmptyGuest = false;
 
-		public NGUI.URLTexture _Portrait;
+		public TeldaDor.NGUI.URLTexture _Portrait;
 
 		public UILabel _Lab_Name;
 

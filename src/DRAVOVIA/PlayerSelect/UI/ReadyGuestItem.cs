@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using TeldaDor;
 
 namespace DRAVOVIA.PlayerSelect.UI
 {
@@ -9,7 +10,7 @@ namespace DRAVOVIA.PlayerSelect.UI
 	public class ReadyGuestItem : UnityEngine.MonoBehaviour
 	{
 
-		public NGUI.URLTexture _Portrait;
+		public TeldaDor.NGUI.URLTexture _Portrait;
 
 		public Texture2D _DefaultGuestSprite;
 

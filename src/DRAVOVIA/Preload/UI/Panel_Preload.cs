@@ -15,7 +15,7 @@ namespace DRAVOVIA.Preload.UI
             hRatio /= k;
             vRatio /= k;
 
-            MoMoUtils.RequestPermission(AN_Permission.WriteExternalStorage);
+            MoMoUtils.RequestPermission(AN_Permission.WRITE_EXTERNAL_STORAGE);
 
             // Clears any stale connecting state left from an earlier session.
             PlayerPrefs.SetInt("GB3_CONNECTING", 0);

@@ -4,12 +4,12 @@ using System.IO;
 using TeldaDor;
 using TeldaDor.NGUI;
 
-using Micphoner;
+using static Micphoner;
 
 
 using LitJson;
 
-using GBEntities;
+using static GBEntities;
 
 namespace DRAVOVIA.Account.UI.Message
 {

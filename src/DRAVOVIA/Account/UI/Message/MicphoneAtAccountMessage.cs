@@ -2,9 +2,9 @@ using UnityEngine;
 using TeldaDor;
 using TeldaDor.NGUI;
 
-using Conster;
+using static Conster;
 
-using Micphoner;
+using static Micphoner;
 namespace DRAVOVIA.Account.UI.Message
 {
     /// <summary>

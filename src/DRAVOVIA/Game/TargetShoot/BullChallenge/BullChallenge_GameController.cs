@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using TeldaDor;
-using TeldaDor.GameJudge;
+using static TeldaDor.GameJudge;
 
 namespace DRAVOVIA.Game.TargetShoot.BullChallenge {
 	/// <summary>

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System;
-using GBEntities;
+using static GBEntities;
 using DRAVOVIA.Game.TargetShoot;
 using UnityEngine;
 using TeldaDor;

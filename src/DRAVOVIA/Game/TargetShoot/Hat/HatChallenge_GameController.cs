@@ -1,10 +1,8 @@
 using UnityEngine;
 using DRAVOVIA.Game.UI.Challenge;
-using DRAVOVIA.Game.Item;
-using DRAVOVIA.Game.TPItem;
 using DRAVOVIA.Game.TargetShoot;
 using DRAVOVIA.Game.UI.TargetShoot.Hat;
-using GBEntities;
+using static GBEntities;
 using TeldaDor;
 
 namespace DRAVOVIA.Game.TargetShoot.Hat

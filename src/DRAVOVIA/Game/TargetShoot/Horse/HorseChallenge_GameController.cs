@@ -1,12 +1,9 @@
 using UnityEngine;
 using DRAVOVIA.Game.UI.Challenge;
-using DRAVOVIA.Game.Item;
-using DRAVOVIA.Game.TPItem;
 using DRAVOVIA.Game.TargetShoot;
 
 using DRAVOVIA.Game.TargetShoot.Horse;
-using LCUI;
-using GBEntities;
+using static GBEntities;
 using TeldaDor;
 
 namespace DRAVOVIA.Game.TargetShoot.Horse

@@ -4,7 +4,7 @@ using DRAVOVIA.Game;
 using DRAVOVIA.Game.AnimalCR;
 using DRAVOVIA.Game.StandardCR;
 using DRAVOVIA.Game.UI.StandardCR;
-using TeldaDor.GM;
+using static TeldaDor.GM;
 using UnityEngine;
 
 namespace DRAVOVIA.Game.UI.AnimalCR

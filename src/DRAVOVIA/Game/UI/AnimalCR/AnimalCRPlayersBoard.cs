@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using TeldaDor.GM;
+using static TeldaDor.GM;
 using UnityEngine;
 
 namespace DRAVOVIA.Game.UI.AnimalCR

@@ -46,7 +46,7 @@ namespace DRAVOVIA.Game.UI.AnimalZeroOne
             scoreLabel.text = ZeroOneGtl.GetRemainScore(player).ToString();
             pprLabel.text = player.PPR80.ToString("F");
             ppdLabel.text = player.PPD100.ToString("F");
-            MGSdk.Log.i(index + "番目のScore" + scoreLabel.text + " 80%" + pprLabel.text);
+            Log.i(index + "番目のScore" + scoreLabel.text + " 80%" + pprLabel.text);
             // PPR80 can be NaN when no rounds were counted, and "F" formatting prints that as
             // "NaN".
             if (pprLabel.text.Equals("NaN"))
@@ -78,7 +78,7 @@ namespace DRAVOVIA.Game.UI.AnimalZeroOne
 
         private void AddAward(int award, int count)
         {
-            MGSdk.Log.i("award" + award + "count" + count);
+            Log.i("award" + award + "count" + count);
             // Keys 8 and 9 (D BULL and S BULL) are left off the result list, and so are zero
             // counts, which RemoveAward can leave behind.
             if (award == 9 || award == 8 || count == 0)
@@ -102,7 +102,7 @@ namespace DRAVOVIA.Game.UI.AnimalZeroOne
                 }
                 GameObject go = NGUITools.AddChild(awardGrid.gameObject, awardCellPrefab);
                 ResultAwardCell cell = go.GetComponent<ResultAwardCell>();
-                MGSdk.Log.i("award" + awardNameArray[i] + "count" + awardCountArray[i]);
+                Log.i("award" + awardNameArray[i] + "count" + awardCountArray[i]);
                 cell.Title = awardNameArray[i];
                 cell.Score = awardCountArray[i];
             }

@@ -1,6 +1,5 @@
 using DRAVOVIA.Game.UI.Animal;
 using UnityEngine;
-using MGSdk;
 
 namespace DRAVOVIA.Game.UI.AnimalZeroOne
 {

@@ -1,6 +1,6 @@
 using UnityEngine;
 using TeldaDor;
-using TeldaDor.GameJudge;
+using static TeldaDor.GameJudge;
 using DRAVOVIA.Game.TargetShoot.Hat;
 using DRAVOVIA.Game.TargetShoot;
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using DRAVOVIA.Game.UI.TargetShoot;
 using System;
 using TeldaDor;
-using TeldaDor.GameJudge;
+using static TeldaDor.GameJudge;
 
 namespace DRAVOVIA.Game.UI.Challenge
 {

@@ -1,10 +1,9 @@
 using System.Collections;
 using System.Collections.Generic;
 using DRAVOVIA.Game.Condition;
-using TeldaDor.GameJudge;
-using TeldaDor.GM;
+using static TeldaDor.GameJudge;
+using TeldaDor;
 using UnityEngine;
-using AppConst = TeldaDor.GM.AppConst;
 
 namespace DRAVOVIA.Game.UI.Condition {
     /// <summary>

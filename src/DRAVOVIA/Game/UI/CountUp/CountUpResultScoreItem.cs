@@ -1,4 +1,4 @@
-using GBEntities;
+using static GBEntities;
 using UnityEngine;
 using TeldaDor;
 

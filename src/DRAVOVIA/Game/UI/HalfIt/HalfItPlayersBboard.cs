@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using TeldaDor.GM;
+using static TeldaDor.GM;
 
 namespace DRAVOVIA.Game.UI.HalfIt
 {

@@ -1,5 +1,5 @@
 using UnityEngine;
-using TeldaDor.GM;
+using static TeldaDor.GM;
 using DRAVOVIA.Game;
 using DRAVOVIA.Game.HalfIt;
 

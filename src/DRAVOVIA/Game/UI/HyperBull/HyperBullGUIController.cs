@@ -191,7 +191,7 @@ namespace DRAVOVIA.Game.UI.HyperBull
 		{
             TeldaDor.GM.GJ.IsOver = false;
 
-            TeldaDor.GM.Sound.PlaySE(DRAVOVIA.SE.Channel.GAME_FINISH, true);
+            TeldaDor.GM.Sound.PlaySE(SE.Channel.GAME_FINISH, true);
 
             NGUITools.SetActive(base.DartsBoard.gameObject, false);
 			NGUITools.SetActive(this.PlayerBoard.gameObject, false);

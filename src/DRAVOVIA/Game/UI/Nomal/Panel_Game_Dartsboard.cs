@@ -2,7 +2,7 @@ namespace DRAVOVIA.Game.UI.Nomal
 {
     using System;
     using UnityEngine;
-    using TeldaDor.GameJudge;
+    using static TeldaDor.GameJudge;
     using TeldaDor;
     using DRAVOVIA;
 

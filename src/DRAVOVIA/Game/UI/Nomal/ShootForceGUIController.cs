@@ -1,8 +1,8 @@
-using TeldaDor.GameJudge;
+using static TeldaDor.GameJudge;
 using TeldaDor;
 using System.Collections.Generic;
 using UnityEngine;
-using GBEntities;
+using static GBEntities;
 
 namespace DRAVOVIA.Game.UI.Nomal
 {

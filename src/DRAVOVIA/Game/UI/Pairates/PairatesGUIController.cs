@@ -4,8 +4,7 @@ using System.Collections.Generic;
 
 using DRAVOVIA.Game.UI.Nomal;
 using TeldaDor;
-using TeldaDor.GameJudge;
-using DRAVOVIA.Xml;
+using static TeldaDor.GameJudge;
 using DRAVOVIA.Game.Pairates;
 
 namespace DRAVOVIA.Game.UI.Pairates

@@ -1,4 +1,3 @@
-using HedgehogTeam.EasyTouch;
 using UnityEngine;
 
 namespace DRAVOVIA.Game.UI.Rotation

@@ -1,6 +1,5 @@
 using TeldaDor;
-using TeldaDor.GameBasis;
-using TeldaDor.GM;
+using static TeldaDor.GM;
 using System.Collections.Generic;
 using UnityEngine;
 using DRAVOVIA.Game.Spider;

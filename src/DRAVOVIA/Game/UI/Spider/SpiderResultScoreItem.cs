@@ -1,4 +1,4 @@
-using TeldaDor.GM;
+using static TeldaDor.GM;
 using UnityEngine;
 using DRAVOVIA.Game.Spider;
 

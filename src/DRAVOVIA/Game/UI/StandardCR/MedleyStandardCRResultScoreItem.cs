@@ -1,4 +1,3 @@
-using TeldaDor.SC;
 using UnityEngine;
 
 namespace DRAVOVIA.Game.UI.StandardCR

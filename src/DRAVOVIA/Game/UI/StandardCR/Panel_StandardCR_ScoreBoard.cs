@@ -1,7 +1,6 @@
 using UnityEngine;
 using TeldaDor;
-using TeldaDor.GM;
-using TeldaDor.UI;
+using static TeldaDor.GM;
 using DRAVOVIA.Game;
 using DRAVOVIA.Game.UI.StandardCR;
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using TeldaDor;
 using DRAVOVIA.Game;
-using TeldaDor.GM;
+using static TeldaDor.GM;
 using DRAVOVIA.Game.StandardCR;
 
 namespace DRAVOVIA.Game.UI.StandardCR

@@ -1,7 +1,7 @@
 using UnityEngine;
 using DRAVOVIA.Game.TargetShoot;
 using TeldaDor;
-using TeldaDor.GameJudge;
+using static TeldaDor.GameJudge;
 using System.Collections.Generic;
 
 namespace DRAVOVIA.Game.UI.TargetShoot

@@ -3,7 +3,7 @@ using DRAVOVIA.Game.UI.TargetShooting;
 using DRAVOVIA.Game.UI;
 using System;
 using TeldaDor;
-using TeldaDor.GameJudge;
+using static TeldaDor.GameJudge;
 using System.Collections.Generic;
 
 namespace DRAVOVIA.Game.UI.TargetShoot

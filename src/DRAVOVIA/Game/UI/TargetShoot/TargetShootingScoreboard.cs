@@ -1,7 +1,7 @@
 using UnityEngine;
 
 using TeldaDor;
-using TeldaDor.GameJudge;
+using static TeldaDor.GameJudge;
 using DRAVOVIA.Game.UI.TargetShooting;
 
 namespace DRAVOVIA.Game.UI.TargetShoot

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using TeldaDor.GameJudge;
+using static TeldaDor.GameJudge;
 
 namespace DRAVOVIA.Game.UI.TargetShooting
 {

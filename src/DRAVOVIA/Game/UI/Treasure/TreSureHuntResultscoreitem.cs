@@ -1,10 +1,5 @@
-using DRAVOVIA.Game.CombatB;
-using DRAVOVIA.Game.StarterPackageB;
 using DRAVOVIA.Game.UI;
-using DRAVOVIA.Hardware;
-using DRAVOVIA.Unity;
 using UnityEngine;
-using  DRAVOVIA.Game.Result;
 namespace DRAVOVIA.Game.UI.Treasure
 {
     public class TreSureHuntResultScoreitem : BaseGameResultScoreItem

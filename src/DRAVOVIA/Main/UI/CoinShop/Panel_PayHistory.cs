@@ -1,6 +1,6 @@
 using UnityEngine;
 using TeldaDor;
-using GBEntities;
+using static GBEntities;
 using DRAVOVIA.NET;
 using LitJson;
 

@@ -1,5 +1,5 @@
 using UnityEngine;
-using GBEntities;
+using static GBEntities;
 
 namespace DRAVOVIA.Main.UI.CoinShop
 {

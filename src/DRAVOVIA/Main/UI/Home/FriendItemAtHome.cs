@@ -1,4 +1,4 @@
-using GBEntities;
+using static GBEntities;
 using TeldaDor;
 using TeldaDor.NGUI;
 using UnityEngine;

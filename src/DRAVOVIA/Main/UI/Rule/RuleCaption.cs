@@ -4,7 +4,7 @@ namespace DRAVOVIA.Main.UI.Rule
 {
 	public class RuleCaption : MonoBehaviour 
 	{
-		public NGUI.URLTexture _Tex_Img;
+		public TeldaDor.NGUI.URLTexture _Tex_Img;
 		public UILabel _lab_Title;
 		public UILabel _lab_Content;
 

@@ -1,10 +1,9 @@
 using DRAVOVIA.Game.StandardCR;
-using DRAVOVIA.Game.UI.Common;
 using DRAVOVIA.Game.UI.StandardCR;
 using LitJson;
-using TeldaDor.GM;
-using QRCode;
+using static TeldaDor.GM;
 using UnityEngine;
+using TeldaDor;
 namespace DRAVOVIA.Online.Game.CR
 {
     /// <summary>

@@ -1,16 +1,14 @@
 using System;
 using System.Collections.Generic;
-using GBEntities;
+using static GBEntities;
 using LitJson;
 using TeldaDor;
 using UnityEngine;
 using DRAVOVIA;
-using DRAVOVIA.Dartslive;
 using DRAVOVIA.Game;
 using DRAVOVIA.Game.StandardCR;
 using UnityEngine.UI;
 using static TeldaDor.GM;
-using LoginStatus = GBEntities.LoginStatus;
 using Random = UnityEngine.Random;
 
 namespace DRAVOVIA.Online.Game.CR

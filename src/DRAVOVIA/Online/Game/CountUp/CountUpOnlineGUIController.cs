@@ -1,13 +1,8 @@
 using UnityEngine;
-using AssemblyCSharp;
 using DRAVOVIA.Game;
 using DRAVOVIA.Game.CountUp;
-using NGUIExtension;
-using NGUIExtension.Animation;
 using System.Collections.Generic;
 using TeldaDor;
-using DRAVOVIA.Logic;
-using TeldaDor.Utils;
 
 
 namespace DRAVOVIA.Online.Game.CountUp

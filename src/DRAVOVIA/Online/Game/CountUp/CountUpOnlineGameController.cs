@@ -1,5 +1,4 @@
-using DRAVOVIA.Logic;
-using GBEntities;
+using static GBEntities;
 using DRAVOVIA.Game;
 using TeldaDor;
 using UnityEngine;

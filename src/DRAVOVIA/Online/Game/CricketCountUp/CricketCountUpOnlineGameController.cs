@@ -1,6 +1,6 @@
 using DRAVOVIA.Game;
 using TeldaDor;
-using TeldaDor.GM;
+using static TeldaDor.GM;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -4,7 +4,6 @@ using UnityEngine;
 using DRAVOVIA;
 using DRAVOVIA.Game;
 using DRAVOVIA.Game.HalfIt;
-using BELLATIX.GameAward;
 using TeldaDor;
 using DRAVOVIA.Game.UI.HalfIt;
 

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using LitJson;
 using TeldaDor;
-using TeldaDor.GameJudge;
+using static TeldaDor.GameJudge;
 using DRAVOVIA.Game;
 
 namespace DRAVOVIA.Online.Game.HalfIt

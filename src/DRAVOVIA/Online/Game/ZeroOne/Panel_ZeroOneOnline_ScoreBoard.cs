@@ -1,8 +1,7 @@
 using UnityEngine;
-using TeldaDor.GM;
+using TeldaDor;
 using DRAVOVIA.Game;
 using DRAVOVIA.Game.UI;
-using TeldaDor.UI;
 
 namespace DRAVOVIA.Online.Game.ZeroOne
 {

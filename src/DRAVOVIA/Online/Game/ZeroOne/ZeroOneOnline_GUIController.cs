@@ -1,5 +1,4 @@
 using System.Text;
-using FunType;
 using TeldaDor;
 using DRAVOVIA.Game;
 using DRAVOVIA.Game.ZeroOne;

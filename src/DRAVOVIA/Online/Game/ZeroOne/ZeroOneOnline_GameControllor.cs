@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using TeldaDor;
-using TeldaDor.GameJudge;
+using static TeldaDor.GameJudge;
 using UnityEngine;
 using UnityEngine.UI;
-using GBEntities;
+using static GBEntities;
 using DRAVOVIA.Game;
 using DRAVOVIA.Game.ZeroOne;
 namespace DRAVOVIA.Online.Game.ZeroOne

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using DRAVOVIA.Game.TargetShoot;
 using TeldaDor;
-using TeldaDor.GameJudge;
+using static TeldaDor.GameJudge;
 
 namespace DRAVOVIA.Game.UI.TargetShoot.BullChallenge {
 	/// <summary>

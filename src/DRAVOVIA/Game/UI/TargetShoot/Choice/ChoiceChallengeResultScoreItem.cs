@@ -1,5 +1,4 @@
-using GBEntities;
-using GameLib.Utils;
+using static GBEntities;
 using DRAVOVIA.Game.TargetShoot;
 using UnityEngine;
 using TeldaDor;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using TeldaDor;
 using DRAVOVIA.Game.TargetShoot;
-using LCUI;
 
 namespace DRAVOVIA.Game.UI.TargetShoot.Hat
 {

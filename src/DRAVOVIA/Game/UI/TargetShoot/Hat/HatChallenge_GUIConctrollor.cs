@@ -1,15 +1,10 @@
 using UnityEngine;
 using DRAVOVIA.Game.TargetShoot;
 using System;
-using TeldaDor.GameJudge;
-using bridevo;
+using static TeldaDor.GameJudge;
 using DRAVOVIA.Game.UI.TargetShooting;
 using DRAVOVIA.Game.UI.TargetShoot.Hat;
 using TeldaDor;
-using LCUI;
-using DRAVOVIA.Game.TPItem;
-using LCProtocol;
-using EveryplayUnity;
 
 namespace DRAVOVIA.Game.UI.TargetShoot.Hat
 {

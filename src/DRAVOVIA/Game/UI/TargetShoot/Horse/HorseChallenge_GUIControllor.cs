@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using TeldaDor;
-using TeldaDor.GameJudge;
+using static TeldaDor.GameJudge;
 using UnityEngine;
 using DRAVOVIA.Game.UI.TargetShooting;
 

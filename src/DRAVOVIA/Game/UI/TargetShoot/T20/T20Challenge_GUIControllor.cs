@@ -1,6 +1,6 @@
 using TeldaDor;
-using TeldaDor.GameJudge;
-using GBEntities;
+using static TeldaDor.GameJudge;
+using static GBEntities;
 using UnityEngine;
 
 

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using DRAVOVIA.Game;
 using DRAVOVIA.Game.UI.Nomal;
-using GBEntities;
+using static GBEntities;
 using TeldaDor;
 using UnityEngine;
 

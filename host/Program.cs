@@ -1,0 +1,78 @@
+// The host: does Unity's part and no more. It opens the first scene as Unity would (GM, a UIRoot and
+// Panel_Preload), points the app's server settings at this machine, runs frames, prints each scene change,
+// and passes every line typed on standard input to the board stand-in as a hit token (e.g. "3.4@", "BTN@").
+using System;
+using System.IO;
+using System.Threading;
+using BoardStandIn;
+using DRAVOVIA.Preload.UI;
+using TeldaDor;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public static class Program
+{
+    public static void Main(string[] args)
+    {
+        string server = Environment.GetEnvironmentVariable("DARTS_SERVER") ?? "http://127.0.0.1:8480";
+        string data = Environment.GetEnvironmentVariable("DARTS_DATA") ?? Path.Combine(Path.GetTempPath(), "darts-host");
+        NetManager.API_URL = server + "/board/inter/";
+        NetManager.API_FILE_URL = server;
+
+        GBBluetoothBridge.Install();
+        EngineLoop.Reset(data, "Preload", OpenFirstScene);
+        foreach (string name in Enum.GetNames(typeof(Conster.SceneName)))
+        {
+            EngineLoop.SetSceneBuilder(name, OpenScene);
+        }
+        EngineLoop.SetSceneBuilder("Loading", OpenScene);
+        Console.WriteLine("[host] scene loaded: " + SceneManager.GetActiveScene().name);
+        SceneManager.sceneLoaded += (scene, mode) => Console.WriteLine("[host] scene loaded: " + scene.name);
+
+        var lines = new System.Collections.Concurrent.ConcurrentQueue<string>();
+        var reader = new Thread(() =>
+        {
+            string line;
+            while ((line = Console.ReadLine()) != null)
+            {
+                lines.Enqueue(line.Trim());
+            }
+            lines.Enqueue(null);
+        });
+        reader.IsBackground = true;
+        reader.Start();
+
+        EngineLoop.RealTime = true;
+        bool running = true;
+        EngineLoop.RunRealTime(() =>
+        {
+            while (lines.TryDequeue(out string token))
+            {
+                if (token == null || token == "quit")
+                {
+                    running = false;
+                }
+                else if (token.Length > 0)
+                {
+                    GBBluetoothBridge.Current().Hit(token);
+                }
+            }
+            return running && !EngineLoop.QuitRequested;
+        });
+    }
+
+    // What every scene holds: the NGUI root the panels are opened under.
+    static void OpenScene()
+    {
+        new GameObject("UI Root", typeof(UIRoot));
+    }
+
+    // What the first scene holds.
+    static void OpenFirstScene()
+    {
+        new GameObject("GM", typeof(GM));
+        GameObject root = new GameObject("UI Root", typeof(UIRoot));
+        GameObject preload = new GameObject("Panel_Preload", typeof(Panel_Preload));
+        preload.transform.SetParent(root.transform);
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for NGUI's NGUIText: only the text alignment values labels use.
+public static class NGUIText
+{
+    public enum Alignment
+    {
+        Automatic,
+        Left,
+        Center,
+        Right,
+        Justified,
+    }
+}

@@ -1,0 +1,49 @@
+// Stand-in for NGUI's UIEventListener: Get(go) finds or adds the listener; the object's OnClick / OnPress /
+// OnDoubleClick messages call the delegates set on it.
+using UnityEngine;
+
+public class UIEventListener : MonoBehaviour
+{
+    public delegate void VoidDelegate(GameObject go);
+
+    public delegate void BoolDelegate(GameObject go, bool state);
+
+    public object parameter;
+    public VoidDelegate onClick;
+    public VoidDelegate onDoubleClick;
+    public BoolDelegate onPress;
+
+    void OnClick()
+    {
+        if (onClick != null)
+        {
+            onClick(gameObject);
+        }
+    }
+
+    void OnDoubleClick()
+    {
+        if (onDoubleClick != null)
+        {
+            onDoubleClick(gameObject);
+        }
+    }
+
+    void OnPress(bool isPressed)
+    {
+        if (onPress != null)
+        {
+            onPress(gameObject, isPressed);
+        }
+    }
+
+    public static UIEventListener Get(GameObject go)
+    {
+        UIEventListener listener = go.GetComponent<UIEventListener>();
+        if (listener == null)
+        {
+            listener = go.AddComponent<UIEventListener>();
+        }
+        return listener;
+    }
+}
