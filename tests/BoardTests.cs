@@ -1,0 +1,24 @@
+using System.Collections.Generic;
+using BoardStandIn;
+using TeldaDor;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class BoardTests
+{
+    [Fact]
+    public void StartFindsTheBoardAndItsHitsReachTheReferee()
+    {
+        GBBluetoothBridge.Install();
+        GBBluetoothBridge.Reset();
+        Stage.Open();
+
+        Assert.True(Stage.RunUntil(() => SceneManager.GetActiveScene().name == "Login" && GBBleCore.Me.IsConnected));
+        var hits = new List<string>();
+        GM.GJ.hitDartsEvent += hits.Add;
+        Assert.True(GBBluetoothBridge.Current().Hit("3.4@"));
+        Stage.RunUntil(() => hits.Count > 0, 5);
+
+        Assert.Equal(new[] { "3.4@" }, hits);
+    }
+}
