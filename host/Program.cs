@@ -52,9 +52,9 @@ public static class Program
                 {
                     running = false;
                 }
-                else if (token.Length > 0)
+                else if (token.Length > 0 && !GBBluetoothBridge.Current().Hit(token))
                 {
-                    GBBluetoothBridge.Current().Hit(token);
+                    Console.WriteLine("[host] the board is not connected yet: " + token + " was not sent");
                 }
             }
             return running && !EngineLoop.QuitRequested;
