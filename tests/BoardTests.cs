@@ -21,4 +21,24 @@ public class BoardTests
 
         Assert.Equal(new[] { "3.4@" }, hits);
     }
+
+    [Fact]
+    public void ALostBoardIsSearchedForAndReconnected()
+    {
+        GBBluetoothBridge.Install();
+        GBBluetoothBridge.Reset();
+        Stage.Open();
+        Assert.True(Stage.RunUntil(() => SceneManager.GetActiveScene().name == "Login" && GBBleCore.Me.IsConnected));
+        var states = new List<bool>();
+        GBBleCore.Me.OnConnected_Callback += states.Add;
+
+        GBBluetoothBridge.Current().SetPowered(false);
+        Assert.True(Stage.RunUntil(() => states.Count == 1, 5));
+        Assert.False(GBBleCore.Me.IsConnected);
+        Assert.False(GBBluetoothBridge.Current().Hit("3.4@"));
+        GBBluetoothBridge.Current().SetPowered(true);
+
+        Assert.True(Stage.RunUntil(() => GBBleCore.Me.IsConnected, 10));
+        Assert.Equal(new[] { false, true }, states);
+    }
 }
