@@ -18,6 +18,11 @@ public static class Stage
 
     public static void Open(string server = NoServer)
     {
+        // A fresh program: GM's lazily made managers (DBM, NM, GJ, ...) start anew, as in a new process.
+        foreach (var field in typeof(GM).GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static))
+        {
+            field.SetValue(null, null);
+        }
         NetManager.API_URL = server + "/board/inter/";
         NetManager.API_FILE_URL = server;
         string data = Path.Combine(Path.GetTempPath(), "darts-tests-" + Guid.NewGuid().ToString("N"));
