@@ -21,6 +21,8 @@ public static class Program
 
         GBBluetoothBridge.Install();
         EngineLoop.Reset(data, "Preload", OpenFirstScene);
+        GM.NM.OnlineVideoNet.VIDEO_IP = "127.0.0.1";
+        UPnP.SSDPBridgeLocator.SearchEndPoint = new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, 1900);
         foreach (string name in Enum.GetNames(typeof(Conster.SceneName)))
         {
             EngineLoop.SetSceneBuilder(name, OpenScene);

@@ -33,6 +33,8 @@ public static class Stage
             GameObject root = new GameObject("UI Root", typeof(UIRoot));
             new GameObject("Panel_Preload", typeof(Panel_Preload)).transform.SetParent(root.transform);
         });
+        GM.NM.OnlineVideoNet.VIDEO_IP = "127.0.0.1";
+        UPnP.SSDPBridgeLocator.SearchEndPoint = new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, 1900);
         foreach (string name in Enum.GetNames(typeof(Conster.SceneName)))
         {
             EngineLoop.SetSceneBuilder(name, () => new GameObject("UI Root", typeof(UIRoot)));

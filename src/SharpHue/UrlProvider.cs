@@ -3,7 +3,7 @@ using UnityEngine;
 namespace SharpHue
 {
     /// <summary>
-    /// The Hue bridge's REST addresses for one bridge address ("192.168.0.5" or "host:port"). The
+    /// The Hue bridge's REST addresses for one bridge address (a host, or "host:port"). The
     /// user name is the api key stored as "BridgeApiKey" once the bridge has registered the app.
     /// </summary>
     public class UrlProvider
