@@ -20,8 +20,22 @@ public class Panel_Online_Continue_InviteIn : AirPanel
 
     protected float mOpenTime;
 
+    /// <summary>
+    /// True for an invite received in the player hall (search.invite.push): the push carries the
+    /// inviter's player fields beside gameCode and msg, the inviter becomes the rival and the answer
+    /// goes back as search.reply. A rematch answers in the room.
+    /// </summary>
+    protected virtual bool FirstInvite
+    {
+        get { return false; }
+    }
+
     public override void OpenWith(object info)
     {
+        if (FirstInvite)
+        {
+            GM.NM.OnlineNet.Rival = LitJson.JsonMapper.ToObject<PlayerEntity>(((LitJson.JsonData)info).ToJson());
+        }
         GM.LEDController.RematchInviteIn();
         base.OpenWith(info);
 
@@ -167,11 +181,18 @@ public class Panel_Online_Continue_InviteIn : AirPanel
     }
 
     /// <summary>
-    /// A rematch answers in the room; the first invite of a match overrides this.
+    /// A rematch answers in the room, the first invite of a match as search.reply.
     /// </summary>
-    protected virtual void SendReply(int type, string msg)
+    private void SendReply(int type, string msg)
     {
-        GM.NM.OnlineNet.ReplyOnlineReInvite(GM.NM.OnlineNet.Rival.dranetecId, type, msg);
+        if (FirstInvite)
+        {
+            GM.NM.OnlineNet.Reply(GM.NM.OnlineNet.Rival.dranetecId, type, msg);
+        }
+        else
+        {
+            GM.NM.OnlineNet.ReplyOnlineReInvite(GM.NM.OnlineNet.Rival.dranetecId, type, msg);
+        }
     }
 
     /// <summary>

@@ -17,6 +17,26 @@ public class Panel_Online_Continue_InviteOut : AirPanel
     protected string mConfigurInfo = string.Empty;
     protected bool mRandomStart;
 
+    /// <summary>
+    /// True for the first invite from the player hall: the tapped player becomes the rival and the
+    /// invite goes out as search.invite. A rematch invites the room's rival.
+    /// </summary>
+    protected virtual bool FirstInvite
+    {
+        get { return false; }
+    }
+
+    public override void OpenWith(object info)
+    {
+        if (FirstInvite && info is PlayerEntity)
+        {
+            GM.NM.OnlineNet.Rival = (PlayerEntity)info;
+            Open();
+            return;
+        }
+        base.OpenWith(info);
+    }
+
     public override void Open()
     {
         base.Open();
@@ -72,10 +92,17 @@ public class Panel_Online_Continue_InviteOut : AirPanel
     }
 
     /// <summary>
-    /// A rematch goes to the room's rival; the first invite of a match overrides this.
+    /// A rematch goes to the room's rival, the first invite to the player tapped in the hall.
     /// </summary>
-    protected virtual void SendInvite(int gameCode, string msg)
+    private void SendInvite(int gameCode, string msg)
     {
-        GM.NM.OnlineNet.ReInviteOnlinePlayer(gameCode, msg);
+        if (FirstInvite)
+        {
+            GM.NM.OnlineNet.Invite(GM.NM.OnlineNet.Rival.dranetecId, gameCode, false, msg);
+        }
+        else
+        {
+            GM.NM.OnlineNet.ReInviteOnlinePlayer(gameCode, msg);
+        }
     }
 }

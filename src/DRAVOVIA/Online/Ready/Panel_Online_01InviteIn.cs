@@ -1,24 +1,13 @@
-using LitJson;
-using TeldaDor;
-
 namespace DRAVOVIA.Online.Ready
 {
     /// <summary>
-    /// Invite to a 01 match (start score and in/out options) received in the player hall (search.invite.push). The push carries the
-    /// inviter's player fields beside gameCode and msg; the inviter becomes the rival and the answer
-    /// goes back as search.reply.
+    /// Invite to a 01 match (start score and in/out options) received in the player hall; the rematch panel does the work.
     /// </summary>
     public class Panel_Online_01InviteIn : Panel_Online_Continue_01InviteIn
     {
-        public override void OpenWith(object info)
+        protected override bool FirstInvite
         {
-            GM.NM.OnlineNet.Rival = JsonMapper.ToObject<PlayerEntity>(((JsonData)info).ToJson());
-            base.OpenWith(info);
-        }
-
-        protected override void SendReply(int type, string msg)
-        {
-            GM.NM.OnlineNet.Reply(GM.NM.OnlineNet.Rival.dranetecId, type, msg);
+            get { return true; }
         }
     }
 }

@@ -1,24 +1,13 @@
-using LitJson;
-using TeldaDor;
-
 namespace DRAVOVIA.Online.Ready
 {
     /// <summary>
-    /// Invite to a practice game (the chosen game id) received in the player hall (search.invite.push). The push carries the
-    /// inviter's player fields beside gameCode and msg; the inviter becomes the rival and the answer
-    /// goes back as search.reply.
+    /// Invite to a practice game (the chosen game id) received in the player hall; the rematch panel does the work.
     /// </summary>
     public class Panel_Online_PracticeInviteIn : Panel_Online_Continue_PracticeInviteIn
     {
-        public override void OpenWith(object info)
+        protected override bool FirstInvite
         {
-            GM.NM.OnlineNet.Rival = JsonMapper.ToObject<PlayerEntity>(((JsonData)info).ToJson());
-            base.OpenWith(info);
-        }
-
-        protected override void SendReply(int type, string msg)
-        {
-            GM.NM.OnlineNet.Reply(GM.NM.OnlineNet.Rival.dranetecId, type, msg);
+            get { return true; }
         }
     }
 }

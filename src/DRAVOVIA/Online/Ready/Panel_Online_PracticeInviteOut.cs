@@ -1,28 +1,15 @@
 using DRAVOVIA.Online.Game;
-using TeldaDor;
 
 namespace DRAVOVIA.Online.Ready
 {
     /// <summary>
-    /// First invite from the player hall to a practice game (the chosen game id): the tapped player becomes the rival and the
-    /// invite goes out as search.invite with "options#settings", like a rematch invite.
+    /// First invite from the player hall to a practice game (the chosen game id); the rematch panel does the work.
     /// </summary>
     public class Panel_Online_PracticeInviteOut : Panel_Online_Continue_PracticeInviteOut
     {
-        public override void OpenWith(object info)
+        protected override bool FirstInvite
         {
-            if (info is PlayerEntity)
-            {
-                GM.NM.OnlineNet.Rival = (PlayerEntity)info;
-                Open();
-                return;
-            }
-            base.OpenWith(info);
-        }
-
-        protected override void SendInvite(int gameCode, string msg)
-        {
-            GM.NM.OnlineNet.Invite(GM.NM.OnlineNet.Rival.dranetecId, gameCode, false, msg);
+            get { return true; }
         }
 
         /// <summary>
