@@ -3,7 +3,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class UIGrid : MonoBehaviour
+public class UIGrid : UIWidgetContainer
 {
     public enum Arrangement
     {
@@ -15,36 +15,6 @@ public class UIGrid : MonoBehaviour
     public float cellWidth = 200f;
     public float cellHeight = 200f;
     public int maxPerLine;
-    public bool hideInactive;
-    public bool repositionNow;
-
-    void Start()
-    {
-        Reposition();
-    }
-
-    void Update()
-    {
-        if (repositionNow)
-        {
-            Reposition();
-        }
-    }
-
-    public List<Transform> GetChildList()
-    {
-        List<Transform> list = new List<Transform>();
-        Transform t = transform;
-        for (int i = 0; i < t.childCount; i++)
-        {
-            Transform child = t.GetChild(i);
-            if (!hideInactive || child.gameObject.activeSelf)
-            {
-                list.Add(child);
-            }
-        }
-        return list;
-    }
 
     public Transform GetChild(int index)
     {
@@ -79,7 +49,7 @@ public class UIGrid : MonoBehaviour
         return true;
     }
 
-    public void Reposition()
+    public override void Reposition()
     {
         repositionNow = false;
         Place(GetChildList());

@@ -3,42 +3,17 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class UITable : MonoBehaviour
+public class UITable : UIWidgetContainer
 {
     public int columns;
     public Vector2 padding = Vector2.zero;
-    public bool hideInactive = true;
-    public bool repositionNow;
 
-    void Start()
+    public UITable()
     {
-        Reposition();
+        hideInactive = true;
     }
 
-    void Update()
-    {
-        if (repositionNow)
-        {
-            Reposition();
-        }
-    }
-
-    public List<Transform> GetChildList()
-    {
-        List<Transform> list = new List<Transform>();
-        Transform t = transform;
-        for (int i = 0; i < t.childCount; i++)
-        {
-            Transform child = t.GetChild(i);
-            if (!hideInactive || child.gameObject.activeSelf)
-            {
-                list.Add(child);
-            }
-        }
-        return list;
-    }
-
-    public void Reposition()
+    public override void Reposition()
     {
         repositionNow = false;
         List<Transform> list = GetChildList();
