@@ -16,18 +16,7 @@ public static class Program
     {
         string server = Environment.GetEnvironmentVariable("DARTS_SERVER") ?? "http://127.0.0.1:8480";
         string data = Environment.GetEnvironmentVariable("DARTS_DATA") ?? Path.Combine(Path.GetTempPath(), "darts-host");
-        NetManager.API_URL = server + "/board/inter/";
-        NetManager.API_FILE_URL = server;
-
-        GBBluetoothBridge.Install();
-        EngineLoop.Reset(data, "Preload", OpenFirstScene);
-        GM.NM.OnlineVideoNet.VIDEO_IP = "127.0.0.1";
-        UPnP.SSDPBridgeLocator.SearchEndPoint = new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, 1900);
-        foreach (string name in Enum.GetNames(typeof(Conster.SceneName)))
-        {
-            EngineLoop.SetSceneBuilder(name, OpenScene);
-        }
-        EngineLoop.SetSceneBuilder("Loading", OpenScene);
+        Open(server, data);
         Console.WriteLine("[host] scene loaded: " + SceneManager.GetActiveScene().name);
         SceneManager.sceneLoaded += (scene, mode) => Console.WriteLine("[host] scene loaded: " + scene.name);
 
@@ -61,6 +50,23 @@ public static class Program
             }
             return running && !EngineLoop.QuitRequested;
         });
+    }
+
+    // Points the app's server settings at the given server on this machine, installs the board and opens
+    // the first scene with the app's data in the given folder; later scenes get their UIRoot.
+    public static void Open(string server, string data)
+    {
+        NetManager.API_URL = server + "/board/inter/";
+        NetManager.API_FILE_URL = server;
+        GBBluetoothBridge.Install();
+        EngineLoop.Reset(data, "Preload", OpenFirstScene);
+        GM.NM.OnlineVideoNet.VIDEO_IP = "127.0.0.1";
+        UPnP.SSDPBridgeLocator.SearchEndPoint = new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, 1900);
+        foreach (string name in Enum.GetNames(typeof(Conster.SceneName)))
+        {
+            EngineLoop.SetSceneBuilder(name, OpenScene);
+        }
+        EngineLoop.SetSceneBuilder("Loading", OpenScene);
     }
 
     // What every scene holds: the NGUI root the panels are opened under.

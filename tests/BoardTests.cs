@@ -9,7 +9,6 @@ public class BoardTests
     [Fact]
     public void StartFindsTheBoardAndItsHitsReachTheReferee()
     {
-        GBBluetoothBridge.Install();
         GBBluetoothBridge.Reset();
         Stage.Open();
 
@@ -25,7 +24,6 @@ public class BoardTests
     [Fact]
     public void ALostBoardIsSearchedForAndReconnected()
     {
-        GBBluetoothBridge.Install();
         GBBluetoothBridge.Reset();
         Stage.Open();
         Assert.True(Stage.RunUntil(() => SceneManager.GetActiveScene().name == "Login" && GBBleCore.Me.IsConnected));

@@ -1,10 +1,8 @@
-// Test helper: opens the first scene as Unity would (GM, a UIRoot, Panel_Preload) with the app's server
-// settings pointed at this machine, and gives every later scene its UIRoot.
+// Test helper: starts a fresh program through the host's Program.Open, and runs its frames.
 using System;
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
-using DRAVOVIA.Preload.UI;
 using TeldaDor;
 using UnityEngine;
 using Xunit;
@@ -23,23 +21,8 @@ public static class Stage
         {
             field.SetValue(null, null);
         }
-        NetManager.API_URL = server + "/board/inter/";
-        NetManager.API_FILE_URL = server;
-        string data = Path.Combine(Path.GetTempPath(), "darts-tests-" + Guid.NewGuid().ToString("N"));
         EngineLoop.LogToConsole = false;
-        EngineLoop.Reset(data, "Preload", () =>
-        {
-            new GameObject("GM", typeof(GM));
-            GameObject root = new GameObject("UI Root", typeof(UIRoot));
-            new GameObject("Panel_Preload", typeof(Panel_Preload)).transform.SetParent(root.transform);
-        });
-        GM.NM.OnlineVideoNet.VIDEO_IP = "127.0.0.1";
-        UPnP.SSDPBridgeLocator.SearchEndPoint = new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, 1900);
-        foreach (string name in Enum.GetNames(typeof(Conster.SceneName)))
-        {
-            EngineLoop.SetSceneBuilder(name, () => new GameObject("UI Root", typeof(UIRoot)));
-        }
-        EngineLoop.SetSceneBuilder("Loading", () => new GameObject("UI Root", typeof(UIRoot)));
+        Program.Open(server, Path.Combine(Path.GetTempPath(), "darts-tests-" + Guid.NewGuid().ToString("N")));
     }
 
     // Runs frames until cond holds, for at most the given wall-clock seconds (network answers arrive on
