@@ -1,16 +1,15 @@
 using System;
-using System.Text;
 
 namespace TeldaDor
 {
     /// <summary>
     /// The app's own masking of stored values (the saved password, the request cache keys and
     /// values) and the hex form of board commands. Encrypt is plain, reversible and the same for
-    /// the same text: UTF-8 bytes mixed with a position key, then URL-safe base64.
+    /// the same text: the app's RC4 cipher under a fixed local pass, then base64.
     /// </summary>
     public static class Utils
     {
-        private const byte MASK = 0x5A;
+        private const string PASS = "PlayerPrefs";
 
         public static string Encrypt(string text)
         {
@@ -18,13 +17,11 @@ namespace TeldaDor
             {
                 return string.Empty;
             }
-            byte[] bytes = Encoding.UTF8.GetBytes(text);
-            Mix(bytes);
-            return Convert.ToBase64String(bytes).Replace('+', '-').Replace('/', '_');
+            return Convert.ToBase64String(RC4Crypto.RC4.EncryptEx(CryptoBase.Encode.GetBytes(text), PASS));
         }
 
         /// <summary>
-        /// Undoes Encrypt; a text Encrypt did not make gives an empty string.
+        /// Undoes Encrypt; a text that is not base64 gives an empty string.
         /// </summary>
         public static string Decrypt(string text)
         {
@@ -34,9 +31,7 @@ namespace TeldaDor
             }
             try
             {
-                byte[] bytes = Convert.FromBase64String(text.Replace('-', '+').Replace('_', '/'));
-                Mix(bytes);
-                return Encoding.UTF8.GetString(bytes);
+                return RC4Crypto.RC4.Decrypt(text, PASS, CryptoBase.EncoderMode.Base64Encoder);
             }
             catch (FormatException)
             {
@@ -55,14 +50,6 @@ namespace TeldaDor
                 bytes[i] = Convert.ToByte(hex.Substring(i * 2, 2), 16);
             }
             return bytes;
-        }
-
-        private static void Mix(byte[] bytes)
-        {
-            for (int i = 0; i < bytes.Length; i++)
-            {
-                bytes[i] ^= (byte)(MASK + i * 7);
-            }
         }
     }
 }
