@@ -18,7 +18,6 @@ public static class Program
         string data = Environment.GetEnvironmentVariable("DARTS_DATA") ?? Path.Combine(Path.GetTempPath(), "darts-host");
         Open(server, data);
         Console.WriteLine("[host] scene loaded: " + SceneManager.GetActiveScene().name);
-        SceneManager.sceneLoaded += (scene, mode) => Console.WriteLine("[host] scene loaded: " + scene.name);
 
         var lines = new System.Collections.Concurrent.ConcurrentQueue<string>();
         var reader = new Thread(() =>
@@ -43,9 +42,9 @@ public static class Program
                 {
                     running = false;
                 }
-                else if (token.Length > 0 && !GBBluetoothBridge.Current().Hit(token))
+                else
                 {
-                    Console.WriteLine("[host] the board is not connected yet: " + token + " was not sent");
+                    HostScreen.Do(token);
                 }
             }
             return running && !EngineLoop.QuitRequested;
@@ -62,17 +61,9 @@ public static class Program
         EngineLoop.Reset(data, "Preload", OpenFirstScene);
         GM.NM.OnlineVideoNet.VIDEO_IP = "127.0.0.1";
         UPnP.SSDPBridgeLocator.SearchEndPoint = new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, 1900);
-        foreach (string name in Enum.GetNames(typeof(Conster.SceneName)))
-        {
-            EngineLoop.SetSceneBuilder(name, OpenScene);
-        }
-        EngineLoop.SetSceneBuilder("Loading", OpenScene);
-    }
-
-    // What every scene holds: the NGUI root the panels are opened under.
-    static void OpenScene()
-    {
-        new GameObject("UI Root", typeof(UIRoot));
+        Prefabs.Install();
+        Scenes.Install();
+        HostScreen.Install();
     }
 
     // What the first scene holds.

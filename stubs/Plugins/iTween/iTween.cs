@@ -41,6 +41,9 @@ public class iTween : MonoBehaviour
     private Vector3 mAmount;
     private float mFrom;
     private float mTo;
+    // ValueTo between colours or vectors: the end points as four numbers, handed on in the type given.
+    private Vector4 mFromV, mToV;
+    private Type mValueType;
     private float mTime;
     private float mDelay;
     private float mElapsed;
@@ -181,6 +184,13 @@ public class iTween : MonoBehaviour
         switch (mKind)
         {
             case Kind.Value:
+                if (mArgs["from"] is Color || mArgs["from"] is Vector3 || mArgs["from"] is Vector2)
+                {
+                    mValueType = mArgs["from"].GetType();
+                    mFromV = AsVector(mArgs["from"]);
+                    mToV = AsVector(mArgs["to"]);
+                    break;
+                }
                 mFrom = Number("from", 0f);
                 mTo = Number("to", 0f);
                 break;
@@ -267,6 +277,13 @@ public class iTween : MonoBehaviour
         switch (mKind)
         {
             case Kind.Value:
+                if (mValueType != null)
+                {
+                    Vector4 v = mFromV + (mToV - mFromV) * eased;
+                    Send("onupdate", mValueType == typeof(Color) ? new Color(v.x, v.y, v.z, v.w)
+                        : mValueType == typeof(Vector3) ? new Vector3(v.x, v.y, v.z) : (object)new Vector2(v.x, v.y));
+                    return;
+                }
                 Send("onupdate", mFrom + (mTo - mFrom) * eased);
                 return;
             case Kind.ShakePosition:
@@ -390,6 +407,15 @@ public class iTween : MonoBehaviour
             return (Vector3)mArgs["amount"];
         }
         return new Vector3(Number("x", 0f), Number("y", 0f), Number("z", 0f));
+    }
+
+    private static Vector4 AsVector(object value)
+    {
+        if (value is Color c)
+        {
+            return new Vector4(c.r, c.g, c.b, c.a);
+        }
+        return value is Vector3 v3 ? new Vector4(v3.x, v3.y, v3.z, 0f) : value is Vector2 v2 ? new Vector4(v2.x, v2.y, 0f, 0f) : Vector4.zero;
     }
 
     private float Number(string key, float fallback)

@@ -58,15 +58,32 @@ namespace UnityEngine
                 t.position = position.Value;
                 t.rotation = rotation.Value;
             }
+            // Deepest objects first: their Start runs before their parents' (a manager on a scene's root reads
+            // what its children's Start set up).
+            List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
             foreach (object o in map.Values)
             {
                 if (o is MonoBehaviour mb)
                 {
-                    Engine.Register(mb);
+                    behaviours.Add(mb);
                 }
+            }
+            foreach (MonoBehaviour mb in System.Linq.Enumerable.OrderByDescending(behaviours, b => Depth(b.mGameObject.mTransform)))
+            {
+                Engine.Register(mb);
             }
             clone.RefreshTree();
             return original is GameObject ? clone : (Object)map[original];
+        }
+
+        static int Depth(Transform t)
+        {
+            int depth = 0;
+            for (; t.mParent != null; t = t.mParent)
+            {
+                depth++;
+            }
+            return depth;
         }
 
         static GameObject CloneTree(GameObject src, Dictionary<object, object> map)

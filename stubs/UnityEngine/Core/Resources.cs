@@ -18,6 +18,17 @@ namespace UnityEngine
         static Dictionary<string, Type> sBehaviourTypes;
         static string sRoot;
 
+        // Whoever plays Unity's part may say what a placeholder holds in a field where a blank would not do what
+        // the prefab does (an array's items, a prefab field's component, a reference to a child, nothing at all):
+        // it returns true and the value, or false to leave the field to the blanks.
+        public delegate bool FieldFill(Component owner, FieldInfo field, out object value);
+
+        public static FieldFill FieldContent { get; set; }
+
+        // Whoever plays Unity's part may also make a whole placeholder prefab for a path (an object with its
+        // children, as the prefab holds them): null leaves it to the blank placeholder.
+        public static Func<string, GameObject> PrefabContent { get; set; }
+
         // The folder Resources.Load reads: env UNITY_RESOURCES, else <folder with Assembly-CSharp.csproj>/Resources.
         public static string RootFolder
         {
@@ -222,7 +233,7 @@ namespace UnityEngine
             string name = path == null ? "" : path.Substring(path.LastIndexOf('/') + 1);
             if (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {
-                GameObject prefab = MakePrefab(name, typeof(Component).IsAssignableFrom(type) ? type : null);
+                GameObject prefab = PrefabContent?.Invoke(path) ?? MakePrefab(name, typeof(Component).IsAssignableFrom(type) ? type : null);
                 return type == typeof(Object) || type == typeof(GameObject) ? prefab : prefab.GetComponent(type);
             }
             if (typeof(TextAsset).IsAssignableFrom(type))
@@ -251,6 +262,18 @@ namespace UnityEngine
                 go.AddComponent(wanted);
             }
             FillBlanks(go, 0);
+            return go;
+        }
+
+        // A placeholder prefab object (an asset, in no scene) carrying the components, under the parent
+        // placeholder if one is given; EngineLoop.FillBlankFields fills its fields once its children are in place.
+        public static GameObject NewPlaceholder(string name, GameObject parent, params Type[] components)
+        {
+            GameObject go = new GameObject(name, true, components);
+            if (parent != null)
+            {
+                go.mTransform.SetParent(parent.mTransform, false);
+            }
             return go;
         }
 
@@ -319,11 +342,17 @@ namespace UnityEngine
                 }
                 foreach (FieldInfo f in Cloner.Fields(c.GetType()))
                 {
-                    if (f.GetValue(c) != null || Cloner.IsEngineType(f.DeclaringType))
+                    object current = f.GetValue(c);
+                    bool unset = current == null || (current is IList list && (list.Count == 0 || list.Contains(null)));
+                    if (!unset || Cloner.IsEngineType(f.DeclaringType))
                     {
                         continue;
                     }
-                    object value = BlankValue(go, f, depth);
+                    object value = null;
+                    if (FieldContent == null || !FieldContent(c, f, out value))
+                    {
+                        value = current == null ? BlankValue(go, f, depth) : null;
+                    }
                     if (value != null)
                     {
                         f.SetValue(c, value);
