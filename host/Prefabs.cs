@@ -69,15 +69,25 @@ public static partial class Prefabs
         DefineStart();
         DefineAccount();
         DefineGames();
+        DefineZeroOneCricket();
+        DefineLegacy();
+        DefinePractice();
+        DefinePaid();
         DefineDevices();
         DefineOnline();
+        DefineMedia();
     }
 
     static partial void DefineStart();
     static partial void DefineAccount();
     static partial void DefineGames();
+    static partial void DefineZeroOneCricket();
+    static partial void DefineLegacy();
+    static partial void DefinePractice();
+    static partial void DefinePaid();
     static partial void DefineDevices();
     static partial void DefineOnline();
+    static partial void DefineMedia();
 
     static void Add(string key, Fill fill)
     {

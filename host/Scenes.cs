@@ -20,8 +20,13 @@ public static partial class Scenes
             DefineStart();
             DefineAccount();
             DefineGames();
+            DefineZeroOneCricket();
+            DefineLegacy();
+            DefinePractice();
+            DefinePaid();
             DefineDevices();
             DefineOnline();
+            DefineMedia();
         }
         foreach (string name in Table.Keys)
         {
@@ -33,8 +38,13 @@ public static partial class Scenes
     static partial void DefineStart();
     static partial void DefineAccount();
     static partial void DefineGames();
+    static partial void DefineZeroOneCricket();
+    static partial void DefineLegacy();
+    static partial void DefinePractice();
+    static partial void DefinePaid();
     static partial void DefineDevices();
     static partial void DefineOnline();
+    static partial void DefineMedia();
 
     public static void Build(string scene)
     {

@@ -14,6 +14,19 @@ public static class Stage
     // A port on this machine where nothing listens: the app's network calls take their error path.
     public const string NoServer = "http://127.0.0.1:9";
 
+    // The game server stand-in of the running test, if it started one.
+    public static ServerStandIn.GameServer Server;
+
+    // A fresh program against a fresh game server stand-in, started in-process on a free port.
+    public static ServerStandIn.GameServer OpenWithServer()
+    {
+        Server?.Dispose();
+        Server = ServerStandIn.GameServer.Start("http://127.0.0.1:0");
+        Server.Log = null;
+        Open(Server.Url);
+        return Server;
+    }
+
     public static void Open(string server = NoServer)
     {
         // A fresh program: GM's lazily made managers (DBM, NM, GJ, ...) start anew, as in a new process.
@@ -23,6 +36,21 @@ public static class Stage
         }
         EngineLoop.LogToConsole = false;
         Program.Open(server, Path.Combine(Path.GetTempPath(), "darts-tests-" + Guid.NewGuid().ToString("N")));
+    }
+
+    // The page (or other component) of that type that is on screen, or null.
+    public static T OnScreen<T>() where T : Component
+    {
+        return UnityEngine.Object.FindObjectOfType<T>();
+    }
+
+    // Does what a typed line of the host asks (a tap, typing, a hit), then runs frames until cond holds.
+    public static bool Do(string line, Func<bool> cond = null, double seconds = 20)
+    {
+        bool done = HostScreen.Do(line) && (cond == null || RunUntil(cond, seconds));
+        // A frame passes before the next finger moves: what just appeared has started.
+        EngineLoop.Step();
+        return done;
     }
 
     // Runs frames until cond holds, for at most the given wall-clock seconds (network answers arrive on
