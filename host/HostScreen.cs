@@ -7,6 +7,7 @@
 //   look <Component>                      prints the texts of the labels under that object
 //   tap AndroidDialog.YES|NO              answers the open native dialog
 //   board off|on                          takes the board away or brings it back
+//   beacon <name> <uuid> <major> <minor>  a shop's iBeacon comes in range; "beacon exit" leaves its region
 // Any other line is a hit token for the board (e.g. "3.4@", "BTN@").
 using System;
 using System.Collections.Generic;
@@ -85,6 +86,8 @@ public class HostScreen : MonoBehaviour
                 case "board":
                     GBBluetoothBridge.Current().SetPowered(words.Length > 1 && words[1] == "on");
                     return true;
+                case "beacon":
+                    return IBeaconPlugin.Do(line.Trim().Substring(6).Trim());
             }
             if (!GBBluetoothBridge.Current().Hit(line.Trim()))
             {
@@ -109,8 +112,9 @@ public class HostScreen : MonoBehaviour
             return true;
         }
         List<Component> found = Find(parts[0]);
+        string[] many = argument == null ? new string[0] : argument.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         MethodInfo method = found.Count == 0 ? null : found[0].GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-            .Where(m => m.Name == parts[1] && m.GetParameters().Length <= 1)
+            .Where(m => m.Name == parts[1] && (m.GetParameters().Length <= 1 || m.GetParameters().Length == many.Length))
             .OrderBy(m => argument == null ? m.GetParameters().Length : 1 - m.GetParameters().Length).FirstOrDefault();
         if (method == null)
         {
@@ -119,13 +123,19 @@ public class HostScreen : MonoBehaviour
         }
         object[] args = new object[0];
         Component on = found[0];
-        if (method.GetParameters().Length == 1)
+        ParameterInfo[] ps = method.GetParameters();
+        if (ps.Length == 1)
         {
-            args = new[] { Convert(argument, method.GetParameters()[0].ParameterType) };
+            args = new[] { Convert(argument, ps[0].ParameterType, on) };
+        }
+        else if (ps.Length > 1)
+        {
+            args = ps.Select((p, i) => Convert(many[i], p.ParameterType, on)).ToArray();
         }
         else if (argument != null)
         {
-            on = found.FirstOrDefault(c => c.gameObject.name == argument);
+            // By name, else by the text it shows (rows the code makes at run time share their prefab's name).
+            on = found.FirstOrDefault(c => c.gameObject.name == argument) ?? found.FirstOrDefault(c => Texts(c.gameObject).Split(" | ").Contains(argument));
             if (on == null)
             {
                 Print("[host] no " + parts[0] + " named " + argument + " on screen");
@@ -182,11 +192,17 @@ public class HostScreen : MonoBehaviour
             .SelectMany(a => a.GetTypes()).FirstOrDefault(t => t.Name == name && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract);
     }
 
-    static object Convert(string argument, System.Type type)
+    static object Convert(string argument, System.Type type, Component on)
     {
         if (typeof(Component).IsAssignableFrom(type))
         {
             return Find(type.Name).FirstOrDefault(c => c.gameObject.name == argument);
+        }
+        // An object the handler is given (a page to go to, a button): the one of that name in the tapped
+        // object's scene, shown or hidden.
+        if (type == typeof(GameObject) || type == typeof(object))
+        {
+            return on.transform.root.GetComponentsInChildren<Transform>(true).FirstOrDefault(t => t.name == argument)?.gameObject;
         }
         if (type.IsEnum)
         {

@@ -22,6 +22,9 @@ namespace BoardStandIn
         private bool mNotifying;
         private bool mPresent = true;
 
+        // Where the board tells what it was sent (the host's console; a test may silence it).
+        public static System.Action<string> Print = System.Console.WriteLine;
+
         // The board's identification, sent once notifications are open; "GB2…" for an older board.
         public string FirmwareVersion = "GB3240";
 
@@ -33,9 +36,11 @@ namespace BoardStandIn
         public int SearchMode { get; private set; }
 
         // Registers the bridge under its Java class name, so AndroidJavaClass reaches it.
+        // The board's firmware-update mode answers through its own Java class (GBDFUBridge).
         public static void Install()
         {
             AndroidJavaStandIns.Register(JAVA_CLASS, typeof(GBBluetoothBridge));
+            AndroidJavaStandIns.Register(GBDFUBridge.JAVA_CLASS, typeof(GBDFUBridge));
         }
 
         // The bridge object, as the Java class's static Current() gives it.
@@ -52,6 +57,12 @@ namespace BoardStandIn
         public static void Reset()
         {
             sCurrent = null;
+        }
+
+        // Switched on and in range.
+        public bool IsPresent
+        {
+            get { lock (mLock) { return mPresent; } }
         }
 
         public bool IsConnected
@@ -181,6 +192,7 @@ namespace BoardStandIn
                 if (mConnected && data != null)
                 {
                     mWritten.Add((byte[])data.Clone());
+                    Print?.Invoke("[board] LED " + System.BitConverter.ToString(data).Replace("-", ""));
                 }
             }
         }
