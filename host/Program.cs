@@ -61,6 +61,7 @@ public static class Program
         EngineLoop.Reset(data, "Preload", OpenFirstScene);
         GM.NM.OnlineVideoNet.VIDEO_IP = "127.0.0.1";
         UPnP.SSDPBridgeLocator.SearchEndPoint = new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, 1900);
+        Panel_Gb3Check.TUTORIAL_URL = server + "/assets/video/DFU_Tutorial.txt";
         Prefabs.Install();
         Scenes.Install();
         HostScreen.Install();

@@ -13,6 +13,9 @@ using DRAVOVIA.Main.UI;
 /// the matching video link.
 /// </summary>
 public class Panel_Gb3Check : AirPanel {
+    // Where the tutorial's video list is kept (a setting the host points at the file host on this machine).
+    public static string TUTORIAL_URL = "https://files.example/assets/video/DFU_Tutorial.txt";
+
     public AirPanel[] _Pages;
 
     public GameObject _NextBtn;
@@ -72,7 +75,7 @@ public class Panel_Gb3Check : AirPanel {
     {
 
         Log.i("try to download tutorial url");
-        WWW tw = new WWW("https://files.example/assets/video/DFU_Tutorial.txt");
+        WWW tw = new WWW(TUTORIAL_URL);
 
         yield return tw;
 

@@ -1,6 +1,7 @@
 // Stand-in for the servers the app talks to, all on 127.0.0.1: the game's HTTP API (NetManager.API_URL, the
 // /board/inter/ paths) and its file host (NetManager.API_FILE_URL). It answers from what it was sent and what it
-// stored in memory, with the plain data a server would hold in Data/server-data.json. Lines typed on its console
+// stored in memory, with the plain data a server would hold in Data/server-data.json; beside it a Hue bridge
+// (HueBridgeStandIn, SSDP on 127.0.0.1:1900). Lines typed on its console
 // are commands for the stand-ins (e.g. "give coins <email> <n>", as an operator of the server would).
 using System;
 
@@ -12,8 +13,11 @@ namespace ServerStandIn
         {
             string url = Environment.GetEnvironmentVariable("DARTS_SERVER") ?? "http://127.0.0.1:8480";
             using (GameServer server = GameServer.Start(url))
+            using (HueBridgeStandIn hue = HueBridgeStandIn.Start(1900))
             {
+                server.Hue = hue;
                 Console.WriteLine("[server] game server on " + server.Url + " (type 'quit' to stop)");
+                Console.WriteLine("[hue] Hue bridge on " + hue.Address + ", SSDP on " + hue.SsdpEndPoint + " ('hue link' presses its link button)");
                 string line;
                 while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
                 {
