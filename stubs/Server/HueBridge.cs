@@ -30,6 +30,7 @@ namespace ServerStandIn
         readonly JsonObject mGroups;
         readonly System.Collections.Generic.HashSet<string> mUsers = new System.Collections.Generic.HashSet<string>();
         DateTime mLinkUntil = DateTime.MinValue;
+        bool mRefused;
 
         // The bridge's address as the app keeps it ("127.0.0.1:<port>"), and where it hears SSDP searches.
         public string Address { get; private set; }
@@ -143,11 +144,16 @@ namespace ServerStandIn
                 }
                 if (DateTime.UtcNow > mLinkUntil)
                 {
-                    Log?.Invoke("[hue] " + body["devicetype"] + " asked to register: link button not pressed");
+                    if (!mRefused)
+                    {
+                        Log?.Invoke("[hue] " + body["devicetype"] + " asked to register: link button not pressed");
+                    }
+                    mRefused = true;
                     return Error(101, "", "link button not pressed");
                 }
                 string user = Guid.NewGuid().ToString("N");
                 mUsers.Add(user);
+                mRefused = false;
                 Log?.Invoke("[hue] registered " + body["devicetype"]);
                 return Json(new JsonArray(new JsonObject { ["success"] = new JsonObject { ["username"] = user } }));
             }

@@ -43,11 +43,15 @@ namespace UnityEngine
         // first scene: buildScene (may be null) creates its objects, then sceneLoaded is raised.
         public static void Reset(string persistentDataPath = null, string firstScene = "Preload", Action buildScene = null)
         {
-            foreach (GameObject go in Engine.SceneObjects())
+            // Objects made while the others are torn down (an OnDestroy reaching a singleton's Me) go too.
+            for (int pass = 0; pass < 3; pass++)
             {
-                if (go.mTransform.mParent == null)
+                foreach (GameObject go in Engine.SceneObjects())
                 {
-                    Engine.DestroyNow(go);
+                    if (go.mTransform.mParent == null)
+                    {
+                        Engine.DestroyNow(go);
+                    }
                 }
             }
             Engine.Clear();
