@@ -6,7 +6,7 @@
 //   type <Component>.<field> <text>       puts the text into that UIInput
 //   look <Component>                      prints the texts of the labels under that object
 //   tap AndroidDialog.YES|NO              answers the open native dialog
-//   board off|on                          takes the board away or brings it back
+//   board off|on|busy                     takes the board away, brings it back, or makes it refuse a link
 //   beacon <name> <uuid> <major> <minor>  a shop's iBeacon comes in range; "beacon exit" leaves its region
 // Any other line is a hit token for the board (e.g. "3.4@", "BTN@").
 using System;
@@ -84,7 +84,7 @@ public class HostScreen : MonoBehaviour
                 case "look":
                     return Look(words[1]);
                 case "board":
-                    GBBluetoothBridge.Current().SetPowered(words.Length > 1 && words[1] == "on");
+                    GBBluetoothBridge.Current().SetState(words.Length > 1 ? words[1] : "off");
                     return true;
                 case "beacon":
                     return IBeaconPlugin.Do(line.Trim().Substring(6).Trim());

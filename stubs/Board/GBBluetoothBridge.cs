@@ -21,6 +21,7 @@ namespace BoardStandIn
         private bool mConnected;
         private bool mNotifying;
         private bool mPresent = true;
+        private bool mBusy;
 
         // Where the board tells what it was sent (the host's console; a test may silence it).
         public static System.Action<string> Print = System.Console.WriteLine;
@@ -135,7 +136,7 @@ namespace BoardStandIn
         {
             lock (mLock)
             {
-                mConnected = mStarted && mPresent;
+                mConnected = mStarted && mPresent && !mBusy;
                 Send("OnConnectionState", mConnected ? "1" : "0");
             }
         }
@@ -231,6 +232,17 @@ namespace BoardStandIn
                     Send("OnConnectionState", "0");
                 }
             }
+        }
+
+        // A typed state: "on", "off", or "busy" (switched on and found, but it refuses a link, as a board
+        // linked to another phone would).
+        public void SetState(string state)
+        {
+            lock (mLock)
+            {
+                mBusy = state == "busy";
+            }
+            SetPowered(state != "off");
         }
 
         private static void Send(string method, string message)
