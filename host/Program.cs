@@ -57,6 +57,7 @@ public static class Program
     {
         NetManager.API_URL = server + "/board/inter/";
         NetManager.API_FILE_URL = server;
+        NetManager.FILE_HOST = NetManager.FILES_HOST = NetManager.IMAGE_HOST = NetManager.VOICE_HOST = NetManager.HELP_HOST = NetManager.MEDIA_HOST = server;
         GBBluetoothBridge.Install();
         EngineLoop.Reset(data, "Preload", OpenFirstScene);
         GM.NM.OnlineVideoNet.VIDEO_IP = "127.0.0.1";

@@ -64,7 +64,7 @@ public class ImageManager : MonoBehaviour
 
     private IEnumerator DownloadImage(string url, Action<Sprite> callback, int width)
     {
-        string filePath = "http://file.dartboard.example" + url;
+        string filePath = TeldaDor.NetManager.IMAGE_HOST + url;
         WWW www = new WWW(filePath);
         yield return www;
         Texture2D tex2d = www.texture;

@@ -100,9 +100,9 @@ public class Panel_Add_Player_Login : AirPanel
         {
             mPortrait = new byte[0];
         }
-        GM.NM.PlayerNet.PlayerRegister(iId, iUserName, mPortrait);
         // The callback removes itself, and the panel closes only when a non-null response arrives.
         GM.NM.PlayerNet.Reg_PlayerRegister(PlayerRegister_CallBack, true);
+        GM.NM.PlayerNet.PlayerRegister(iId, iUserName, mPortrait);
     }
 
     private void PlayerRegister_CallBack(JsonData data)

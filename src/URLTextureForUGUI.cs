@@ -62,7 +62,7 @@ public class URLTextureForUGUI : MonoBehaviour
 
         mLoadUr = url;
         // A relative url is appended straight to the fixed host, so it needs its own leading '/'.
-        Uri urlForBestHttp = fullUrl ? new Uri(url) : new Uri("http://file.example" + url);
+        Uri urlForBestHttp = fullUrl ? new Uri(url) : new Uri(TeldaDor.NetManager.FILE_HOST + url);
 
         if (url.Contains("/"))
         {

@@ -26,6 +26,13 @@ namespace TeldaDor
         // Settings: the host and the tests point these at a server on this machine.
         public static string API_URL = "https://api.scoreboard.example/board/inter/";
         public static string API_FILE_URL = "https://file.scoreboard.example";
+        // The other hosts the code names: pictures, the bundles' md5 names, voice, help files, previews.
+        public static string FILE_HOST = "http://file.example";
+        public static string FILES_HOST = "http://files.example";
+        public static string IMAGE_HOST = "http://file.dartboard.example";
+        public static string VOICE_HOST = "http://voice-files.example";
+        public static string HELP_HOST = "http://files.vendor.example";
+        public static string MEDIA_HOST = "http://media.example";
         private const string API_KEY = "YOUR_API_KEY";
         /// <summary>
         /// Expiry values of 600 seconds or more serve stale cache without forcing a refresh;

@@ -81,7 +81,7 @@ namespace DRAVOVIA.NET
                     }
                     
                 }, false);
-                GM.NM.UserNet.GetFileMD5("http://file.example" + url);
+                GM.NM.UserNet.GetFileMD5(NetManager.FILE_HOST + url);
 
             }
             else

@@ -1161,7 +1161,7 @@ namespace DRAVOVIA.NET
         public void DownloadVoice(string url, int count, NetManager.Del_RequestBack back)
         {
             // Each download writes to a new file index, starting at 100 and counting up.
-            Uri originUri = new Uri("http://voice-files.example" + url);
+            Uri originUri = new Uri(NetManager.VOICE_HOST + url);
             string filePath = GM.DBM.GetAndMakeGoodFile(10, 0, mVoiceIndex);
             mVoiceIndex++;
 

@@ -80,10 +80,10 @@ namespace TeldaDor.NGUI
 
             LoadUr = url;
 
-            Uri uri = new Uri("http://files.example");
+            Uri uri = new Uri(NetManager.FILES_HOST);
             try
             {
-                uri = fullUrl ? new Uri(url) : new Uri("http://files.example" + url);
+                uri = fullUrl ? new Uri(url) : new Uri(NetManager.FILES_HOST + url);
             }
             catch (Exception e)
             {

@@ -727,7 +727,7 @@ namespace DRAVOVIA.Main.UI
                     // The coin value is cast straight to int, so the reply must hold a number
                     // there.
                     mCurrentAbGameEntity.Cost = (int)data["coin"];
-                    mCurrentAbGameEntity.PreviewUrl = "http://file.example" + data["videoUrl"].ToString();
+                    mCurrentAbGameEntity.PreviewUrl = NetManager.FILE_HOST + data["videoUrl"].ToString();
                     PlayerPrefsX.SetBool("Assetbundle_" + mCurrentAbGameEntity.GameId, false);
                     GM.PM.OpenPage<Panel_GameDetail>(mCurrentAbGameEntity);
                 }

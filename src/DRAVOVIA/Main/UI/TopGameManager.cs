@@ -73,7 +73,7 @@ namespace DRAVOVIA.Main.UI {
                 if (data["status"].ToString().Equals("1")) {
                     mCurrentAbGameEntity.Cost = (int)data["coin"];
                     // The server sends a relative videoUrl, which is appended to the media host.
-                    mCurrentAbGameEntity.PreviewUrl = "http://media.example" + data["videoUrl"].ToString();
+                    mCurrentAbGameEntity.PreviewUrl = NetManager.MEDIA_HOST + data["videoUrl"].ToString();
                     PlayerPrefsX.SetBool("Assetbundle_" + mCurrentAbGameEntity.GameId.ToString(), false);
                     GM.PM.OpenPage<Panel_TopGameDetail>(mCurrentAbGameEntity);
                 } else if (data["status"].ToString().Equals("2")) {

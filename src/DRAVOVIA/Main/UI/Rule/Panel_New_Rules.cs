@@ -71,7 +71,7 @@ namespace DRAVOVIA.Main.UI.Rule
 
 				                             }, false );
 				                             
-				                             GM.NM.UserNet.GetFileMD5("http://files.vendor.example/assets/help/"+name+".txt");
+				                             GM.NM.UserNet.GetFileMD5(NetManager.HELP_HOST + "/assets/help/"+name+".txt");
 			}
 			else
 			{
