@@ -214,14 +214,16 @@ public class DeviceTests
     [Fact]
     public void ABeaconListsTheShopsMachinesAndTheAccountLogsInAndOutOfOne()
     {
-        GameServer server = Home(true);
-        Player player;
-        lock (server.Store)
+        GBBluetoothBridge.Reset();
+        GameServer server = Stage.OpenWithServer();
+        Assert.True(Stage.RunUntil(() => Stage.OnScreen<Panel_First_Login>() != null));
+        Stage.RunUntil(() => false, 0.5);
+        Stage.Do("tap Panel_First_Login.OnRegisterClick", () => Stage.OnScreen<Panel_User_Register>() != null);
+        foreach (string field in new[] { "_Ipt_Email ann@b.c", "_Ipt_DranetecID annann1", "_Ipt_Pwd secret1", "_Ipt_Pwd_Confirm secret1" })
         {
-            player = server.Store.NewPlayer(server.Store.NewAccount("shop@test", "pw"), "Ann");
+            Stage.Do("type Panel_User_Register." + field);
         }
-        GM.DBM.Logined = true;
-        GM.DBM.CurrentPlayer.dranetecId = player.DranetecId;
+        Assert.True(Stage.Do("tap Panel_User_Register.CompleteUserRegister", () => Stage.OnScreen<Panel_Home>() != null));
         IBeaconPlugin.Enter("DartsBar1", "E2C56DB5-DFFB-48D2-B060-D0F5A7A1B2C3", 1, 7);
         Assert.True(Stage.RunUntil(() => BeaconCore.instance.IsBeaconFound));
 
@@ -232,7 +234,7 @@ public class DeviceTests
             Assert.True(Stage.Do("tap Panel_Beacon_ProkitLogin.OnLoginClick", () => Stage.OnScreen<Panel_Home>() != null));
             lock (server.Store)
             {
-                Assert.Equal(visit == 0, server.Store.MachineLogins.TryGetValue(12, out string on) && on == player.DranetecId);
+                Assert.Equal(visit == 0, server.Store.MachineLogins.TryGetValue(12, out string on) && on == "annann1");
             }
         }
     }
