@@ -199,10 +199,11 @@ public class HostScreen : MonoBehaviour
             return Find(type.Name).FirstOrDefault(c => c.gameObject.name == argument);
         }
         // An object the handler is given (a page to go to, a button): the one of that name in the tapped
-        // object's scene, shown or hidden.
+        // object's scene, shown or hidden (else, for any object, the text).
         if (type == typeof(GameObject) || type == typeof(object))
         {
-            return on.transform.root.GetComponentsInChildren<Transform>(true).FirstOrDefault(t => t.name == argument)?.gameObject;
+            GameObject named = on.transform.root.GetComponentsInChildren<Transform>(true).FirstOrDefault(t => t.name == argument)?.gameObject;
+            return named != null || type == typeof(GameObject) ? named : argument;
         }
         if (type.IsEnum)
         {

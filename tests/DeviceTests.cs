@@ -20,6 +20,7 @@ public class DeviceTests
     static GameServer Home(bool withServer = false)
     {
         GBBluetoothBridge.Reset();
+        GBDFUBridge.Reset();
         GBBluetoothBridge.Print = null;
         GameServer server = withServer ? Stage.OpenWithServer() : null;
         if (!withServer)
