@@ -52,7 +52,15 @@ namespace ServerStandIn
                 };
             }
             mGroups = hue["groups"].DeepClone().AsObject();
-            mSsdp = new UdpClient(new IPEndPoint(IPAddress.Loopback, ssdpPort));
+            try
+            {
+                mSsdp = new UdpClient(new IPEndPoint(IPAddress.Loopback, ssdpPort));
+            }
+            catch (SocketException)
+            {
+                // The port is taken (another bridge on this machine): a free one, which SsdpEndPoint tells.
+                mSsdp = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
+            }
             SsdpEndPoint = (IPEndPoint)mSsdp.Client.LocalEndPoint;
             WebApplicationBuilder builder = WebApplication.CreateSlimBuilder();
             builder.Logging.ClearProviders();
@@ -65,7 +73,7 @@ namespace ServerStandIn
             mApp.MapPut("/api/{user}/lights/{id}/state", (Func<HttpContext, string, string, Task<IResult>>)SetState);
         }
 
-        // Starts the bridge: HTTP on a free port, SSDP on the given UDP port of 127.0.0.1 (0: any free one).
+        // Starts the bridge: HTTP on a free port, SSDP on the given UDP port of 127.0.0.1 (0, or taken: any free one).
         public static HueBridgeStandIn Start(int ssdpPort)
         {
             HueBridgeStandIn bridge = new HueBridgeStandIn(ssdpPort);
