@@ -43,11 +43,15 @@ namespace UnityEngine
         // first scene: buildScene (may be null) creates its objects, then sceneLoaded is raised.
         public static void Reset(string persistentDataPath = null, string firstScene = "Preload", Action buildScene = null)
         {
-            foreach (GameObject go in Engine.SceneObjects())
+            // Objects made while the others go (an OnDestroy that reaches a manager through its static) go too.
+            for (int pass = 0; pass < 5 && Engine.SceneObjects().Count > 0; pass++)
             {
-                if (go.mTransform.mParent == null)
+                foreach (GameObject go in Engine.SceneObjects())
                 {
-                    Engine.DestroyNow(go);
+                    if (go.mTransform.mParent == null)
+                    {
+                        Engine.DestroyNow(go);
+                    }
                 }
             }
             Engine.Clear();
