@@ -1,5 +1,6 @@
-// Stand-in for Android Native's AndroidCamera: a desktop has no gallery or camera, so every pick answers, in a
-// frame, with a failed AndroidImagePickResult.
+// Stand-in for Android Native's AndroidCamera: the gallery hands over the album's picture (PhoneMedia.Album) and the
+// camera a photo of what the back camera sees (PhoneMedia.BackCamera), in a frame; with none the pick fails, as when
+// the user cancels it.
 using System;
 using SA.Common.Models;
 using SA.Common.Pattern;
@@ -21,18 +22,19 @@ public class AndroidCamera : Singleton<AndroidCamera>
 
     public void GetImageFromGallery()
     {
-        AnswerNoImage("gallery");
+        Answer(PhoneMedia.Album, "gallery");
     }
 
     public void GetImageFromCamera()
     {
-        AnswerNoImage("camera");
+        Answer(PhoneMedia.BackCamera, "camera");
     }
 
-    private void AnswerNoImage(string source)
+    private void Answer(string file, string source)
     {
-        Debug.Log("AndroidCamera: no " + source + " on this desktop");
-        AndroidImagePickResult result = new AndroidImagePickResult(null, new Error(1, "No " + source + " on this desktop"));
+        Texture2D image = PhoneMedia.Picture(file);
+        Debug.Log("AndroidCamera: " + source + (image == null ? " cancelled" : " picked " + file));
+        AndroidImagePickResult result = new AndroidImagePickResult(image, image == null ? new Error(1, "Cancelled") : null);
         PluginLoop.Post(() =>
         {
             if (OnImagePicked != null)

@@ -1,5 +1,6 @@
-// Stand-in for iOS Native's IOSCamera: a desktop has no photo picker, so every pick answers, in a frame, with a
-// failed IOSImagePickResult.
+// Stand-in for iOS Native's IOSCamera: the photo library and album hand over the album's picture (PhoneMedia.Album),
+// the camera a photo of what the back camera sees (PhoneMedia.BackCamera), in a frame; with none the pick fails, as
+// when the user cancels it.
 using System;
 using SA.Common.Models;
 using SA.Common.Pattern;
@@ -28,8 +29,10 @@ public class IOSCamera : Singleton<IOSCamera>
 
     public void PickImage(ISN_ImageSource source)
     {
-        Debug.Log("IOSCamera: no image source " + source + " on this desktop");
-        IOSImagePickResult result = new IOSImagePickResult(null, new Error(1, "No image picker on this desktop"));
+        string file = source == ISN_ImageSource.Camera ? PhoneMedia.BackCamera : PhoneMedia.Album;
+        Texture2D image = PhoneMedia.Picture(file);
+        Debug.Log("IOSCamera: " + source + (image == null ? " cancelled" : " picked " + file));
+        IOSImagePickResult result = new IOSImagePickResult(image, image == null ? new Error(1, "Cancelled") : null);
         PluginLoop.Post(() =>
         {
             if (OnImagePicked != null)

@@ -1,5 +1,5 @@
-// Stand-in for iOS Native's IOSMessage (a one-button alert) and IOSSocialManager (the share sheet): with no UI
-// they write to the console; the last message is kept for whoever plays the user.
+// Stand-in for iOS Native's IOSMessage (a one-button alert) and IOSSocialManager (the share sheet): an alert is
+// written to the console and kept for whoever plays the user; a share goes to SharedPost.Last (the host prints it).
 using System;
 using SA.Common.Models;
 using SA.Common.Pattern;
@@ -31,6 +31,6 @@ public class IOSSocialManager : Singleton<IOSSocialManager>
 
     public void ShareMedia(string text, Texture2D image)
     {
-        Debug.Log("IOSSocialManager: no share sheet on this desktop, not shared: " + text);
+        SharedPost.Post(new SharedPost { Via = "share sheet", Message = text, Picture = image });
     }
 }

@@ -1,7 +1,12 @@
-// Stand-in for Easy Movie Texture's MediaPlayerCtrl: keeps the file name, state, seek position and speed, and
-// decodes no video. Load makes it READY on the next frame (OnReady, then plays if m_bAutoPlay; an empty name gives
-// ERROR and OnVideoError instead); a clip that is PLAYING reaches its end on the following frame (seek bar 1,
-// state END, OnEnd).
+// Stand-in for Easy Movie Texture's MediaPlayerCtrl: decodes no video, but finds the file it was given as the player
+// would (a URL is fetched; another name is a file under MovieFolder, the app's StreamingAssets unless the host names
+// another folder) and reads the movie's length from its MP4 header. Once read it is READY (OnReady; then it plays if
+// m_bAutoPlay); a PLAYING movie advances with the engine's clock at its speed and reaches END after its length
+// (OnEnd). A file it cannot find gives ERROR with MEDIA_ERROR_IO, one with no MP4 length MEDIA_ERROR_MALFORMED.
+using System;
+using System.IO;
+using System.Net.Http;
+using System.Threading.Tasks;
 using UnityEngine;
 
 public class MediaPlayerCtrl : MonoBehaviour
@@ -32,15 +37,18 @@ public class MediaPlayerCtrl : MonoBehaviour
     public VideoEnd OnEnd;
     public VideoError OnVideoError;
 
+    // Where a movie named without a folder is found.
+    public static string MovieFolder;
+
     protected MEDIAPLAYER_STATE m_CurrentState = MEDIAPLAYER_STATE.NOT_READY;
-    private bool mLoading;
-    private bool mPlayedFrame;
-    private float mSeek;
+    private Task<double> mLoading;
+    private double mLength;
+    private double mPosition;
     private float mSpeed = 1f;
 
     protected virtual void Start()
     {
-        if (!string.IsNullOrEmpty(m_strFileName) && !mLoading && m_CurrentState == MEDIAPLAYER_STATE.NOT_READY)
+        if (!string.IsNullOrEmpty(m_strFileName) && mLoading == null && m_CurrentState == MEDIAPLAYER_STATE.NOT_READY)
         {
             Load(m_strFileName);
         }
@@ -48,19 +56,27 @@ public class MediaPlayerCtrl : MonoBehaviour
 
     protected virtual void Update()
     {
-        if (mLoading)
+        if (mLoading != null)
         {
-            mLoading = false;
-            if (string.IsNullOrEmpty(m_strFileName))
+            if (!mLoading.IsCompleted)
             {
+                return;
+            }
+            double length = mLoading.IsFaulted ? -1 : mLoading.Result;
+            mLoading = null;
+            if (length <= 0)
+            {
+                Debug.Log("MediaPlayerCtrl: " + (length < 0 ? "no movie at " : "no MP4 length in ") + m_strFileName);
                 m_CurrentState = MEDIAPLAYER_STATE.ERROR;
                 if (OnVideoError != null)
                 {
-                    OnVideoError(MEDIAPLAYER_ERROR.MEDIA_ERROR_IO, MEDIAPLAYER_ERROR.MEDIA_ERROR_UNKNOWN);
+                    OnVideoError(length < 0 ? MEDIAPLAYER_ERROR.MEDIA_ERROR_IO : MEDIAPLAYER_ERROR.MEDIA_ERROR_MALFORMED, MEDIAPLAYER_ERROR.MEDIA_ERROR_UNKNOWN);
                 }
                 return;
             }
+            mLength = length;
             m_CurrentState = MEDIAPLAYER_STATE.READY;
+            Debug.Log("MediaPlayerCtrl: ready, " + m_strFileName + " (" + length.ToString("0.0") + " s)");
             if (OnReady != null)
             {
                 OnReady();
@@ -75,13 +91,14 @@ public class MediaPlayerCtrl : MonoBehaviour
         {
             return;
         }
-        if (!mPlayedFrame)
+        mPosition += Time.deltaTime * mSpeed;
+        if (mPosition < mLength)
         {
-            mPlayedFrame = true;
             return;
         }
-        mSeek = 1f;
+        mPosition = mLength;
         m_CurrentState = MEDIAPLAYER_STATE.END;
+        Debug.Log("MediaPlayerCtrl: end of " + m_strFileName);
         if (OnEnd != null)
         {
             OnEnd();
@@ -91,10 +108,90 @@ public class MediaPlayerCtrl : MonoBehaviour
     public void Load(string strFileName)
     {
         m_strFileName = strFileName;
-        mSeek = 0f;
-        mPlayedFrame = false;
+        mPosition = 0;
         m_CurrentState = MEDIAPLAYER_STATE.NOT_READY;
-        mLoading = true;
+        string folder = MovieFolder ?? Application.streamingAssetsPath;
+        mLoading = Task.Run(() => Length(strFileName, folder));
+    }
+
+    // The movie's length in seconds (0: no MP4 length in it), or -1 when there is no such movie.
+    private static double Length(string name, string folder)
+    {
+        if (string.IsNullOrEmpty(name))
+        {
+            return -1;
+        }
+        byte[] bytes;
+        if (name.StartsWith("http://") || name.StartsWith("https://"))
+        {
+            using (HttpClient http = new HttpClient())
+            {
+                HttpResponseMessage response = http.GetAsync(name).GetAwaiter().GetResult();
+                if (!response.IsSuccessStatusCode)
+                {
+                    return -1;
+                }
+                bytes = response.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
+            }
+        }
+        else
+        {
+            string path = name.StartsWith("file://") ? new Uri(name).LocalPath : Path.Combine(folder, name);
+            if (!File.Exists(path))
+            {
+                return -1;
+            }
+            bytes = File.ReadAllBytes(path);
+        }
+        return Mp4Length(bytes, 0, bytes.Length);
+    }
+
+    // Walks the MP4 boxes for the movie header (moov/mvhd): duration / timescale.
+    private static double Mp4Length(byte[] b, long at, long end)
+    {
+        while (at + 8 <= end)
+        {
+            long size = Big(b, at, 4);
+            string type = System.Text.Encoding.ASCII.GetString(b, (int)at + 4, 4);
+            long header = 8;
+            if (size == 1 && at + 16 <= end)
+            {
+                size = Big(b, at + 8, 8);
+                header = 16;
+            }
+            else if (size == 0)
+            {
+                size = end - at;
+            }
+            if (size < header || at + size > end)
+            {
+                return 0;
+            }
+            if (type == "moov")
+            {
+                return Mp4Length(b, at + header, at + size);
+            }
+            if (type == "mvhd" && size >= header + 32)
+            {
+                long p = at + header;
+                bool wide = b[p] == 1;
+                long scale = Big(b, p + (wide ? 20 : 12), 4);
+                long duration = Big(b, p + (wide ? 24 : 16), wide ? 8 : 4);
+                return scale > 0 ? (double)duration / scale : 0;
+            }
+            at += size;
+        }
+        return 0;
+    }
+
+    private static long Big(byte[] b, long at, int n)
+    {
+        long v = 0;
+        for (int i = 0; i < n; i++)
+        {
+            v = (v << 8) | b[at + i];
+        }
+        return v;
     }
 
     public void Play()
@@ -105,9 +202,8 @@ public class MediaPlayerCtrl : MonoBehaviour
         }
         if (m_CurrentState == MEDIAPLAYER_STATE.END || m_CurrentState == MEDIAPLAYER_STATE.STOPPED)
         {
-            mSeek = 0f;
+            mPosition = 0;
         }
-        mPlayedFrame = false;
         m_CurrentState = MEDIAPLAYER_STATE.PLAYING;
     }
 
@@ -129,8 +225,9 @@ public class MediaPlayerCtrl : MonoBehaviour
 
     public void UnLoad()
     {
-        mLoading = false;
-        mSeek = 0f;
+        mLoading = null;
+        mPosition = 0;
+        mLength = 0;
         m_CurrentState = MEDIAPLAYER_STATE.NOT_READY;
     }
 
@@ -141,12 +238,12 @@ public class MediaPlayerCtrl : MonoBehaviour
 
     public void SetSeekBarValue(float value)
     {
-        mSeek = Mathf.Clamp01(value);
+        mPosition = Mathf.Clamp01(value) * mLength;
     }
 
     public float GetSeekBarValue()
     {
-        return mSeek;
+        return mLength > 0 ? (float)(mPosition / mLength) : 0f;
     }
 
     public void SetSpeed(float speed)

@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.Input (keys fed by EngineLoop.KeyDown/KeyUp/TapKey, no touches, mouse position as set,
-// no buttons), KeyCode, Touch, and LayerMask.
+// Stand-in for UnityEngine.Input (keys fed by EngineLoop.KeyDown/KeyUp/TapKey, the mouse buttons among them, no
+// touches, mouse position as set), KeyCode, Touch, and LayerMask.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -64,9 +64,10 @@ namespace UnityEngine
         public static bool GetKey(string name) { return GetKey(Parse(name)); }
         public static bool GetKeyDown(string name) { return GetKeyDown(Parse(name)); }
         public static bool GetKeyUp(string name) { return GetKeyUp(Parse(name)); }
-        public static bool GetMouseButton(int button) { return false; }
-        public static bool GetMouseButtonDown(int button) { return false; }
-        public static bool GetMouseButtonUp(int button) { return false; }
+        // The mouse buttons (a finger on the screen is button 0) are the keys Mouse0..Mouse2.
+        public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
+        public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
+        public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
         public static float GetAxis(string axisName) { return 0f; }
 
         static KeyCode Parse(string name)

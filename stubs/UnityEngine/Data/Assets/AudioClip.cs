@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.AudioClip and Microphone: a clip keeps its PCM samples; the microphone stand-in records
-// silence into a clip, its position advancing with the engine's clock.
+// Stand-in for UnityEngine.AudioClip and Microphone: a clip keeps its PCM samples; the microphone records what it
+// hears (PhoneMedia.Sound, else silence) into a clip, its position advancing with the engine's clock.
 using System;
 
 namespace UnityEngine
@@ -66,6 +66,14 @@ namespace UnityEngine
         public static AudioClip Start(string deviceName, bool loop, int lengthSec, int frequency)
         {
             sClip = AudioClip.Create("Microphone", Math.Max(1, lengthSec * frequency), 1, frequency, false);
+            // What it hears: the sound file from its start (to the clip's length), then silence.
+            float[] heard = PhoneMedia.Samples(PhoneMedia.Sound, frequency);
+            if (heard != null)
+            {
+                float[] data = new float[sClip.samples];
+                Array.Copy(heard, data, Math.Min(heard.Length, data.Length));
+                sClip.SetData(data, 0);
+            }
             sStartTime = Time.realtimeSinceStartup;
             sLoop = loop;
             return sClip;

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Camera: keeps its settings and maps points between world, viewport and screen space
-// (orthographic or perspective) from its transform; Render draws nothing but the clear colour into its target.
+// (orthographic or perspective) from its transform; Render clears its target to the clear colour, then what draws
+// itself draws there (onPostRender); Graphics.DrawTexture draws a texture into the active render texture.
 using System;
 using System.Collections.Generic;
 
@@ -122,11 +123,54 @@ namespace UnityEngine
             return ViewportToWorldPoint(ScreenToViewportPoint(position));
         }
 
+        public delegate void CameraCallback(Camera cam);
+
+        // Raised after a camera renders, with its target active: what draws itself (the NGUI stand-in's textures)
+        // draws there.
+        public static CameraCallback onPostRender;
+
         public void Render()
         {
             if (targetTexture != null && (clearFlags == CameraClearFlags.SolidColor || clearFlags == CameraClearFlags.Skybox))
             {
                 targetTexture.Clear(backgroundColor);
+            }
+            RenderTexture previous = RenderTexture.active;
+            RenderTexture.active = targetTexture;
+            onPostRender?.Invoke(this);
+            RenderTexture.active = previous;
+        }
+    }
+
+    public static class Graphics
+    {
+        // Draws the texture over the rectangle (pixels of the active render texture, from its bottom left), stretched
+        // to it, blended by the texture's alpha.
+        public static void DrawTexture(Rect screenRect, Texture texture)
+        {
+            RenderTexture target = RenderTexture.active;
+            if (target == null || texture == null || texture.width == 0 || texture.height == 0 || screenRect.width <= 0f || screenRect.height <= 0f)
+            {
+                return;
+            }
+            Color32[] to = target.RawPixels;
+            Color32[] from = texture.RawPixels;
+            int x0 = Math.Max(0, (int)Math.Round(screenRect.xMin));
+            int y0 = Math.Max(0, (int)Math.Round(screenRect.yMin));
+            int x1 = Math.Min(target.width, (int)Math.Round(screenRect.xMax));
+            int y1 = Math.Min(target.height, (int)Math.Round(screenRect.yMax));
+            for (int y = y0; y < y1; y++)
+            {
+                int v = Math.Clamp((int)((y + 0.5f - screenRect.yMin) / screenRect.height * texture.height), 0, texture.height - 1);
+                for (int x = x0; x < x1; x++)
+                {
+                    int u = Math.Clamp((int)((x + 0.5f - screenRect.xMin) / screenRect.width * texture.width), 0, texture.width - 1);
+                    Color32 src = from[v * texture.width + u];
+                    Color32 dst = to[y * target.width + x];
+                    int a = src.a;
+                    to[y * target.width + x] = new Color32((byte)((src.r * a + dst.r * (255 - a)) / 255), (byte)((src.g * a + dst.g * (255 - a)) / 255),
+                        (byte)((src.b * a + dst.b * (255 - a)) / 255), (byte)Math.Max(dst.a, a));
+                }
             }
         }
     }

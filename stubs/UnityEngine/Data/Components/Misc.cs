@@ -1,5 +1,6 @@
 // Stand-in for small UnityEngine services: GUI (immediate-mode drawing: nothing is drawn and no click arrives) and
-// WebCamTexture/WebCamDevice (no camera on this machine: the device list is empty).
+// WebCamTexture/WebCamDevice (the phone's cameras: each one given a picture in PhoneMedia is a device, and its frames
+// are that picture, at the size asked for; a picture changed while it plays is the next frame).
 using System;
 
 namespace UnityEngine
@@ -20,6 +21,8 @@ namespace UnityEngine
 
     public class WebCamTexture : Texture
     {
+        private string mShown;
+
         public WebCamTexture()
             : this(string.Empty, 0, 0, 0)
         {
@@ -34,7 +37,23 @@ namespace UnityEngine
             Allocate(16, 16);
         }
 
-        public static WebCamDevice[] devices { get { return new WebCamDevice[0]; } }
+        // The phone's cameras that have a picture in front of them (PhoneMedia): the back one, then the front one.
+        public static WebCamDevice[] devices
+        {
+            get
+            {
+                System.Collections.Generic.List<WebCamDevice> list = new System.Collections.Generic.List<WebCamDevice>();
+                if (PhoneMedia.BackCamera != null)
+                {
+                    list.Add(new WebCamDevice { name = "Back Camera", isFrontFacing = false });
+                }
+                if (PhoneMedia.FrontCamera != null)
+                {
+                    list.Add(new WebCamDevice { name = "Front Camera", isFrontFacing = true });
+                }
+                return list.ToArray();
+            }
+        }
 
         public string deviceName { get; set; }
         public int requestedWidth { get; set; }
@@ -42,12 +61,53 @@ namespace UnityEngine
         public float requestedFPS { get; set; }
         public bool isPlaying { get; private set; }
 
+        // The picture this camera sees (an empty device name is the first camera).
+        private string Seen
+        {
+            get
+            {
+                WebCamDevice[] all = devices;
+                string name = string.IsNullOrEmpty(deviceName) && all.Length > 0 ? all[0].name : deviceName;
+                return name == "Back Camera" ? PhoneMedia.BackCamera : name == "Front Camera" ? PhoneMedia.FrontCamera : null;
+            }
+        }
+
         public void Play()
         {
-            isPlaying = Array.Exists(devices, d => d.name == deviceName);
+            isPlaying = Seen != null;
             if (!isPlaying)
             {
                 Debug.LogError("Could not find specified video device");
+                return;
+            }
+            Capture();
+        }
+
+        // The frame: the picture in front of the camera, at the size asked for (its own size when none was).
+        private void Capture()
+        {
+            string file = Seen;
+            if (!isPlaying || file == null || file == mShown)
+            {
+                return;
+            }
+            mShown = file;
+            Texture2D picture = PhoneMedia.Picture(file);
+            if (picture == null)
+            {
+                Debug.LogError("WebCamTexture: no picture in " + file);
+                return;
+            }
+            int w = requestedWidth > 0 ? requestedWidth : picture.width;
+            int h = requestedHeight > 0 ? requestedHeight : picture.height;
+            Color32[] from = picture.RawPixels;
+            Allocate(w, h);
+            for (int y = 0; y < h; y++)
+            {
+                for (int x = 0; x < w; x++)
+                {
+                    mPixels[y * w + x] = from[(y * picture.height / h) * picture.width + x * picture.width / w];
+                }
             }
         }
 
@@ -63,6 +123,7 @@ namespace UnityEngine
 
         public Color[] GetPixels()
         {
+            Capture();
             return ToColors(mPixels);
         }
 
@@ -73,6 +134,7 @@ namespace UnityEngine
 
         public Color32[] GetPixels32(Color32[] colors)
         {
+            Capture();
             if (colors == null || colors.Length < mPixels.Length)
             {
                 colors = new Color32[mPixels.Length];
