@@ -6,7 +6,14 @@
 //   type <Component>.<field> <text>       puts the text into that UIInput
 //   look <Component>                      prints the texts of the labels under that object
 //   tap AndroidDialog.YES|NO              answers the open native dialog
+//   tap screen                            a finger taps the screen anywhere
 //   board off|on                          takes the board away or brings it back
+//   phone android|ios|desktop             runs the program as on that phone (its album, camera, share sheet, mail)
+//   album <image file>|cancel             the picture the user picks from the phone's album (or cancels the pick)
+//   camera <image file> [<front image>]|off   what the back (and front) camera sees
+//   mic <sound file>|off                  what the microphone hears (a WAV file)
+//   movies <folder>                       where the movie player finds the movie files the app names
+//   picture <Component> <file>            saves the picture that object shows as a PNG file
 // Any other line is a hit token for the board (e.g. "3.4@", "BTN@").
 using System;
 using System.Collections.Generic;
@@ -24,6 +31,7 @@ public class HostScreen : MonoBehaviour
     readonly HashSet<AirPanel> mOpen = new HashSet<AirPanel>();
     readonly Dictionary<AirPanel, string> mShownText = new Dictionary<AirPanel, string>();
     AndroidDialog mDialog;
+    SharedPost mShared;
 
     public static void Install()
     {
@@ -62,6 +70,12 @@ public class HostScreen : MonoBehaviour
             mDialog = AndroidDialog.Last;
             Print("[host] dialog: " + mDialog.Title + " " + mDialog.Message + " [" + mDialog.YesText + "] [" + mDialog.NoText + "] (tap AndroidDialog.YES or NO)");
         }
+        if (SharedPost.Last != null && SharedPost.Last != mShared)
+        {
+            mShared = SharedPost.Last;
+            Print("[host] " + (mShared.To != null ? "mail to " + mShared.To + ": " + mShared.Subject : "share via " + mShared.Via) + " | " + mShared.Message
+                + (mShared.Picture != null ? " | picture " + mShared.Picture.width + "x" + mShared.Picture.height : ""));
+        }
     }
 
     // Does what a typed line asks; returns false when it could not.
@@ -85,6 +99,24 @@ public class HostScreen : MonoBehaviour
                 case "board":
                     GBBluetoothBridge.Current().SetPowered(words.Length > 1 && words[1] == "on");
                     return true;
+                case "phone":
+                    Application.platform = words[1] == "android" ? RuntimePlatform.Android : words[1] == "ios" ? RuntimePlatform.IPhonePlayer : RuntimePlatform.LinuxPlayer;
+                    return true;
+                case "album":
+                    PhoneMedia.Album = words[1] == "cancel" ? null : File(words[1]);
+                    return PhoneMedia.Album != null || words[1] == "cancel";
+                case "camera":
+                    PhoneMedia.BackCamera = words[1] == "off" ? null : File(words[1]);
+                    PhoneMedia.FrontCamera = words.Length > 2 ? File(words[2]) : PhoneMedia.BackCamera;
+                    return PhoneMedia.BackCamera != null || words[1] == "off";
+                case "mic":
+                    PhoneMedia.Sound = words[1] == "off" ? null : File(words[1]);
+                    return PhoneMedia.Sound != null || words[1] == "off";
+                case "movies":
+                    MediaPlayerCtrl.MovieFolder = System.IO.Path.GetFullPath(line.Trim().Substring(6).Trim());
+                    return true;
+                case "picture":
+                    return Picture(words[1], words[2]);
             }
             if (!GBBluetoothBridge.Current().Hit(line.Trim()))
             {
@@ -103,6 +135,11 @@ public class HostScreen : MonoBehaviour
     static bool Tap(string target, string argument)
     {
         string[] parts = target.Split('.');
+        if (target == "screen")
+        {
+            EngineLoop.TapKey(KeyCode.Mouse0);
+            return true;
+        }
         if (parts[0] == "AndroidDialog")
         {
             AndroidDialog.Last.Press((AndroidDialogResult)Enum.Parse(typeof(AndroidDialogResult), parts[1], true));
@@ -133,6 +170,33 @@ public class HostScreen : MonoBehaviour
             }
         }
         method.Invoke(on, args);
+        return true;
+    }
+
+    // The full path of a file the user named, or null (said) when there is none.
+    static string File(string name)
+    {
+        string path = System.IO.Path.GetFullPath(name);
+        if (!System.IO.File.Exists(path))
+        {
+            Print("[host] no file " + path);
+            return null;
+        }
+        return path;
+    }
+
+    // Saves the first picture that object shows (its textures, then those under it) as a PNG file.
+    static bool Picture(string target, string file)
+    {
+        Texture2D shown = Find(target).SelectMany(c => c.GetComponentsInChildren<UITexture>()).Select(t => t.mainTexture as Texture2D)
+            .FirstOrDefault(t => t != null && t.width > 2);
+        if (shown == null)
+        {
+            Print("[host] " + target + " shows no picture");
+            return false;
+        }
+        System.IO.File.WriteAllBytes(file, shown.EncodeToPNG());
+        Print("[host] " + target + ": picture " + shown.width + "x" + shown.height + " saved to " + System.IO.Path.GetFullPath(file));
         return true;
     }
 

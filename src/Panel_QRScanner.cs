@@ -88,7 +88,7 @@ public class Panel_QRScanner : AirPanel
         {
             GM.NM.UserNet.UnReg_ConfirmQRLogin();
             GM.PM.Loading(true);
-            Close();
+            StartCoroutine(WaittingForMessage());
         }, false);
         GM.NM.UserNet.ConfirmQRLogin(mQRCode);
     }
