@@ -43,8 +43,8 @@ namespace UnityEngine
         // first scene: buildScene (may be null) creates its objects, then sceneLoaded is raised.
         public static void Reset(string persistentDataPath = null, string firstScene = "Preload", Action buildScene = null)
         {
-            // Objects made while the others are torn down (an OnDestroy reaching a singleton's Me) go too.
-            for (int pass = 0; pass < 3; pass++)
+            // Objects made while the others go (an OnDestroy that reaches a manager through its static) go too.
+            for (int pass = 0; pass < 5 && Engine.SceneObjects().Count > 0; pass++)
             {
                 foreach (GameObject go in Engine.SceneObjects())
                 {
