@@ -92,6 +92,10 @@ public static partial class Prefabs
         Add("SelectedDoublesPlayerWindow.guestSpriteArray", Items(4));
         Add("PlayerSelectButton.guestSpriteArray", Items(4));
         Add("FamilyPlayerItem._Filter", Off);
+        // The family slots move to the layout of their count (one to four players), with its title.
+        Add("Family_Container._FamilyContainerPositions", Items(4));
+        Add("Family_Container._GuestContainerPositions", Items(4));
+        Add("Family_Container._FamilyTitle", Items(4));
         // The selected player windows the grid makes four (or two) copies of.
         Add("SelectedPlayerWindowGrid.playerWindowPrefab", Template(Part.Of("PlayerWindow", typeof(SelectedPlayerWindow), Part.Of(typeof(PlayerNumberSprite), typeof(UISprite)))));
     }
