@@ -20,7 +20,8 @@ public class TargetShootingUIManager : UIManager
     {
         get 
         {
-            return sInstance;
+            // Through the singleton, which finds this scene's manager and runs its OnInitialize.
+            return instance as TargetShootingUIManager;
         }
     }
 

@@ -117,6 +117,12 @@ namespace DRAVOVIA.Game
         /// <param name="keys"></param>
         public override void RecordAward(List<string> keys)
         {
+            // As in the base: a round already recorded (the game-ending turn comes again from
+            // OnGameOver) is not counted twice.
+            if (IsRecording())
+            {
+                return;
+            }
             base.RecordAward(keys);
 
             // ホワイトホース
