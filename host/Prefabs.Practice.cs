@@ -33,6 +33,8 @@ public static partial class Prefabs
             new[] { DartsAreaNames.Single_Bull, DartsAreaNames.Double_Bull }));
         // Shoot Force's board: the twenty numbers' targets (named Target_<number>).
         Add("ShootForceTargetBoard.mTargets", Named(Enumerable.Range(1, 20).Select(i => "Target_" + i).ToArray()));
+        // Beyond Top's result shows the hearts left (a grid of six).
+        Add("BeyondTopResultScoreItem.heartGrid", Made(Part.Of("heartGrid", typeof(UIGrid), Part.Many(6, typeof(UISprite)))));
         // The challenges' darts boards count the hits per area (the last row: any other area).
         Add("Panel_BullChallenge_Dartsboard._Items", Rows(DartsAreaNames.Double_Bull, DartsAreaNames.Single_Bull, DartsAreaNames.Miss));
         Add("Panel_T20Challenge_Dartsboard._Items", Rows(DartsAreaNames.TripleTwenty, DartsAreaNames.DoubleTwenty, DartsAreaNames.SingleTwenty_1,
