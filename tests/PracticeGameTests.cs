@@ -219,12 +219,15 @@ public class PracticeGameTests
     }
 
     [Fact]
-    public void TheHatChallengeCountsTurnsOfThreeBulls()
+    public void TheHatChallengeCountsTurnsOfThreeBullsForEachPlayer()
     {
-        // Both single-bull keys count toward a hat trick; a T20 spoils one.
-        Play(4, 36, 1, "HatChallenge", "tap Panel_GameSelect.ShowSettingMenu", "tap SettingPanel.OnBull5Click");
-        Turns(Darts("8.0@", "4.0@", "3.4@"), Darts("8.0@", "4.0@", "8.1@"));
+        // Both single-bull keys count toward a hat trick; a T20 spoils one. Each player's turns are kept apart.
+        Play(4, 36, 2, "HatChallenge", "tap Panel_GameSelect.ShowSettingMenu", "tap SettingPanel.OnBull5Click");
+        Turns(Darts("8.0@", "4.0@", "3.4@"), Darts("8.0@", "4.0@", "8.1@"), Darts("4.0@", "8.0@", "4.0@"));
         Assert.Equal(1, GM.GJ.GameCtl.GUI.Award.GetAwardCount(1, BaseAwardControllor.AwardType.HatTrick));
+        Assert.Equal(1, GM.GJ.GameCtl.GUI.Award.GetAwardCount(2, BaseAwardControllor.AwardType.HatTrick));
+        Assert.Equal(2, GM.GJ.CurrentPlayerIndex);
+        Assert.True(EngineLoop.Exceptions.Count == 0, string.Join("\n", EngineLoop.Exceptions));
     }
 
     [Fact]

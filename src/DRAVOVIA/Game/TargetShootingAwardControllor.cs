@@ -15,8 +15,7 @@ namespace DRAVOVIA.Game
         public GameObject _Pre_WhiteHorse;
 
         /// <summary>
-        /// Keyed by round divided by player count, using integer division before the cast to float;
-        /// the inner map goes from player index to the shown result.
+        /// Keyed by round; the inner map goes from player index to the shown result.
         /// </summary>
         private Dictionary<float, Dictionary<int, object>> mAwardRecorder;
 
@@ -60,12 +59,9 @@ namespace DRAVOVIA.Game
         /// <returns></returns>
         public object GetAwardRecord(int round, int playerIndex)
         {
-            // The integer division runs before the cast. For example, round 5 with 2 players gives
-            // key 2.0.
-            if (mAwardRecorder.ContainsKey((float)(round / GM.GJ.PlayerCount)))
+            if (mAwardRecorder.ContainsKey(round) && mAwardRecorder[round].ContainsKey(playerIndex))
             {
-                // Throws if the stored inner map has no entry for this player index.
-                return  mAwardRecorder[(float)(round / GM.GJ.PlayerCount)][playerIndex];
+                return  mAwardRecorder[round][playerIndex];
             }
             else if(round < GM.GJ.CurrentRound)
             {
@@ -100,9 +96,11 @@ namespace DRAVOVIA.Game
         {
             base.ReverseAward(player, round);
 
-            // Drops the whole entry for the round key, so every player stored under it is removed
-            // too.
-            mAwardRecorder.Remove((float)(round / GM.GJ.PlayerCount));
+            // Drops the player's entry for the round; the other players' stay.
+            if (mAwardRecorder.ContainsKey(round))
+            {
+                mAwardRecorder[round].Remove(GM.GJ.GetPlayerIndex(player));
+            }
 
             // アワードをなくす
             List<string> keys = player.GetKeys(round);
@@ -165,11 +163,12 @@ namespace DRAVOVIA.Game
                 result = true;
             }
 
-            // Dictionary.Add throws if the round key already exists, so each round key can be
-            // shown only once unless ReverseAward or CleanAwardRecord removes it first.
-            Dictionary<int, object> dic = new Dictionary<int, object>();
-            dic.Add(GM.GJ.CurrentPlayerIndex, result);
-            mAwardRecorder.Add((float)(GM.GJ.CurrentRound / GM.GJ.PlayerCount), dic);
+            // Each player's turn of the round is recorded under the round.
+            if (!mAwardRecorder.ContainsKey(GM.GJ.CurrentRound))
+            {
+                mAwardRecorder.Add(GM.GJ.CurrentRound, new Dictionary<int, object>());
+            }
+            mAwardRecorder[GM.GJ.CurrentRound][GM.GJ.CurrentPlayerIndex] = result;
         }
 
         /// <summary>
