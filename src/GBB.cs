@@ -280,6 +280,7 @@ public static class GBB
         ble_nm_dic.Add("3.4@", "T20");
 
         ble_nm_dic.Add("8.0@", "S-BULL");
+        ble_nm_dic.Add("8.1@", "S-BULL");
         ble_nm_dic.Add("4.0@", "D-BULL");
 
         ble_nm_dic.Add("OUT@", "OUT");
@@ -387,6 +388,7 @@ public static class GBB
         ble_pnt_dic.Add("3.4@", 60);
 
         ble_pnt_dic.Add("8.0@", 50);
+        ble_pnt_dic.Add("8.1@", 50);
         ble_pnt_dic.Add("4.0@", 50);
 
         ble_pnt_dic.Add("OUT@", 0);

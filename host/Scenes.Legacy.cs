@@ -1,0 +1,63 @@
+// The scenes of the legacy game families (Cut Throat, Hidden Cricket, Hidden Cut Throat, Oniren, Two Line
+// Battle, Hide and Seek) and their Result scene. Each family's UIManager subclass sits on the UI root (UIManager
+// finds the UIRoot and camera there) together with the family's managers (MonoSingletons that find each other
+// with FindObjectOfType); under it the widgets the managers reach: the player score windows, the round and dart
+// panels, the options menu and its dialogs, the cut-ins.
+using UnityEngine;
+
+public static partial class Scenes
+{
+    static partial void DefineLegacy()
+    {
+        // Cut Throat: the cricket mark boards and round rows shared with the hidden families, the spoiler marks.
+        Scene("CutThroat", Root(typeof(CutThroatUIManager), typeof(CutThroatSceneManager), typeof(CutThroatTargetManager),
+            typeof(CutThroatScoreManager), typeof(CutThroatRoundManager), CricketFrame(),
+            Part.Of("Spoilers", Part.Many(4, typeof(SpoilerAnimation), Part.Of(typeof(UITexture)), Part.Off))));
+        // The legacy families' result: a window per player with its name, picture and rank, the family's score
+        // panel per player (ResultScoreContainerGrid picks it by game), the game's name, the menu the NEXT button
+        // opens (retry, game select, player select...) and the upload's error dialog.
+        Scene("Result", Root(typeof(Result_UIManager), typeof(ResultUIManager),
+            Part.Of("_InnerBg", typeof(UITexture)),
+            Part.Of(typeof(ResultPlayerWindowGrid), typeof(UIGrid)),
+            Part.Of(typeof(ResultScoreContainerGrid), typeof(UIGrid)),
+            Part.Of(typeof(GameNameLabel), typeof(UILabel)),
+            Part.Of(typeof(NextDialog), Part.Off, Part.Of("_FadeOutObject", typeof(UITexture))),
+            Part.Of(typeof(ErrorDialog), Part.Off, Part.Of("CauseLabel", typeof(UILabel), typeof(UILocalize)))));
+    }
+
+    // What the cricket families share: the award, undo and undo-cache managers, the mark boards (one per
+    // seat, a mark per target), the close lines, the round rows and the turn's mark animation.
+    static Part[] CricketFrame()
+    {
+        Part[] frame =
+        {
+            Part.Of("Managers", typeof(StandardCRAwardManager), typeof(StandardCRRoundReverseManager), typeof(StandardCRRonudReverseCache)),
+            Part.Of(typeof(StandardCricketScoreContainerManager), Part.Many(4, typeof(StandardCricketScoreContainer),
+                Part.Of("backGroundSprite", typeof(UISprite)), Part.Of("Marks", typeof(UIGrid), Part.Many(7, typeof(UISprite))))),
+            Part.Of(typeof(CloseLineGrid), typeof(UIGrid), Part.Many(7, typeof(UISprite))),
+            Part.Of(typeof(StandardCricketRoundScoreContainer), Part.Of("roundScoreGrid", typeof(UIGrid)),
+                Part.Of(typeof(RoundLabelGrid), typeof(UIGrid), Part.Many(8, typeof(UILabel))), Part.Of(typeof(RoundCountLabel), typeof(UILabel))),
+            Part.Of(typeof(StandardCricketAnimationContainer), Part.Of(typeof(UIGrid), Part.Many(3, typeof(UISprite)))),
+        };
+        return System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Concat(frame, Frame()));
+    }
+
+    // What every legacy game scene holds: the player score windows, the dart results of the turn, the
+    // change button, the cut-ins, the options menu with its dialogs, the fade it leaves by.
+    static Part[] Frame()
+    {
+        return new[]
+        {
+            Part.Of(typeof(PlayerScoreWindowGrid), typeof(UIGrid)),
+            Part.Of(typeof(RoundResultContainer), Part.Of(typeof(RoundResultGrid), typeof(UIGrid))),
+            Button(typeof(PlayerChangeButton), typeof(UIButton)),
+            Part.Of(typeof(PlayerChangeCutInAnimation)),
+            Part.Of(typeof(RoundChangeAnimation)),
+            Part.Of(typeof(OptionDialog)),
+            Part.Of(typeof(RoundReverseDialog)), Part.Of(typeof(ResetGameDialog)), Part.Of(typeof(BackToGameSelectDialog)),
+            Part.Of(typeof(BackToTopDialog)),
+            Part.Of(typeof(ElsaDexBackGround)),
+            Part.Of(typeof(FadeOutContainer), Part.Of("FadeOut", typeof(UITexture))),
+        };
+    }
+}
