@@ -21,6 +21,15 @@ public static partial class Prefabs
         Whole("RoundScoreLabel", () => Part.Of("RoundScoreLabel", typeof(UILabel)));
         Whole("Fence", () => Part.Of("Fence", typeof(Fence), typeof(UISprite)));
         Add("CutThroatUIManager.SpoilerObject", ChildrenOf("Spoilers"));
+        Add("HiddenCutThroatUIManager.SpoilerObject", ChildrenOf("Spoilers"));
+        // The hidden families: the seven target labels (the random draw writes them, the UI sizes them) and
+        // the covers over them.
+        foreach (string field in new[] { "HiddenCRUIManager.targetLable", "HiddenCutThroatUIManager.targetLable", "HiddenRandomTargetManager.targetLabel" })
+        {
+            Add(field, Under("Targets"));
+        }
+        Add("HiddenCRUIManager.hiddenImage", ChildrenOf("Covers"));
+        Add("HiddenCutThroatUIManager.hiddenImage", ChildrenOf("Covers"));
         DefineResult();
     }
 

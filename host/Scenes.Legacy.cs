@@ -13,6 +13,13 @@ public static partial class Scenes
         Scene("CutThroat", Root(typeof(CutThroatUIManager), typeof(CutThroatSceneManager), typeof(CutThroatTargetManager),
             typeof(CutThroatScoreManager), typeof(CutThroatRoundManager), CricketFrame(),
             Part.Of("Spoilers", Part.Many(4, typeof(SpoilerAnimation), Part.Of(typeof(UITexture)), Part.Off))));
+        // Hidden Cricket and Hidden Cut Throat: the seven target labels the random draw writes and the covers
+        // a first hit lifts.
+        Scene("HiddenCricket", Root(typeof(HiddenCRUIManager), typeof(HiddenCRSceneManager), typeof(HiddenCRTargetManager),
+            typeof(HiddenCRScoreManager), typeof(HiddenCRRoundManager), typeof(HiddenRandomTargetManager), CricketFrame(), HiddenTargets()));
+        Scene("HiddenCutThroat", Root(typeof(HiddenCutThroatUIManager), typeof(HiddenCutThroatSceneManager), typeof(HiddenCutThroatTargetManager),
+            typeof(HiddenCutThroatScoreManager), typeof(HiddenCutThroatRoundManager), typeof(HiddenRandomTargetManager), CricketFrame(), HiddenTargets(),
+            Part.Of("Spoilers", Part.Many(4, typeof(SpoilerAnimation), Part.Of(typeof(UITexture)), Part.Off))));
         // The legacy families' result: a window per player with its name, picture and rank, the family's score
         // panel per player (ResultScoreContainerGrid picks it by game), the game's name, the menu the NEXT button
         // opens (retry, game select, player select...) and the upload's error dialog.
@@ -23,6 +30,11 @@ public static partial class Scenes
             Part.Of(typeof(GameNameLabel), typeof(UILabel)),
             Part.Of(typeof(NextDialog), Part.Off, Part.Of("_FadeOutObject", typeof(UITexture))),
             Part.Of(typeof(ErrorDialog), Part.Off, Part.Of("CauseLabel", typeof(UILabel), typeof(UILocalize)))));
+    }
+
+    static Part[] HiddenTargets()
+    {
+        return new[] { Part.Of("Targets", Part.Many(7, typeof(UILabel))), Part.Of("Covers", Part.Many(7, typeof(UISprite))) };
     }
 
     // What the cricket families share: the award, undo and undo-cache managers, the mark boards (one per
