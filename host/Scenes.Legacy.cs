@@ -20,6 +20,16 @@ public static partial class Scenes
         Scene("HiddenCutThroat", Root(typeof(HiddenCutThroatUIManager), typeof(HiddenCutThroatSceneManager), typeof(HiddenCutThroatTargetManager),
             typeof(HiddenCutThroatScoreManager), typeof(HiddenCutThroatRoundManager), typeof(HiddenRandomTargetManager), CricketFrame(), HiddenTargets(),
             Part.Of("Spoilers", Part.Many(4, typeof(SpoilerAnimation), Part.Of(typeof(UITexture)), Part.Off))));
+        // Oniren: the target's label and the board that lights one area per BoardAreaName (84 of them), the hearts
+        // per player, the round rows of hits and round results.
+        Scene("Oniren", Root(typeof(OnirenUIManager), typeof(OnirenSceneManager), typeof(OnirenTargetManager), typeof(OnirenRoundManager),
+            typeof(OnirenScoreManager), typeof(OnirenRoundReverseManager), typeof(OnirenAwardManager),
+            Part.Of("targetLabel", typeof(UILabel)),
+            Part.Of(typeof(OnirenBoard), Part.Many(84, typeof(UISprite))),
+            Part.Of(typeof(OnirenLifeManager), typeof(UIGrid)),
+            Part.Of(typeof(OnirenRoundScoreContainer), Part.Of("roundScoreGrid", typeof(UIGrid)),
+                Part.Of(typeof(RoundLabelGrid), typeof(UIGrid), Part.Many(8, typeof(UILabel))), Part.Of(typeof(RoundCountLabel), typeof(UILabel))),
+            Frame()));
         // The legacy families' result: a window per player with its name, picture and rank, the family's score
         // panel per player (ResultScoreContainerGrid picks it by game), the game's name, the menu the NEXT button
         // opens (retry, game select, player select...) and the upload's error dialog.

@@ -21,6 +21,8 @@ public static class BoardAreaNameDictionary
 			// that order and not the order in which keys were added.
 			sKeyArray = new string[sDictionary.Keys.Count];
 			sDictionary.Keys.CopyTo (sKeyArray, 0);
+			// The board's second single-bull key is looked up too, but is no area of its own.
+			sDictionary.Add ("8.1@", BoardAreaName.Single_Bull);
 		}
 	}
 	public static BoardAreaName GetBoardAreaName (string key)
@@ -34,7 +36,7 @@ public static class BoardAreaNameDictionary
 	}
 	public static int Count {
 		get {
-			return sDictionary.Count;
+			return sKeyArray.Length;
 		}
 	}
 
