@@ -37,6 +37,9 @@ public static partial class Prefabs
         Add("OnirenLifeManager.onirenLifeGridPrefab", Template(Part.Of("Hearts", typeof(OnirenLifeGrid), typeof(UIGrid), Part.Many(8, typeof(UISprite)))));
         Add("OnirenRoundScoreContainer.onirenRoundScoreCellPrefab", Template(Part.Of("RoundScoreCell", typeof(OnirenRoundScoreCell),
             Part.Of("totalResultSprite", typeof(UISprite)), Part.Of("shotResultGrid", typeof(UIGrid), Part.Many(3, typeof(UISprite))))));
+        // Two Line Battle: a cell blinks its background; the hit label shows in two labels.
+        Add("LightingAnimation.backgroundSprite", (owner, field) => owner.transform.Find("Background").GetComponent<UISprite>());
+        Add("TwoLineHitAreaLabel.labelArray", Items(2));
         DefineResult();
     }
 

@@ -30,6 +30,16 @@ public static partial class Scenes
             Part.Of(typeof(OnirenRoundScoreContainer), Part.Of("roundScoreGrid", typeof(UIGrid)),
                 Part.Of(typeof(RoundLabelGrid), typeof(UIGrid), Part.Many(8, typeof(UILabel))), Part.Of(typeof(RoundCountLabel), typeof(UILabel))),
             Frame()));
+        // Two Line Battle: the 5x5 table of numbered cells (label, background, reach frame, blink), the hit label,
+        // the animations' anchor, and the option menu whose change button this family has.
+        Scene("TwoLineBattle", Root(typeof(TwoLineUIManager), typeof(TwoLineSceneManager), typeof(TwoLineJudge), typeof(TwoLineScoreManager),
+            typeof(TwoLineRoundReverseManager), typeof(AwardManager),
+            Part.Of(typeof(TwoLineBlockTable), typeof(UITable), Part.Many(25, typeof(LightingAnimation), Part.Of(typeof(UILabel)),
+                Part.Of("Background", typeof(UISprite)), Part.Of("YellowFrame", typeof(UISprite)))),
+            Part.Of(typeof(TwoLineHitAreaLabel)),
+            Part.Of(typeof(TwoLineAnimationManager)),
+            Part.Of(typeof(OptionMenuContainer), Part.Of(typeof(Fence), typeof(UISprite)), Part.Of(typeof(OptionMenuWindow))),
+            Frame()));
         // The legacy families' result: a window per player with its name, picture and rank, the family's score
         // panel per player (ResultScoreContainerGrid picks it by game), the game's name, the menu the NEXT button
         // opens (retry, game select, player select...) and the upload's error dialog.
@@ -75,7 +85,7 @@ public static partial class Scenes
             Button(typeof(PlayerChangeButton), typeof(UIButton)),
             Part.Of(typeof(PlayerChangeCutInAnimation)),
             Part.Of(typeof(RoundChangeAnimation)),
-            Part.Of(typeof(OptionDialog)),
+            Button(typeof(OptionButton)), Part.Of(typeof(OptionDialog)),
             Part.Of(typeof(RoundReverseDialog)), Part.Of(typeof(ResetGameDialog)), Part.Of(typeof(BackToGameSelectDialog)),
             Part.Of(typeof(BackToTopDialog)),
             Part.Of(typeof(ElsaDexBackGround)),
