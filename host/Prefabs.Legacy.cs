@@ -40,6 +40,18 @@ public static partial class Prefabs
         // Two Line Battle: a cell blinks its background; the hit label shows in two labels.
         Add("LightingAnimation.backgroundSprite", (owner, field) => owner.transform.Find("Background").GetComponent<UISprite>());
         Add("TwoLineHitAreaLabel.labelArray", Items(2));
+        // Hide and Seek: the change button it moves, the score pop-ups a window shows (a label each).
+        Add("HideAndSeekUIManager.playerChangeButtonTransform", (owner, field) => owner.GetComponentInChildren<PlayerChangeButton>(true).transform);
+        foreach (string field in new[] { "plusScoreAnimation", "minusScoreAnimation" })
+        {
+            Add("HideAndSeekWindow." + field, Template(Part.Of(field, Part.Of(typeof(UILabel)))));
+        }
+        // Its pop-up animations remove themselves once played (the finish animation waits for them to go).
+        foreach (string field in new[] { "foundAnimationPrefab", "halfAnimationPrefab", "minus100Animation", "singleBonusAnimationPrefab",
+            "doubleBonusAnimationPrefab", "tripleBonusAnimationPrefab", "specialBonusAnimationPrefab_1", "specialBonusAnimationPrefab_2", "bullHitAnimationPrefab" })
+        {
+            Add("HideAndSeekAnimationManager." + field, Template(Part.Of(field, typeof(AwardEffect), ("lifeTime", 1f))));
+        }
         DefineResult();
     }
 

@@ -40,6 +40,18 @@ public static partial class Scenes
             Part.Of(typeof(TwoLineAnimationManager)),
             Part.Of(typeof(OptionMenuContainer), Part.Of(typeof(Fence), typeof(UISprite)), Part.Of(typeof(OptionMenuWindow))),
             Frame()));
+        // Hide and Seek: the twelve windows (number plates, animal, window), the cracks a miss shows, the round
+        // scores (RoundScoreContainer with its label rows), the animations' panel; the camera it shakes.
+        Part hideAndSeek = Root(typeof(HideAndSeekUIManager), typeof(HideAndSeekSceneManager), typeof(HideAndSeekJudge),
+            typeof(HideAndSeekTargetManager), typeof(HideAndSeekScoreManager), typeof(HideAndSeekRoundReverseManager), typeof(HideAndSeekAnimationManager),
+            Part.Of("WindowGrid", typeof(UIGrid), Part.Many(12, typeof(HideAndSeekWindow))),
+            Part.Of("cracksTransform", Part.Many(6, typeof(UISprite))),
+            Part.Of("animationPanel", typeof(UIPanel)),
+            Part.Of(typeof(RoundScoreContainer), Part.Of(typeof(RoundScoreGrid), typeof(UIGrid)),
+                Part.Of(typeof(RoundLabelGrid), typeof(UIGrid), Part.Many(8, typeof(UILabel))), Part.Of(typeof(RoundCountLabel), typeof(UILabel))),
+            Frame());
+        hideAndSeek.Children[0].Components.Add(typeof(iTweenEvent));
+        Scene("HideAndSeek", hideAndSeek);
         // The legacy families' result: a window per player with its name, picture and rank, the family's score
         // panel per player (ResultScoreContainerGrid picks it by game), the game's name, the menu the NEXT button
         // opens (retry, game select, player select...) and the upload's error dialog.

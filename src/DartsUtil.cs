@@ -28,7 +28,8 @@ public static class DartsUtil {
         var section = GBB.ble_nm_dic[areaKey];
         if (section == SingleBull) return -1;
         if (section == DoubleBull) return -1;
-        if (section == Out) return -1;
+        // A miss ("-") hits no number either.
+        if (section == Out || section == "-") return -1;
         var targetNumber = string.Empty;
         // Removing the ring letter leaves the segment digits. For example, T20 becomes 20.
         if (section.Contains("S")) targetNumber = section.Replace("S", string.Empty);
