@@ -80,6 +80,7 @@ public class LegacyGameTests : System.IDisposable
         }
 
         Assert.Contains("KEEP ROUND COUNT 9", Result<OnirenResultScoreContainer>());
+        Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]
