@@ -57,10 +57,12 @@ public static class Program
     {
         NetManager.API_URL = server + "/board/inter/";
         NetManager.API_FILE_URL = server;
+        NetManager.FILE_HOST = NetManager.FILES_HOST = NetManager.IMAGE_HOST = NetManager.VOICE_HOST = NetManager.HELP_HOST = NetManager.MEDIA_HOST = server;
         GBBluetoothBridge.Install();
         EngineLoop.Reset(data, "Preload", OpenFirstScene);
         GM.NM.OnlineVideoNet.VIDEO_IP = "127.0.0.1";
         UPnP.SSDPBridgeLocator.SearchEndPoint = new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, 1900);
+        Panel_Gb3Check.TUTORIAL_URL = server + "/assets/video/DFU_Tutorial.txt";
         Prefabs.Install();
         Scenes.Install();
         HostScreen.Install();

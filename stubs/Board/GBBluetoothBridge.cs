@@ -21,6 +21,10 @@ namespace BoardStandIn
         private bool mConnected;
         private bool mNotifying;
         private bool mPresent = true;
+        private bool mBusy;
+
+        // Where the board tells what it was sent (the host's console; a test may silence it).
+        public static System.Action<string> Print = System.Console.WriteLine;
 
         // The board's identification, sent once notifications are open; "GB2…" for an older board.
         public string FirmwareVersion = "GB3240";
@@ -33,9 +37,11 @@ namespace BoardStandIn
         public int SearchMode { get; private set; }
 
         // Registers the bridge under its Java class name, so AndroidJavaClass reaches it.
+        // The board's firmware-update mode answers through its own Java class (GBDFUBridge).
         public static void Install()
         {
             AndroidJavaStandIns.Register(JAVA_CLASS, typeof(GBBluetoothBridge));
+            AndroidJavaStandIns.Register(GBDFUBridge.JAVA_CLASS, typeof(GBDFUBridge));
         }
 
         // The bridge object, as the Java class's static Current() gives it.
@@ -52,6 +58,12 @@ namespace BoardStandIn
         public static void Reset()
         {
             sCurrent = null;
+        }
+
+        // Switched on and in range.
+        public bool IsPresent
+        {
+            get { lock (mLock) { return mPresent; } }
         }
 
         public bool IsConnected
@@ -124,7 +136,7 @@ namespace BoardStandIn
         {
             lock (mLock)
             {
-                mConnected = mStarted && mPresent;
+                mConnected = mStarted && mPresent && !mBusy;
                 Send("OnConnectionState", mConnected ? "1" : "0");
             }
         }
@@ -181,6 +193,7 @@ namespace BoardStandIn
                 if (mConnected && data != null)
                 {
                     mWritten.Add((byte[])data.Clone());
+                    Print?.Invoke("[board] LED " + System.BitConverter.ToString(data).Replace("-", ""));
                 }
             }
         }
@@ -219,6 +232,17 @@ namespace BoardStandIn
                     Send("OnConnectionState", "0");
                 }
             }
+        }
+
+        // A typed state: "on", "off", or "busy" (switched on and found, but it refuses a link, as a board
+        // linked to another phone would).
+        public void SetState(string state)
+        {
+            lock (mLock)
+            {
+                mBusy = state == "busy";
+            }
+            SetPowered(state != "off");
         }
 
         private static void Send(string method, string message)
