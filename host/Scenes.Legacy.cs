@@ -99,7 +99,7 @@ public static partial class Scenes
             Part.Of(typeof(RoundChangeAnimation)),
             Button(typeof(OptionButton)), Part.Of(typeof(OptionDialog)),
             Part.Of(typeof(RoundReverseDialog)), Part.Of(typeof(ResetGameDialog)), Part.Of(typeof(BackToGameSelectDialog)),
-            Part.Of(typeof(BackToTopDialog)),
+            Part.Of(typeof(BackToTopDialog)), Part.Of(typeof(HowToPlayDialog), Part.Of(typeof(DRAVOVIA.Main.UI.Rule.Panel_New_Rules))),
             Part.Of(typeof(ElsaDexBackGround)),
             Part.Of(typeof(FadeOutContainer), Part.Of("FadeOut", typeof(UITexture))),
         };
