@@ -43,6 +43,23 @@ public static partial class Scenes
         animalCR.Children.Find(c => c.Name == "Awards").Children.Add(Part.Of(typeof(StandardCRCountAwardController), Part.Of(typeof(UIGrid), Part.Many(3, typeof(UISprite)))));
         Scene("AnimalStandardCR", Part.Of(typeof(AnimalCRGameController), Part.Of(typeof(AnimalCRScoreJudge)), Part.Of(typeof(AnimalCRAI), Part.Of(typeof(AnimalCRData)))),
             animalCR, effects);
+        DefineMedley();
+    }
+
+    static void DefineMedley()
+    {
+        // The cork: a window per side the roulette runs over (tap one to throw first), then the start
+        // button (or BTN@); for a choice leg the game buttons. The match-up shows the two sides for
+        // three seconds; the result shows each side's legs and the winner.
+        Scene("MedleyCork", Root(typeof(MedleyMatchModeUIManager),
+            Part.Of(typeof(MedleyReferee), Part.Of("matchModeGrid", typeof(UIGrid), typeof(MedleyModeGrid)), Part.Of(typeof(MedleyGameStartButton), typeof(UISprite), typeof(BoxCollider)),
+                Part.Of(typeof(MedleyGameSelectButtonGrid), Part.Each("_SelectGameName", new object[] { "501", "701", "901", "1101", "StandardCR" }, typeof(MedleyGameSelectButton))),
+                Part.Of("CorkLabel"), Part.Of("FirstLabel")),
+            Part.Of(typeof(FadeOutContainer), Part.Of("FadeOut", typeof(UITexture)))));
+        Scene("MedleyMatchUp", Part.Of(typeof(MedleyMatchUpUIManager)), Part.Of(typeof(UIGrid), typeof(MedleyMatchUpGrid)),
+            Part.Of(typeof(FadeOutContainer), Part.Of("FadeOut", typeof(UITexture))));
+        Scene("MedleyResult", Part.Of(typeof(MedleyResultUIManager), Part.Of(typeof(MedleyNextDialog), Part.Off), Part.Of(typeof(ErrorDialog), Part.Off)),
+            Part.Of(typeof(UIGrid), typeof(MedleyResultPlayerWindowGrid)), Part.Of(typeof(UIGrid), typeof(MedleyResultScoreContainerGrid)));
     }
 
     // An animal game's GUI: the animal's result board, and the virtual board and aim marks its darts show on.

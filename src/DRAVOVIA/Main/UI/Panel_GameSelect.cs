@@ -150,7 +150,7 @@ namespace DRAVOVIA.Main.UI
             if (item._GameId == 43 || item._GameId == 44 || item._GameId == 45)
             {
                 GM.DBM.gameInfo.isMatchMode = GM.GJ.IsMatchMod = true;
-                mGameSelect_Horizontal._Menu_Level3.GetComponentInChildren<SettingPanel>().ResetMedleyOption();
+                mGameSelect_Horizontal._Menu_Level3.GetComponentInChildren<SettingPanel>(true).ResetMedleyOption();
                 mGameSelect_Horizontal.ShowSettingMenu(item);
                 mGameSelect_Horizontal._Menu_Level2.gameObject.SetActive(false);
                 _PlayerSelectMask.SetActive(true);
