@@ -15,6 +15,14 @@ public static partial class Prefabs
         {
             Add(award, Template(Part.Of(award.Substring(award.IndexOf('.') + 6), typeof(AwardEffect), ("lifeTime", 5f))));
         }
+        // The auto handicap's tables (plain text files under Resources/Handicap): a start score (01) or
+        // a head start and free marks (cricket) for each pair of ranks.
+        foreach (int start in new[] { 301, 501, 701, 901, 1101, 1501 })
+        {
+            string name = "Handicap" + start;
+            Add("ZeroOneAutoHandicap." + name, (owner, field) => Resources.Load<TextAsset>("Handicap/" + name));
+        }
+        Add("CRAutoHandicap.HandicapCR", (owner, field) => Resources.Load<TextAsset>("Handicap/HandicapCR"));
         // Cricket's boards: a label per dart, eight round rows of three mark slots (each slot an
         // anchor, with the mark prefabs of the seven targets).
         Add("Panel_Game_Dartsboard._Darts", Items(3, typeof(UILabel)));
@@ -97,6 +105,11 @@ public static partial class Prefabs
         Add("MedleyResultPlayerWindowGrid.resultPlayerWindowPrefab", Template(Part.Of("Player", typeof(MedleyResultPlayerWindow), typeof(UILabel))));
         Add("MedleyResultPlayerWindowGrid.doublesPlayerWindowPrefub", Templates(Part.Of("TeamLeft", typeof(DoublesGameResultPlayerItem)), Part.Of("TeamRight", typeof(DoublesGameResultPlayerItem))));
         Add("DoublesGameResultPlayerItem.item", Items(2));
+        // A doubles result shows a team per side, with a PPR per team member.
+        Add("DoublesZeroOneResultScoreItem.playerPPRLabel", Items(2));
+        Add("DoublesStandardCRResultItem.playerPPRLabel", Items(2));
+        Add("Panel_DoublesGameResult._Pre_Player_Double_Left", Template(Part.Of("TeamLeft", typeof(DoublesGameResultPlayerItem))));
+        Add("Panel_DoublesGameResult._Pre_Player_Double_Right", Template(Part.Of("TeamRight", typeof(DoublesGameResultPlayerItem))));
         Add("MedleyResultScoreContainerGrid.resultScoreContanierPrefab", Template(Part.Of("Side", typeof(MedleyResultScoreContainer))));
         Add("MedleyResultScoreContainer.ResultItem", Items(7, typeof(MedleyResultScoreItem)));
         // The stars a side's leg wins light up.
