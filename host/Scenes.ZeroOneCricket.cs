@@ -43,6 +43,10 @@ public static partial class Scenes
         animalCR.Children.Find(c => c.Name == "Awards").Children.Add(Part.Of(typeof(StandardCRCountAwardController), Part.Of(typeof(UIGrid), Part.Many(3, typeof(UISprite)))));
         Scene("AnimalStandardCR", Part.Of(typeof(AnimalCRGameController), Part.Of(typeof(AnimalCRScoreJudge)), Part.Of(typeof(AnimalCRAI), Part.Of(typeof(AnimalCRData)))),
             animalCR, effects);
+        // The animal medley's result: who won, and each side's legs.
+        Scene("AnimalButtleResult", Root(typeof(AnimalButtleResultUIManager), Part.Of("resultSprite", typeof(UISprite), typeof(UILocalize)),
+            Part.Of(typeof(AnimalNextDialog), Part.Off), Part.Of(typeof(ErrorDialog), Part.Off),
+            Part.Of(typeof(UIGrid), Part.Many(2, typeof(AnimalMedleyResultPlayerWindow))), Part.Of(typeof(UIGrid), typeof(MedleyResultScoreContainerGrid))));
         DefineMedley();
     }
 
