@@ -381,13 +381,18 @@ namespace UnityEngine
                 {
                     e.Cancelled = true;
                 }
-                System.Reflection.MethodInfo m = Engine.FindMessage(e.Target.GetType(), e.Method, null);
+                // As in Unity, only a method without parameters can be invoked by name.
+                System.Reflection.MethodInfo m = null;
+                for (Type t = e.Target.GetType(); m == null && t != null; t = t.BaseType)
+                {
+                    m = t.GetMethod(e.Method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+                }
                 if (m == null)
                 {
                     Debug.LogError("Trying to Invoke method: " + e.Target.GetType().Name + "." + e.Method + " couldn't be called.");
                     continue;
                 }
-                Engine.Call(e.Target, m, m.GetParameters().Length == 0 ? null : new object[] { null });
+                Engine.Call(e.Target, m, null);
             }
             sInvokes.RemoveAll(e => e.Cancelled);
         }

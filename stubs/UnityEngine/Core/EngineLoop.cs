@@ -38,7 +38,7 @@ namespace UnityEngine
         public static int MainThreadId { get; private set; } = Thread.CurrentThread.ManagedThreadId;
 
         // Clears every object (OnDisable/OnDestroy run), behaviour, coroutine, Invoke, scene, scene builder, cached
-        // resource, scene/log event handler, key and posted action, resets Time and Screen, points
+        // resource, loaded asset bundle, scene/log event handler, key and posted action, resets Time and Screen, points
         // Application.persistentDataPath at the given folder (created; a temp folder when null), and opens the
         // first scene: buildScene (may be null) creates its objects, then sceneLoaded is raised.
         public static void Reset(string persistentDataPath = null, string firstScene = "Preload", Action buildScene = null)
@@ -54,6 +54,7 @@ namespace UnityEngine
             Scheduler.Clear();
             SceneManager.Clear();
             Resources.Clear();
+            AssetBundle.UnloadAllAssetBundles(true);
             Input.Clear();
             while (sPosted.TryDequeue(out Action ignored))
             {

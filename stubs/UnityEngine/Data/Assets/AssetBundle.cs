@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.AssetBundle: LoadFromFile gives null when the file is missing or already loaded. Unity's
+// Stand-in for UnityEngine.AssetBundle: LoadFromFile gives null when the file is missing or already loaded;
+// GetAllLoadedAssetBundles lists those loaded and not unloaded (EngineLoop.Reset unloads all). Unity's
 // bundle format is not read; a bundle file that is a zip archive (the stand-in's own format) holds its entries as
 // assets named by file name without extension: TextAsset from the bytes, Texture2D/Sprite from an image.
 using System;
@@ -10,7 +11,7 @@ namespace UnityEngine
 {
     public class AssetBundle : Object
     {
-        private static readonly HashSet<string> sLoaded = new HashSet<string>();
+        private static readonly Dictionary<string, AssetBundle> sLoaded = new Dictionary<string, AssetBundle>();
         private readonly Dictionary<string, byte[]> mEntries = new Dictionary<string, byte[]>(StringComparer.OrdinalIgnoreCase);
         private string mPath;
 
@@ -22,15 +23,16 @@ namespace UnityEngine
                 return null;
             }
             string full = Path.GetFullPath(path);
+            AssetBundle bundle = new AssetBundle();
             lock (sLoaded)
             {
-                if (!sLoaded.Add(full))
+                if (sLoaded.ContainsKey(full))
                 {
                     Debug.LogError("The AssetBundle '" + path + "' can't be loaded because another AssetBundle with the same files is already loaded.");
                     return null;
                 }
+                sLoaded[full] = bundle;
             }
-            AssetBundle bundle = new AssetBundle();
             bundle.mPath = full;
             bundle.name = Path.GetFileName(path);
             try
@@ -56,6 +58,22 @@ namespace UnityEngine
             {
             }
             return bundle;
+        }
+
+        public static IEnumerable<AssetBundle> GetAllLoadedAssetBundles()
+        {
+            lock (sLoaded)
+            {
+                return new List<AssetBundle>(sLoaded.Values);
+            }
+        }
+
+        public static void UnloadAllAssetBundles(bool unloadAllObjects)
+        {
+            foreach (AssetBundle bundle in GetAllLoadedAssetBundles())
+            {
+                bundle.Unload(unloadAllObjects);
+            }
         }
 
         public Object LoadAsset(string name)
