@@ -48,6 +48,11 @@ public static partial class Scenes
 
     public static void Build(string scene)
     {
+        // A scene kept in a downloaded asset bundle (Scenes.Paid.cs) loads only while the bundle is loaded.
+        if (!BundleLoaded(scene))
+        {
+            return;
+        }
         Part[] parts = Table[scene];
         if (parts.Length > 0 && parts[0].Components.Contains(typeof(UIRoot)))
         {

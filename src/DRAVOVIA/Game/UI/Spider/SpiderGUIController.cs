@@ -193,20 +193,20 @@ namespace DRAVOVIA.Game.UI.Spider
             StopBGM();
             HideChangePlayerObject();
             bool finishFlag = false;
-            // Returns early unless the controller set its end flag, so only a finishing game
-            // schedules the sequence; the flag is cleared so it runs once.
+            // The judge can end the game twice (the controller's end check, then the last dart), so
+            // the sequence is scheduled once: a finished game clears its end flag, any other waits
+            // for the result already pending.
             if (SpiderGtl.mGameEndFlag)
             {
                 finishFlag = true;
             }
-            else
+            else if (IsInvoking("ShowResult"))
             {
                 return;
             }
             SpiderGtl.mGameEndFlag = false;
             HideFinishAnimation();
-            // Because of the early return, finishFlag is always true here; the 3/10 second
-            // schedule below never runs.
+            // Eight monsters killed: the complete animation first; the rounds ran out: finish and result.
             if (finishFlag)
             {
                 // Timeline: complete animation at 3 s, finish animation at 7 s, results at 14 s.
