@@ -111,6 +111,21 @@ public static partial class Prefabs
         Add("TicTacToeGUIController._Bgs", Items(4));
         Add("TicTacToeGUIController._WinnerAnimation", Template(Part.Of("Winner", Part.Of(typeof(TicTacToeWinAnimation)))));
         Add("TicTacToeWinAnimation._DefaultPortraits", Items(4));
+        // Arrange Practice: its item on Home (the paid game's state and download progress); a keypad's dart circle, the keys and the board of the number modes (a marker per
+        // target index, 1-85), the results' items, the ratings' colours (1-5), the miss tips (1-3).
+        Add("TopGameManager._CurrentGameItem", (owner, field) => new[] { Part.Of("ArrangePractice", typeof(DRAVOVIA.Main.UI.TopGameItem), ("_GameId", 8051), ("_IsAssetbundleType", true))
+            .MakePrefab(owner.gameObject).GetComponent<DRAVOVIA.Main.UI.TopGameItem>() });
+        Add("ArrangePracticeKeyBoard.resultCirclePrefab", Template(Part.Of("Circle", typeof(ArrangePracticeScoreCircle))));
+        sByName["keyboardButtonPrefab"] = Template(Part.Of("Key", typeof(UIButton), typeof(UISprite), Part.Of(typeof(UILabel))));
+        sByName["numberCalculationBoardPrefab"] = Template(Part.Of("Board", typeof(NumberCalculationBoard), Part.Many(85, typeof(UISprite), typeof(UILabel))));
+        Add("EndlessAdvancedResult.circleResultPrefab", Template(Part.Of("Circle", typeof(UISprite), Part.Of(typeof(UILabel)))));
+        Add("EndlessAdvancedController._GameResults", Items(2));
+        Add("TimeAttackController._GameResults", Items(2));
+        Add("ArrangeMissTip._Tips", Items(3));
+        Add("TimeAttackResult._ResultColor", Items(5));
+        Add("TimeAttackResult.timeAttackController", (owner, field) => owner.GetComponentInParent(field.FieldType));
+        Add("TimeAttackResult.timeattacknumberCalculationController", (owner, field) => owner.GetComponentInParent(field.FieldType));
+        Add("TimeAttackResult.resultadviceLabel", Holding(typeof(UILabel), typeof(UILocalize)));
         // Player select with an account logged in: the family's layouts for one to four players.
         Add("Family_Container._FamilyContainerPositions", Items(4));
         Add("Family_Container._GuestContainerPositions", Items(4));

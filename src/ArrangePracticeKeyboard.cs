@@ -68,6 +68,16 @@ public class ArrangePracticeKeyBoard : MonoBehaviour
 	
 	public bool _IsGame = false;
 	
+	void OnEnable ()
+	{
+		GM.GJ.hitDartsEvent += HitDartsEvent;
+	}
+
+	void OnDisable ()
+	{
+		GM.GJ.hitDartsEvent -= HitDartsEvent;
+	}
+
 	void Start ()
 	{
 		// Three circles are created, one per dart in a visit, and a blank circle means that throw

@@ -11,6 +11,11 @@ public class ArrangePracticeMenuController : MonoBehaviour
 	
 	public ArrangePracticeOptionDialog optionDialog;
 	
+	void Awake ()
+	{
+		OnGameSelected += StartSelectedGame;
+	}
+
 	void OnEnable ()
 	{
 		optionDialog.OnOptionSelected += OnOpitonSelected;
@@ -80,7 +85,6 @@ public class ArrangePracticeMenuController : MonoBehaviour
 			
 		case 4:
 			ArrangePracticeTempDataHolder.GameType = ArrangePractice.GameType.GameTypeArrangeStudy;
-			// OnGameSelected is raised without a null check, so a listener must be attached first.
 			OnGameSelected ();
 			break;
 			
@@ -104,6 +108,34 @@ public class ArrangePracticeMenuController : MonoBehaviour
 		OnGameSelected ();
 	}
 	
+	/// <summary>
+	/// Starts the mode picked on the menu, once its option is chosen (the study has none).
+	/// </summary>
+	private void StartSelectedGame ()
+	{
+		switch (ArrangePracticeTempDataHolder.GameType) {
+		case ArrangePractice.GameType.GameTypeEndressMode:
+			FindObjectOfType<EndlessAdvancedController> ().StartGame ();
+			break;
+		case ArrangePractice.GameType.GameTypeAdvancedMode:
+			FindObjectOfType<EndlessAdvancedController> ().ModeStart ();
+			FindObjectOfType<EndlessAdvancedController> ().StartGame ();
+			break;
+		case ArrangePractice.GameType.GameTypeTimeAtack:
+			FindObjectOfType<TimeAttackController> ().StartGame ();
+			break;
+		case ArrangePractice.GameType.GameTypeNumberCalculation:
+			FindObjectOfType<NumberCalculationController> ().StartGame ();
+			break;
+		case ArrangePractice.GameType.GameTypeTimeAtackNumberCalculation:
+			FindObjectOfType<TimeAttackNumberCalculationController> ().StartGame ();
+			break;
+		case ArrangePractice.GameType.GameTypeArrangeStudy:
+			FindObjectOfType<ArrangeStudyController> ().StartGame ();
+			break;
+		}
+	}
+
 	public void Back2Home ()
 	{
 		GM.PM.LoadScene (Conster.SceneName.UI);

@@ -312,8 +312,9 @@ public class EndlessAdvancedResult : MonoBehaviour
     public void Hide()
     {
         gameObject.SetActive(false);
-        // Alpha is reset so the next Show decides again whether the panel appears.
-        gameObject.GetComponentInChildren<UIPanel>().alpha = 0f;
+        // Alpha is reset so the next Show decides again whether the panel appears; the search
+        // includes hidden objects, as the object was just hidden.
+        gameObject.GetComponentInChildren<UIPanel>(true).alpha = 0f;
     }
     public void NextButtonClicked()
     {

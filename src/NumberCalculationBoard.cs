@@ -74,7 +74,8 @@ public class NumberCalculationBoard : MonoBehaviour
         foreach (Transform child in transform)
         {
             child.gameObject.SetActive(false);
-            child.GetComponentInChildren<UILabel>().text = string.Empty;
+            // The marker was just hidden, so the search includes hidden objects.
+            child.GetComponentInChildren<UILabel>(true).text = string.Empty;
         }
     }
 
