@@ -196,4 +196,27 @@ public class PaidGameTests
         Assert.Equal(3 * int.Parse(number), game.PlayerData(1).Score);
         Assert.Equal(TicTacToeBlockData.TargetState.Player1, game.TicTacToeBlockData[0].BlockState);
     }
+
+    [Fact]
+    public void ArrangePracticeOnceGivenStartsTheModePickedOnItsMenuAndJudgesTheFinish()
+    {
+        GameServer server = SignedUp();
+        Stage.Do("tap Panel_Home.OnArrangePracticeClick");
+        Assert.True(Stage.RunUntil(() => Stage.OnScreen<Panel_TopGameDetail>() != null));
+        server.Command("give game a@b.c 8051");
+        Stage.Do("tap Panel_TopGameDetail.Close");
+        Assert.True(Stage.Do("tap Panel_Home.OnArrangePracticeClick", () => Stage.OnScreen<ArrangePracticeMenuController>() != null));
+
+        Stage.Do("tap UIButton.OnClick Endless");
+        Stage.Do("tap UIButton.OnClick SoftMode");
+        int question = ArrangePracticeTempDataHolder.QuestionScore;
+        Assert.InRange(question, 2, 180);
+        // The question finished as the master-out table (soft mode) gives it, from the board.
+        string[] route = Resources.Load<TextAsset>("Arrange/MasterOut").text.Split('\n')[question].Split('\t').Skip(1).Where(d => d != " ").ToArray();
+        Hits(route.Select(d => d == "BULL" ? "4.0@" : Key(char.IsDigit(d[0]) ? "S" + d : d)).ToArray());
+        Stage.Do("tap EndlessAdvancedController.ClickDecideButton");
+        Assert.Equal(1f, Stage.OnScreen<EndlessAdvancedController>()._GameResults[0].alpha);
+        // Home again: the keypads stop taking the board's hits while this program still runs.
+        Assert.True(Stage.Do("tap ArrangePracticeMenuController.Back2Home", () => Stage.OnScreen<Panel_Home>() != null));
+    }
 }
