@@ -106,8 +106,9 @@ public static partial class Prefabs
         Add("TicTacToeBlock._Player2MarkArray", Items(3));
         Add("TicTacToeBlock._Player2_EightMarkArray", Items(7));
         // Tic-Tac-Toe: the two players' items, the four backgrounds, the winner's animation.
-        Add("TicTacToePlayerBoard._Pre_Player_Double_Left", Template(Part.Of("Player_Double_Left", typeof(DRAVOVIA.Game.UI.TicTacToePlayerItem))));
-        Add("TicTacToePlayerBoard._Pre_Player_Double_Right", Template(Part.Of("Player_Double_Right", typeof(DRAVOVIA.Game.UI.TicTacToePlayerItem))));
+        // (the board shows these two items themselves, not copies)
+        Add("TicTacToePlayerBoard._Pre_Player_Double_Left", Made(Part.Of("Player_Double_Left", typeof(DRAVOVIA.Game.UI.TicTacToePlayerItem))));
+        Add("TicTacToePlayerBoard._Pre_Player_Double_Right", Made(Part.Of("Player_Double_Right", typeof(DRAVOVIA.Game.UI.TicTacToePlayerItem))));
         Add("TicTacToeGUIController._Bgs", Items(4));
         Add("TicTacToeGUIController._WinnerAnimation", Template(Part.Of("Winner", Part.Of(typeof(TicTacToeWinAnimation)))));
         Add("TicTacToeWinAnimation._DefaultPortraits", Items(4));
