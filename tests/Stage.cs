@@ -34,6 +34,8 @@ public static class Stage
         {
             field.SetValue(null, null);
         }
+        // The legacy globals' players and guests start anew too.
+        GBB.InitUserData();
         EngineLoop.LogToConsole = false;
         Program.Open(server, Path.Combine(Path.GetTempPath(), "darts-tests-" + Guid.NewGuid().ToString("N")));
     }
