@@ -1,5 +1,12 @@
-// What the account pages' prefabs hold (login, sign-up, MyPage and its editors, the shop, the data pages).
+// What the account pages' prefabs hold (login, sign-up, Home's news and friends, MyPage and its editors,
+// friends, messages, the shops, help, the data pages). Rows of a list are named by their place ("0", "1"...),
+// which a tap picks them by.
 using DRAVOVIA.Account.UI;
+using DRAVOVIA.Account.UI.Friend;
+using DRAVOVIA.Account.UI.Message;
+using DRAVOVIA.Main.UI;
+using DRAVOVIA.Main.UI.CoinShop;
+using DRAVOVIA.Main.UI.Rule;
 using TeldaDor.NGUI;
 using UnityEngine;
 
@@ -13,5 +20,55 @@ public static partial class Prefabs
         Add("Panel_PlayerIcon_NameSetting._Title", Holding(typeof(UILabel), typeof(UILocalize)));
         // A portrait the user can change sits on its texture, as a picture loaded from a URL does.
         sByType[typeof(PortraitObject)] = Holding(typeof(UITexture));
+        sByType[typeof(FlagObject)] = Holding();
+
+        // Home: the news carousel and the news page (a news item, its dot); a friend's online tag has its label.
+        sByName["_NewsGrid"] = Holding(typeof(UIGrid), typeof(UICenterOnChild));
+        Add("Panel_Thumbnail_News._Pre_News", Template(Part.Of(typeof(ThumbnailNewsItem))));
+        Add("Panel_News._Pre_News", Template(Part.Of(typeof(NewsItem))));
+        sByName["_Pre_Dots"] = Template(Part.Of(typeof(NewsDotItem), typeof(UISprite)));
+        Add("FriendItemAtHome._OnlineTag", Holding(typeof(UISprite), typeof(UILabel)));
+
+        // MyPage: the card's SNS icons (facebook, twitter, instagram, weibo).
+        Add("Panel_Account_Card._SNSFance", Items(4));
+        // Friends: ten friends a page, five requests, five search results, the requests' tip.
+        Whole("Panel_Account_Friends", () => Part.Of(typeof(Panel_Account_Friends),
+            Part.Of("Friends", typeof(UIGrid), Part.Many(10, typeof(FriendItem), typeof(BoxCollider2D))),
+            Part.Of("_Panel_StrangerBoard", typeof(TeldaDor.AirPanel), Part.Off, Part.Of(typeof(UIGrid), Part.Many(5, typeof(PlayerItemByMessage), typeof(BoxCollider2D)))),
+            Part.Of("_Panel_SearchResultBoard", typeof(TeldaDor.AirPanel), Part.Off, Part.Of(typeof(UIGrid), Part.Many(5, typeof(PlayerItemBySearch), typeof(BoxCollider2D)))),
+            Part.Of("_Panel_SearchBoard", typeof(TeldaDor.AirPanel), Part.Off),
+            Part.Of("_MessageTip", Part.Of(typeof(Animation))),
+            Part.Of("_ScrollViewFance", typeof(UISprite), typeof(BoxCollider2D))));
+        // Messages: five chat partners a page, the chat's messages in a scroll view.
+        Whole("Panel_Account_Message", () => Part.Of(typeof(Panel_Account_Message),
+            Part.Of("Partners", typeof(UIGrid), Part.Many(5, typeof(PlayerItemByChat), typeof(BoxCollider2D))),
+            Part.Of(typeof(UIScrollView), Part.Of("_ChatGrid", typeof(UIGrid)))));
+        Add("Panel_Account_Message._Pre_MessageItem", Template(Part.Of(typeof(MessageItem))));
+        foreach (string content in new[] { "_TxtContent_Rival", "_TxtContent_Self", "_VoiceContent_Rival", "_VoiceContent_Self" })
+        {
+            Add("MessageItem." + content, Holding(typeof(UILabel)));
+        }
+        // Another player's card: its rank rings and counters (C, B, A, S, SSS), SNS icons and photo slots.
+        Add("Panel_Player_Card._PhotoGrid", Holding(typeof(UIGrid), typeof(UICenterOnChild)));
+        Add("Panel_Player_Card._Spr_Rings", Items(5));
+        Add("Panel_Player_Card._Count_Bgs", Items(5));
+        Add("Panel_Player_Card._Sns", Items(4));
+
+        // Help: the rules page's captions; the rule buttons are named after the help files.
+        Whole("Panel_New_Help_Rule", () => Part.Of(typeof(Panel_New_Help_Rule), Part.Of(typeof(UIScrollView)),
+            Part.Of("ZeroOneGame"), Part.Of("StandardCR"), Part.Of("CountUp")));
+        Whole("Panel_New_Rules", () => Part.Of(typeof(Panel_New_Rules), Part.Of("_Grid", typeof(UIGrid), Part.Many(6, typeof(RuleCaption)))));
+
+        // The customize shop: a category's and a good's row; the preview's picture and trial movie.
+        Add("Panel_Customize._Pre_GoodCategoryItem", Template(Part.Of(typeof(GoodCategoryItem), typeof(UISprite), typeof(BoxCollider2D))));
+        Add("Panel_Customize._Pre_ThemeGoodCategoryItem", Template(Part.Of(typeof(GoodCategoryItem), typeof(UISprite), typeof(BoxCollider2D))));
+        Add("Panel_Customize_GoodList._PreGoodItem", Template(Part.Of(typeof(GoodItem), typeof(BoxCollider2D))));
+        Add("Panel_Customize_Preview._Previewer", Made(Part.Of("_Previewer", typeof(UITexture), typeof(URLTexture), Part.Of(typeof(MediaPlayerCtrl), typeof(UITexture), Part.Off))));
+        Add("Panel_Customize_Preview._Dialog_Iap", Nothing);
+        // The coin shop's six prices; the pay history's row.
+        Add("Panel_CoinShop._Prices", Items(6));
+        Add("Panel_PayHistory._Pre_PaymentItem", Template(Part.Of(typeof(PaymentItem))));
+        // The country list's row.
+        Add("Panel_Country_Edit._Pre_CountryItem", Template(Part.Of(typeof(CountryItem), typeof(BoxCollider2D))));
     }
 }

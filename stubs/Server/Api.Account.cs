@@ -10,6 +10,9 @@ namespace ServerStandIn
     {
         partial void AddAccount()
         {
+            AddSocial();
+            AddInfo();
+            AddData();
             // The login name is what the user typed (e-mail or player id) or, on auto-login, the account's number.
             Api("user/login", call =>
             {
@@ -19,6 +22,12 @@ namespace ServerStandIn
                     throw new Refusal("MLoginError");
                 }
                 a.Language = call.Str("language", a.Language);
+                // The master's friends hear that it logged in.
+                if (!a.Master.Online)
+                {
+                    a.Master.Friends.ForEach(f => f.Notify(1, a.Master, a.Master.Nickname));
+                }
+                a.Master.LastSeen = System.DateTime.Now;
                 return UserJson(a);
             });
             Api("user/check", call =>
@@ -69,6 +78,158 @@ namespace ServerStandIn
                 return new JsonObject();
             });
             Api("user/getcountry", call => new JsonObject { ["countries"] = Data["countries"].DeepClone() });
+            Api("user/setCountryCode", call =>
+            {
+                Store.AccountByNo(call.Str("userNo")).CountryCode = call.Int("country");
+                return new JsonObject();
+            });
+            // The card's background: a colour and a built-in picture (type 1) or one sent (type 2).
+            Api("user/background", call =>
+            {
+                Account a = Store.AccountByNo(call.Str("userNo"));
+                a.Color = call.Int("color", a.Color);
+                a.BackgroundType = call.Str("backgroundType", a.BackgroundType);
+                a.BackgroundIndex = Picture(call, "backgroundPass", call.Str("backgroundIndex", a.BackgroundIndex));
+                return new JsonObject { ["backgroundType"] = a.BackgroundType, ["backgroundIndex"] = a.BackgroundIndex, ["color"] = a.Color };
+            });
+            Api("user/sns", call =>
+            {
+                Account a = Store.AccountByNo(call.Str("userNo"));
+                a.Sns = call.Str("sns");
+                return new JsonObject { ["sns"] = a.Sns };
+            });
+            // The profile card: what was sent, with the pictures kept on the file host (an empty one keeps the last).
+            Api("user/card", call =>
+            {
+                Account a = Store.AccountByNo(call.Str("userNo"));
+                JsonObject card = a.Card ?? new JsonObject { ["id"] = int.Parse(a.UserNo), ["addTime"] = Now() };
+                foreach (string f in new[] { "introduce", "birthday", "address", "playAge", "manufactor", "shape", "likeGame", "dartsArea", "likePlayer", "playWeek", "playTime" })
+                {
+                    card[f] = call.Str(f);
+                }
+                card["gender"] = call.Int("gender");
+                for (int i = 1; i <= 6; i++)
+                {
+                    card["image" + i] = Picture(call, "image" + i, (string)card["image" + i] ?? "");
+                }
+                card["percentage"] = card.Count(f => f.Value is JsonValue v && v.ToString() != "") * 100 / card.Count;
+                card["lastGameTime"] = a.Master.Results.Count == 0 ? "" : a.Master.Results.Last().Time.ToString("yyyy-MM-dd HH:mm:ss");
+                a.Card = card;
+                return new JsonObject();
+            });
+            // The old accounts' move to a family: the chosen master first, the chosen members named after it, and
+            // every other player to an account of its own, kept as a guest of this one.
+            Api("user/transfer", call =>
+            {
+                Account a = Store.AccountByNo(call.Str("userNo"));
+                Player master = OwnPlayer(a, call.Str("masterPlayer"));
+                Player[] family = new[] { "family1", "family2", "family3" }.Where(f => call.Str(f) != "").Select(f => OwnPlayer(a, call.Str(f))).ToArray();
+                foreach (Player p in a.Players.Where(p => p != master && !family.Contains(p)).ToList())
+                {
+                    a.Players.Remove(p);
+                    Account own = Store.NewAccount("", a.Password);
+                    own.Players.Add(p);
+                    p.Owner = own;
+                    Store.GuestId(a, p);
+                }
+                a.Players.Clear();
+                a.Players.Add(master);
+                for (int i = 0; i < family.Length; i++)
+                {
+                    family[i].DranetecId = master.DranetecId + "-" + (i + 2);
+                    a.Players.Add(family[i]);
+                }
+                return new JsonObject();
+            });
+
+            // Guests: a player of another account joins with that account's password.
+            Api("guest/login", call =>
+            {
+                Account a = Store.AccountByNo(call.Str("userNo"));
+                Player guest = Store.PlayerById(call.Str("guestDranetecId"));
+                if (guest == null || guest.Owner.Password != call.Str("guestPassword"))
+                {
+                    throw new Refusal("MGuestLoginError");
+                }
+                JsonObject entry = PlayerJson(guest);
+                entry["id"] = Store.GuestId(a, guest);
+                return entry;
+            });
+            Api("guest/set", call =>
+            {
+                Account a = Store.AccountByNo(call.Str("userNo"));
+                if (!a.Guests.ContainsValue(call.Int("guestId")))
+                {
+                    throw new Refusal("no such guest");
+                }
+                return new JsonObject();
+            });
+            Api("guest/delete", call =>
+            {
+                Account a = Store.AccountByNo(call.Str("userNo"));
+                foreach (Player g in a.Guests.Where(g => g.Value == call.Int("guestId")).Select(g => g.Key).ToList())
+                {
+                    a.Guests.Remove(g);
+                }
+                return new JsonObject();
+            });
+
+            // The password mail: the stand-in sends no mail, it only says whether the address is known.
+            Api("email/password", call =>
+            {
+                if (Store.AccountByEmail(call.Str("email")) == null)
+                {
+                    throw new Refusal("MEmailNotFound");
+                }
+                Log?.Invoke("[server] a password mail would go to " + call.Str("email"));
+                return new JsonObject();
+            });
+            Api("push/upload", call =>
+            {
+                Store.AccountByNo(call.Str("userNo")).PushToken = call.Str("deviceToken");
+                return new JsonObject();
+            });
+            Api("player/commont", call =>
+            {
+                Store.Player(call.Str("dranetecId")).Comment = call.Str("commont");
+                return new JsonObject();
+            });
+            Api("player/getcommont", call =>
+            {
+                Player p = Store.Player(call.Str("dranetecId"));
+                return new JsonObject { ["commont"] = p.Comment, ["rank"] = p.Rank, ["rating"] = p.Rating, ["rating2"] = p.Rating2, ["goodCount"] = 0 };
+            });
+            Api("player/blechannelRecord", call => new JsonObject());
+
+            // An account an operator sets up for a try, its player named and with a portrait already chosen.
+            Command("account", words =>
+            {
+                if (Store.AccountByEmail(words[1]) != null)
+                {
+                    throw new Refusal("MEmailUsed");
+                }
+                Account a = Store.NewAccount(words[1], words[2]);
+                Store.NewPlayer(a, words.Length > 4 ? words[4] : words[3], words[3], "/images/blank.png");
+                return "account " + a.UserNo + ": " + a.Email + ", player " + words[3];
+            });
+            // What an operator may give from the console (the app's stores never pay).
+            Command("give", words =>
+            {
+                Account a = Store.AccountByEmail(words[2]) ?? Store.AccountByLogin(words[2]) ?? throw new Refusal("no account " + words[2]);
+                switch (words[1])
+                {
+                    case "coins":
+                        a.ChangeCoins(int.Parse(words[3]), 5, "given by the operator");
+                        return a.Email + " has " + a.Coins + " coins";
+                    case "membership":
+                        a.OnlineStatus = "pay";
+                        return a.Email + " is an online member";
+                    case "good":
+                        a.Goods.Add(int.Parse(words[3]));
+                        return a.Email + " owns good " + words[3];
+                }
+                throw new Refusal("give coins|membership|good <email or id> [n]");
+            });
 
             // A player added to the account under the id the user chose.
             Api("player/register", call =>
@@ -146,12 +307,22 @@ namespace ServerStandIn
         // The player the call names, which must belong to the account the call names.
         Player OwnPlayer(Call call)
         {
-            Player p = Store.Player(call.Str("dranetecId"));
-            if (p.Owner.UserNo != call.Str("userNo"))
+            return OwnPlayer(Store.AccountByNo(call.Str("userNo")), call.Str("dranetecId"));
+        }
+
+        Player OwnPlayer(Account a, string dranetecId)
+        {
+            Player p = Store.Player(dranetecId);
+            if (p.Owner != a)
             {
                 throw new Refusal("not this account's player");
             }
             return p;
+        }
+
+        static string Now()
+        {
+            return System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
         }
 
         // The account as the app's UserEntity reads it, with its players.

@@ -40,6 +40,7 @@ namespace ServerStandIn
         public string BackgroundType = "1";
         public string BackgroundIndex = "1";
         public string Sns = "";
+        public string PushToken = "";
 
         // The profile card (user/card), null until it is first saved.
         public JsonObject Card;

@@ -31,6 +31,9 @@ namespace ServerStandIn
         public readonly List<Result> Results = new List<Result>();
         public readonly List<Player> Friends = new List<Player>();
 
+        // The animal battles' record: the animal, the game, whether the player won.
+        public readonly List<(string Rival, int GameCode, bool Won)> Battles = new List<(string, int, bool)>();
+
         // The 01 part of the rating from the points per round (80 %), the Cricket part from the marks per round
         // (80 %); the rating is their mean (0 before any such game), the rank its band.
         public double Rating
