@@ -3,6 +3,7 @@
 //   tap <Component>.<Method> [argument]   calls the handler on the active object carrying the component, as the
 //                                         prefab's NGUI button wiring would; with a parameterless handler the
 //                                         argument picks the object by name (items are named by what tells them apart)
+//                                         or, failing that, by a text it shows
 //   type <Component>.<field> <text>       puts the text into that UIInput
 //   look <Component>                      prints the texts of the labels under that object
 //   tap AndroidDialog.YES|NO              answers the open native dialog
@@ -125,7 +126,8 @@ public class HostScreen : MonoBehaviour
         }
         else if (argument != null)
         {
-            on = found.FirstOrDefault(c => c.gameObject.name == argument);
+            // By its name, else by a text it shows (rows made from one template share a name).
+            on = found.FirstOrDefault(c => c.gameObject.name == argument) ?? found.FirstOrDefault(c => Texts(c.gameObject).Split(" | ").Contains(argument));
             if (on == null)
             {
                 Print("[host] no " + parts[0] + " named " + argument + " on screen");
@@ -162,10 +164,11 @@ public class HostScreen : MonoBehaviour
         return found.Count > 0;
     }
 
-    // The texts of the active labels under the object, in order.
+    // The texts of the active labels (NGUI's, then uGUI's) under the object, in order.
     public static string Texts(GameObject go)
     {
-        return string.Join(" | ", go.GetComponentsInChildren<UILabel>().Where(l => !string.IsNullOrEmpty(l.text)).Select(l => l.text));
+        return string.Join(" | ", go.GetComponentsInChildren<UILabel>().Select(l => l.text).Concat(go.GetComponentsInChildren<UnityEngine.UI.Text>().Select(t => t.text))
+            .Where(t => !string.IsNullOrEmpty(t)));
     }
 
     // The active components of the program's type with that name (or of a plug-in's).
@@ -187,6 +190,10 @@ public class HostScreen : MonoBehaviour
         if (typeof(Component).IsAssignableFrom(type))
         {
             return Find(type.Name).FirstOrDefault(c => c.gameObject.name == argument);
+        }
+        if (type == typeof(GameObject))
+        {
+            return GameObject.Find(argument);
         }
         if (type.IsEnum)
         {

@@ -53,11 +53,12 @@ public static partial class Prefabs
         Add("Panel_Player_Card._Spr_Rings", Items(5));
         Add("Panel_Player_Card._Count_Bgs", Items(5));
         Add("Panel_Player_Card._Sns", Items(4));
+        Add("Panel_Player_Card._MakeFriendAnim", Holding(typeof(Animator)));
 
         // Help: the rules page's captions; the rule buttons are named after the help files.
         Whole("Panel_New_Help_Rule", () => Part.Of(typeof(Panel_New_Help_Rule), Part.Of(typeof(UIScrollView)),
-            Part.Of("ZeroOneGame"), Part.Of("StandardCR"), Part.Of("CountUp")));
-        Whole("Panel_New_Rules", () => Part.Of(typeof(Panel_New_Rules), Part.Of("_Grid", typeof(UIGrid), Part.Many(6, typeof(RuleCaption)))));
+            Part.Of("ZeroOneGame"), Part.Of("StandardCR"), Part.Of("CountUp"),
+            Part.Of(typeof(Panel_New_Rules), Part.Of("_Grid", typeof(UIGrid), Part.Many(6, typeof(RuleCaption))))));
 
         // The customize shop: a category's and a good's row; the preview's picture and trial movie.
         Add("Panel_Customize._Pre_GoodCategoryItem", Template(Part.Of(typeof(GoodCategoryItem), typeof(UISprite), typeof(BoxCollider2D))));
@@ -68,6 +69,27 @@ public static partial class Prefabs
         // The coin shop's six prices; the pay history's row.
         Add("Panel_CoinShop._Prices", Items(6));
         Add("Panel_PayHistory._Pre_PaymentItem", Template(Part.Of(typeof(PaymentItem))));
+        // MyData: the header's ring per rank band, the stats meter's per stage, the ranking's category buttons, the
+        // analysis's rates of the nine marks.
+        Add("PlayerHeadLayer.HeadBgs", Items(6));
+        Add("StatsUILayer.ProcessSpriteList", Items(5));
+        Add("StatsUILayer.ProcessBgSpriteList", Items(5));
+        foreach (string button in new[] { "BtnCountry", "BtnGroup", "BtnGlobal" })
+        {
+            Add("RankingUILayer." + button, Holding(typeof(UnityEngine.UI.Button), typeof(UnityEngine.UI.Image)));
+        }
+        Add("AnalysisUILayer._MarkHitPersent", Items(9));
+        Add("LineChart.GoText", Holding(typeof(UnityEngine.UI.Text)));
+        Add("LineChart.GoImage", Holding(typeof(UnityEngine.UI.Image)));
+        Add("AwardUILayer.TextValues", Items(7));
+        Add("AwardUILayer.ImageBars", Items(9, typeof(UnityEngine.UI.Text), typeof(RectTransform)));
+        Add("StatsUILayer.ImgProBg", Holding(typeof(UnityEngine.UI.Image), typeof(RectTransform)));
+        Add("RankingListItemLayer.RatingBgs", Items(6));
+        Add("PanelDetail._StatsUILayer", (owner, field) => owner.GetComponentInParent<DRAVOVIA.Data.UI.StatsUILayer>());
+        // Player select: the family's layouts (one to four players), their titles.
+        Add("Family_Container._FamilyContainerPositions", Items(4));
+        Add("Family_Container._GuestContainerPositions", Items(4));
+        Add("Family_Container._FamilyTitle", Items(4));
         // The country list's row.
         Add("Panel_Country_Edit._Pre_CountryItem", Template(Part.Of(typeof(CountryItem), typeof(BoxCollider2D))));
     }
