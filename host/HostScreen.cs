@@ -4,7 +4,7 @@
 //                                         prefab's NGUI button wiring would; with a parameterless handler the
 //                                         argument picks the object by name (items are named by what tells them apart)
 //                                         or, failing that, by a text it shows
-//   type <Component>.<field> <text>       puts the text into that UIInput
+//   type <Component>.<field>[i] <text>    puts the text into that UIInput (or the i-th of an array of them)
 //   look <Component>                      prints the texts of the labels under that object
 //   tap AndroidDialog.YES|NO              answers the open native dialog
 //   board off|on                          takes the board away or brings it back
@@ -140,11 +140,13 @@ public class HostScreen : MonoBehaviour
 
     static bool Type(string target, string text)
     {
-        string[] parts = target.Split('.');
+        string[] parts = target.Split('.', '[', ']');
         foreach (Component c in Find(parts[0]))
         {
             FieldInfo f = c.GetType().GetField(parts[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (f != null && f.GetValue(c) is UIInput input)
+            // One of an array of inputs: <Component>.<field>[i].
+            object value = f?.GetValue(c) is Array inputs && parts.Length > 2 ? inputs.GetValue(int.Parse(parts[2])) : f?.GetValue(c);
+            if (value is UIInput input)
             {
                 input.value = text;
                 return true;

@@ -8,6 +8,7 @@ using DRAVOVIA.Main.UI;
 using DRAVOVIA.Main.UI.CoinShop;
 using DRAVOVIA.Main.UI.Rule;
 using TeldaDor.NGUI;
+using System.Linq;
 using UnityEngine;
 
 public static partial class Prefabs
@@ -60,6 +61,47 @@ public static partial class Prefabs
             Part.Of("ZeroOneGame"), Part.Of("StandardCR"), Part.Of("CountUp"),
             Part.Of(typeof(Panel_New_Rules), Part.Of("_Grid", typeof(UIGrid), Part.Many(6, typeof(RuleCaption))))));
 
+        // The card's editors: eleven colours and six built-in pictures for the background (tapped by name,
+        // "_Colors3"), the four SNS inputs' hints, the profile's six photos.
+        sByType[typeof(AccountBackgroundObject)] = Holding(typeof(UITexture));
+        Add("Panel_Background_Edit_Card._Colors", Items(11));
+        Add("Panel_Background_Edit_Card._Bgs", Items(6));
+        Add("Panel_Sns_Edit._EmptyLabel", Items(4, typeof(UILocalize)));
+        Add("Panel_Account_Summry._Pic", Items(6, typeof(UITexture)));
+        Add("Panel_Account_Summry._Fav_Shap", Holding(typeof(UILabel), typeof(UILocalize)));
+        Add("Panel_Account_Summry._OnlineDayLabel", Holding(typeof(UILabel), typeof(UILocalize)));
+        Add("Panel_Player_Summry._Pic", Items(6, typeof(UITexture)));
+        Add("Panel_Player_SNS._Sns", Items(4));
+
+        // Family: three members' slots, each member's data page; the editor's member rows ("1".."3" are its
+        // add/delete buttons).
+        foreach (string slots in new[] { "_FamilyNames", "_FamilyRanks", "_Base", "_PlayDatabtn" })
+        {
+            Add("Panel_Account_Family." + slots, Items(3));
+        }
+        Add("Panel_Account_Family._FamilyPortraits", Items(3, typeof(UITexture)));
+        Add("Panel_Account_Family._FamilyData", Items(3));
+        Whole("Panel_Account_Family_Edit", () => Part.Of(typeof(Panel_Account_Family_Edit), Part.Of("1", typeof(UISprite)), Part.Of("2", typeof(UISprite)), Part.Of("3", typeof(UISprite))));
+        Add("Panel_Account_Family_Edit._DeleteButtons", Named("1", "2", "3"));
+        Add("Panel_Account_Family_Edit._Portraits", Items(3, typeof(UITexture)));
+        Add("Panel_Account_Family_Edit.NameLabel", Items(3, typeof(UILocalize)));
+        Add("Panel_Account_Family_Edit._Buttons", Items(3));
+        foreach (string slots in new[] { "_FamilyRanks", "_NotEntryFamily", "_CameraIcon", "_Iconfence" })
+        {
+            Add("Panel_Account_Family_Edit." + slots, Items(3));
+        }
+        // The old accounts' move: the players to choose the master from (up to five), then the family from the
+        // others; the success page is the scene's.
+        Add("Panel_SetMainPlayer.P2FItems", Items(5));
+        Add("Panel_SetFamily.P2FItems", Items(4));
+        Add("P2FItem._Checker", Off);
+        Add("Panel_SetFamily._SuccessPanel", (owner, field) =>
+        {
+            TeldaDor.AirPanel success = Resources.FindObjectsOfTypeAll<TeldaDor.AirPanel>().First(p => p.name == "P2FSuccess" && p.gameObject.scene.name != null);
+            EventDelegate.Set(success.GetComponentInChildren<UIButton>(true).onClick, new EventDelegate((MonoBehaviour)owner, "GoToTop"));
+            return success;
+        });
+
         // The customize shop: a category's and a good's row; the preview's picture and trial movie.
         Add("Panel_Customize._Pre_GoodCategoryItem", Template(Part.Of(typeof(GoodCategoryItem), typeof(UISprite), typeof(BoxCollider2D))));
         Add("Panel_Customize._Pre_ThemeGoodCategoryItem", Template(Part.Of(typeof(GoodCategoryItem), typeof(UISprite), typeof(BoxCollider2D))));
@@ -86,6 +128,10 @@ public static partial class Prefabs
         Add("StatsUILayer.ImgProBg", Holding(typeof(UnityEngine.UI.Image), typeof(RectTransform)));
         Add("RankingListItemLayer.RatingBgs", Items(6));
         Add("PanelDetail._StatsUILayer", (owner, field) => owner.GetComponentInParent<DRAVOVIA.Data.UI.StatsUILayer>());
+        // Guests: the guest page's three family slots and ten ready guests' slots.
+        Whole("Panel_Guest", () => Part.Of(typeof(DRAVOVIA.PlayerSelect.UI.Panel_Guest),
+            Part.Of("Families", typeof(UIGrid), Part.Many(3, typeof(DRAVOVIA.PlayerSelect.UI.FamilyPlayerItem), typeof(UIWidget), typeof(BoxCollider2D))),
+            Part.Of("Guests", typeof(UIGrid), Part.Many(10, typeof(DRAVOVIA.PlayerSelect.UI.ReadyGuestItem), typeof(BoxCollider2D)))));
         // Player select: the family's layouts (one to four players), their titles.
         Add("Family_Container._FamilyContainerPositions", Items(4));
         Add("Family_Container._GuestContainerPositions", Items(4));

@@ -59,6 +59,7 @@ public static class Program
         NetManager.API_FILE_URL = server;
         NetManager.FILE_HOST = NetManager.FILES_HOST = NetManager.IMAGE_HOST = NetManager.VOICE_HOST = NetManager.HELP_HOST = NetManager.MEDIA_HOST = server;
         GBBluetoothBridge.Install();
+        WechatPayStandIn.WechatPayBridge.Install();
         EngineLoop.Reset(data, "Preload", OpenFirstScene);
         GM.NM.OnlineVideoNet.VIDEO_IP = "127.0.0.1";
         UPnP.SSDPBridgeLocator.SearchEndPoint = new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, 1900);

@@ -34,7 +34,9 @@ public static partial class Scenes
                     ("TepmlateItem", Part.Of("RankRow", typeof(RankingListItemLayer)))),
                 Part.Of("MyRankLayer", Part.Of(typeof(Text)), Part.Of(typeof(Text)), Part.Of(typeof(Text))))),
             ("AnalysisUILayer", Layer(typeof(AnalysisUILayer), Part.Many(10, typeof(AnalysisBar))))));
-        Scene("Players2Family", StartPage(typeof(Panel_SetMainPlayer)));
+        // The old accounts' move to a family; its success page's button leads to the top.
+        Scene("Players2Family", StartPage(typeof(Panel_SetMainPlayer)), Part.Of("P2FSuccess", typeof(TeldaDor.AirPanel), Part.Off,
+            Part.Of("ToTop", typeof(UIButton), typeof(BoxCollider2D))));
         Scene("BlockKing");
         // Home's five online friends.
         Table["UI"][0].Children.AddRange(Part.Many(5, typeof(FriendItemAtHome)));

@@ -201,7 +201,8 @@ namespace ServerStandIn
             });
             Api("player/blechannelRecord", call => new JsonObject());
 
-            // An account an operator sets up for a try, its player named and with a portrait already chosen.
+            // An account an operator sets up for a try, its players named and with a portrait already chosen:
+            // "account <email> <password> <id>[,<id>...] [name]" (several ids: an old account, one player each).
             Command("account", words =>
             {
                 if (Store.AccountByEmail(words[1]) != null)
@@ -209,8 +210,11 @@ namespace ServerStandIn
                     throw new Refusal("MEmailUsed");
                 }
                 Account a = Store.NewAccount(words[1], words[2]);
-                Store.NewPlayer(a, words.Length > 4 ? words[4] : words[3], words[3], "/images/blank.png");
-                return "account " + a.UserNo + ": " + a.Email + ", player " + words[3];
+                foreach (string id in words[3].Split(','))
+                {
+                    Store.NewPlayer(a, words.Length > 4 && a.Players.Count == 0 ? words[4] : id, id, "/images/blank.png");
+                }
+                return "account " + a.UserNo + ": " + a.Email + ", players " + words[3];
             });
             // What an operator may give from the console (the app's stores never pay).
             Command("give", words =>
@@ -254,24 +258,20 @@ namespace ServerStandIn
                 p.Owner.Players.Remove(p);
                 return new JsonObject();
             });
-            // The family: up to three more players, named after the master's id ("<id>-2".."<id>-4"); a name
-            // left empty keeps (or removes) the member at that place.
+            // The family: the three members after the master, by their place; a name for an empty place adds a member
+            // (named after the master's id: "<id>-2".."<id>-4"), an empty name leaves that place as it is.
             Api("player/registerfamily", call =>
             {
                 Account a = Store.AccountByNo(call.Str("userNo"));
                 for (int n = 2; n <= 4; n++)
                 {
-                    string id = a.Master.DranetecId + "-" + n;
-                    Player member = Store.PlayerById(id);
                     string name = call.Str("nickname" + n);
                     if (name == "")
                     {
                         continue;
                     }
-                    if (member == null)
-                    {
-                        member = Store.NewPlayer(a, name, id, DefaultPortrait);
-                    }
+                    Player member = a.Players.ElementAtOrDefault(n - 1)
+                        ?? Store.NewPlayer(a, name, Enumerable.Range(2, 4).Select(k => a.Master.DranetecId + "-" + k).First(id => Store.PlayerById(id) == null), DefaultPortrait);
                     member.Nickname = name;
                     member.ImagePass = Picture(call, "imagePass" + n, member.ImagePass);
                 }
