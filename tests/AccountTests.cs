@@ -17,6 +17,12 @@ public class AccountTests
     // A fresh program and server; what the screen prints is kept for the test.
     public static GameServer Open(string server = null)
     {
+        // A fresh phone, its board too. The last program is ended first: ending it in player select makes a
+        // board core as its objects go (GBBleCore.Me in a destroy handler), which a new program's core would
+        // give way to, so that one is forgotten.
+        UnityEngine.EngineLoop.Reset(null, null);
+        typeof(GBBleCore).GetField("sMe", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+        BoardStandIn.GBBluetoothBridge.Reset();
         GameServer stand = server == null ? Stage.OpenWithServer() : null;
         if (server != null)
         {
@@ -28,6 +34,8 @@ public class AccountTests
         Stage.RunUntil(() => false, 0.5);
         return stand;
     }
+
+    public static string Dump() { return string.Join("\n", sPrinted); }
 
     public static bool Toasted(string text)
     {
