@@ -39,7 +39,7 @@ public class AccountSocialTests
         Stage.Do("tap PlayerItemByMessage.OnClick Bob", () => Stage.OnScreen<Panel_Player_Card>() != null);
         Assert.True(Stage.Do("tap Panel_Player_Card.AgreeMakeFriend", () => ann.Friends.Any(f => f.Nickname == "Bob")));
         Assert.Empty(ann.Requests);
-        Assert.Equal(0, GM.DBM.Heart_FriendCount);
+        Assert.True(Stage.RunUntil(() => GM.DBM.Heart_FriendCount == 0));
 
         // A player found by id is asked to be a friend.
         Stage.Do("tap Panel_Account_Friends.OnSearchClick");
@@ -51,9 +51,11 @@ public class AccountSocialTests
         Assert.True(Toasted("Invite_Success"));
         Assert.Equal(new[] { ann }, server.Store.Player("carlca1").Requests);
 
-        // A friend is deleted from the list.
-        Assert.True(Stage.RunUntil(() => Stage.OnScreen<FriendItem>() != null && HostScreen.Texts(Stage.OnScreen<Panel_Account_Friends>().gameObject).Contains("Bob")));
-        Stage.Do("tap FriendItem.OnClick Bob", () => Stage.OnScreen<Panel_Player_Card>() != null);
+        // Bob's phone beats: Ann's Home lists him among the online friends; his card there deletes him.
+        Other(server, "sync/heart", "userNo", "1001", "playerId", server.Store.Player("bobbob1").PlayerId.ToString());
+        Stage.Do("tap Panel_Mypage_Base.Go2Top", () => Stage.OnScreen<Panel_Home>() != null);
+        Assert.True(Stage.RunUntil(() => UnityEngine.Object.FindObjectsOfType<DRAVOVIA.Main.UI.Home.FriendItemAtHome>().Any(f => HostScreen.Texts(f.gameObject).Contains("Bob"))));
+        Stage.Do("tap FriendItemAtHome.OnClick Bob", () => Stage.OnScreen<Panel_Player_Card>() != null);
         Stage.Do("tap Panel_Player_Card.DeleteFriend");
         Stage.Do("tap Panel_Account_Friend_Delete.Delete");
         Assert.True(Toasted("Friend_Deleted"));

@@ -1,7 +1,9 @@
 // The account's paths: sign-up and login, the account editor, the countries, the account's players (the master
 // and its family) and the cards the app shows of them. Answers carry the fields of the app's UserEntity and
 // PlayerEntity (LitJson maps them by name and type: ids and ranks are strings, counts ints).
+using System.IO;
 using System.Linq;
+using System.Security.Cryptography;
 using System.Text.Json.Nodes;
 
 namespace ServerStandIn
@@ -200,6 +202,20 @@ namespace ServerStandIn
                 return new JsonObject { ["commont"] = p.Comment, ["rank"] = p.Rank, ["rating"] = p.Rating, ["rating2"] = p.Rating2, ["goodCount"] = 0 };
             });
             Api("player/blechannelRecord", call => new JsonObject());
+            // The md5 of a file the file host serves (help files, the paid games' bundles), by which the app knows a
+            // kept copy is current. The path is the file's whole URL (whichever host the app names): its path here counts.
+            Api("assetsmd5", call =>
+            {
+                string url = call.Str("path");
+                int host = url.IndexOf("://");
+                int path = host < 0 ? 0 : url.IndexOf('/', host + 3);
+                string file = FilePath(path < 0 ? "" : url.Substring(path));
+                if (file == null)
+                {
+                    throw new Refusal("no such file " + url);
+                }
+                return new JsonObject { ["md5"] = System.Convert.ToHexString(MD5.HashData(File.ReadAllBytes(file))).ToLowerInvariant() };
+            });
 
             // An account an operator sets up for a try, its players named and with a portrait already chosen:
             // "account <email> <password> <id>[,<id>...] [name]" (several ids: an old account, one player each).
