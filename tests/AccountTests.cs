@@ -121,6 +121,9 @@ public class AccountTests
 
         Type("Panel_Login", "_Pwd", "secret1");
         Assert.True(Stage.Do("tap Panel_Login.Login", () => Stage.OnScreen<Panel_Home>() != null));
+        // The refused attempt's handler is not run again: the top loads once.
+        Stage.RunUntil(() => false, 1);
+        Assert.Single(sPrinted.Where(l => l == "[host] scene loaded: UI"));
         Assert.Equal("ann@b.c", GM.DBM.UserEntity.email);
         Assert.Equal("Ann", GM.DBM.CurrentPlayer.nickname);
     }

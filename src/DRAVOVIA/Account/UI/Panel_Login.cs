@@ -43,7 +43,7 @@ namespace DRAVOVIA.Account.UI
                 // The password is saved only after the server replies.
                 GM.DBM.UserPWD = password;
                 GM.PM.GetPage<Panel_First_Login>().GoToTop();
-            }, true);
+            }, false);
             GM.NM.UserNet.Login(userName, password);
         }
 
