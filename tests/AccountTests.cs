@@ -96,6 +96,13 @@ public class AccountTests
         Type("Panel_PlayerIcon_NameSetting", "_Name", "Newbie");
         Stage.Do("tap Panel_PlayerIcon_NameSetting.OnConfirmClick");
         Assert.True(Toasted("IconsettingError"));
+        // A picture picked and cropped (the snap page hands it back, as it does after the gallery).
+        Stage.Do("tap PortraitObject.OnClick");
+        GM.PM.GetPage<Panel_PortraitSnap>().OnSnapFinish(new UnityEngine.Texture2D(8, 8));
+        Assert.True(Stage.Do("tap Panel_PlayerIcon_NameSetting.OnConfirmClick", () => Stage.OnScreen<Panel_PlayerIcon_NameSetting>() == null));
+        Assert.Equal("Newbie", made.Master.Nickname);
+        Assert.StartsWith("/uploads/", made.Master.ImagePass);
+        Assert.Equal(made.Master.ImagePass, GM.DBM.CurrentPlayer.imagePass);
     }
 
     [Fact]
