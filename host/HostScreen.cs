@@ -3,7 +3,8 @@
 //   tap <Component>.<Method> [argument]   calls the handler on the active object carrying the component, as the
 //                                         prefab's NGUI button wiring would; with a parameterless handler the
 //                                         argument picks the object by name (items are named by what tells them apart)
-//   type <Component>.<field> <text>       puts the text into that UIInput
+//                                         or, failing that, by a text it shows
+//   type <Component>.<field>[i] <text>    puts the text into that UIInput (or the i-th of an array of them)
 //   look <Component>                      prints the texts of the labels under that object
 //   tap AndroidDialog.YES|NO              answers the open native dialog
 //   board off|on|busy                     takes the board away, brings it back, or makes it refuse a link
@@ -212,11 +213,13 @@ public class HostScreen : MonoBehaviour
 
     static bool Type(string target, string text)
     {
-        string[] parts = target.Split('.');
+        string[] parts = target.Split('.', '[', ']');
         foreach (Component c in Find(parts[0]))
         {
             FieldInfo f = c.GetType().GetField(parts[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (f != null && f.GetValue(c) is UIInput input)
+            // One of an array of inputs: <Component>.<field>[i].
+            object value = f?.GetValue(c) is Array inputs && parts.Length > 2 ? inputs.GetValue(int.Parse(parts[2])) : f?.GetValue(c);
+            if (value is UIInput input)
             {
                 input.value = text;
                 return true;
@@ -236,10 +239,11 @@ public class HostScreen : MonoBehaviour
         return found.Count > 0;
     }
 
-    // The texts of the active labels under the object, in order.
+    // The texts of the active labels (NGUI's, then uGUI's) under the object, in order.
     public static string Texts(GameObject go)
     {
-        return string.Join(" | ", go.GetComponentsInChildren<UILabel>().Where(l => !string.IsNullOrEmpty(l.text)).Select(l => l.text));
+        return string.Join(" | ", go.GetComponentsInChildren<UILabel>().Select(l => l.text).Concat(go.GetComponentsInChildren<UnityEngine.UI.Text>().Select(t => t.text))
+            .Where(t => !string.IsNullOrEmpty(t)));
     }
 
     // The active components of the program's type with that name (or of a plug-in's).
