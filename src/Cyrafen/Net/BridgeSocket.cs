@@ -79,13 +79,13 @@ namespace Cyrafen.Net
 				
 						Thread.Sleep (50);
 						if (mSendThread != null && mSendThread.IsAlive) {
-								mSendThread.Abort ();
+								mSendThread.Join ();
 						}
 						if (mReceiveThread != null && mReceiveThread.IsAlive) {
-								mReceiveThread.Abort ();
+								mReceiveThread.Join ();
 						}
 						if (mHeartThread != null && mHeartThread.IsAlive) {
-								mHeartThread.Abort ();
+								mHeartThread.Join ();
 						}
 						Log.i ("停止收发和心跳线程");
 						//延长心跳不激活时间，保证不可用的情况下心跳数为1；
@@ -210,7 +210,8 @@ namespace Cyrafen.Net
 												Log.i ("登陆成功！");
 												//登录成功后，开启心跳线程
 												if (mHeartThread != null && mHeartThread.IsAlive) {
-														mHeartThread.Abort ();
+														mIsHeartThreadRunning = false;
+														mHeartThread.Join ();
 												}
 												//新线程开启的心跳线程发送
 												mIsHeartThreadRunning = true;
@@ -287,11 +288,11 @@ namespace Cyrafen.Net
 						InstructData pEntity = new InstructData ();
 						pEntity.action = "heart";
 						pEntity.message = data.ToJson ();
-						SendDataTransit (pEntity);
 						if (hearCallback) {
 								mLastHeardSendTime = GetCurrentTime ();
 						}
 						hearCallback = false;
+						SendDataTransit (pEntity);
 				}
 
 				private void runSendHeartThread ()

@@ -58,7 +58,6 @@ namespace Cyrafen.Net
 						try {
 								mIsThreadRunning = false;
 								if (mReciveThread != null && mReciveThread.IsAlive) {
-										mReciveThread.Abort ();
 										mReciveThread = null;
 								}
 								

@@ -614,17 +614,16 @@ namespace DRAVOVIA.NET
             mLogined = mP2PConnected = mIsCalling = mIsRivalIpGot = mIsRivalP2PConnected = false;
             if (mSendThread != null && mSendThread.IsAlive)
             {
-                mSendThread.Abort();
+                mSendThread.Interrupt();
                 mSendThread = null;
             }
             if (mGetRivalIpThread != null && mGetRivalIpThread.IsAlive)
             {
-                mGetRivalIpThread.Abort();
                 mGetRivalIpThread = null;
             }
             if (mCallingThread != null && mCallingThread.IsAlive)
             {
-                mCallingThread.Abort();
+                mCallingThread.Interrupt();
                 mCallingThread = null;
             }
             mMainFuns.Clear();

@@ -269,7 +269,7 @@ namespace DRAVOVIA.NET
             callFun = null;
             if (mReceiveThread != null && mReceiveThread.IsAlive)
             {
-                mReceiveThread.Abort();
+                mReceiveble = false;
                 mReceiveThread = null;
             }
 
