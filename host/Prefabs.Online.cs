@@ -1,0 +1,40 @@
+// What the online pages' and online game scenes' prefabs hold.
+using System.Linq;
+using DRAVOVIA.Online.Game;
+using DRAVOVIA.Online.Ready;
+using TeldaDor.NGUI;
+using UnityEngine;
+
+public static partial class Prefabs
+{
+    static partial void DefineOnline()
+    {
+        // The online entry's splash movie, which a tap skips.
+        Add("Panel_Online._Pre_SplashVideo", Template(Part.Of("SplashVideo", typeof(UIEventTrigger))));
+        // The hall: eight player items (named 0..7, in the list's order) and its three tabs with their names.
+        Whole("Panel_Online_PlayerHall", () => Part.Of(typeof(Panel_Online_PlayerHall), Part.Of("Players", typeof(UIGrid), Part.Many(8, typeof(OnlinePlayerItem), typeof(UISprite), typeof(BoxCollider2D)))));
+        Add("Panel_Online_PlayerHall._Tabs", Items(3, typeof(UILabel)));
+        // A player item: the icons of the practice games the player chose, the ring and count backgrounds of
+        // the five rank themes.
+        Add("OnlinePlayerItem._GameIcon", Made(Part.Of("GameIcon", Part.Of(typeof(GameIconSort)))));
+        Add("GameIconSort._Icons", Items(4));
+        Add("OnlinePlayerItem._Spr_Rings", Items(5));
+        Add("OnlinePlayerItem._Count_Bgs", Items(5));
+        // The invite pages: the tip is localized, the option buttons show their names.
+        Add("Panel_Online_Continue_InviteIn._Lab_Tip", Holding(typeof(UILabel), typeof(UILocalize)));
+        foreach (string button in new[] { "_Btn_Option", "_Btn_Separate", "_Btn_DoubleIn", "_Btn_DoubleOut", "_Btn_MasterIn", "_Btn_MasterOut" })
+        {
+            Add("Panel_Online_Continue_01InviteIn." + button, Holding(typeof(UISprite), typeof(UILabel)));
+            Add("Panel_Online_Continue_01InviteOut." + button, Holding(typeof(UISprite), typeof(UILabel)));
+        }
+        // The match-up shows both players and their wins; the game shows the winner's name in an effect; the
+        // video page carries the camera.
+        Add("Panel_Online_MatchUp._PlayerItems", Items(2));
+        Add("Panel_Online_MatchUp.winCount", Items(2));
+        Add("Online_GUIController._Pre_WinEffect", Template(Part.Of("WinEffect", typeof(Panel_Onlin_WinEffect))));
+        // The online 01 score board: eight round slots.
+        Add("Panel_ZeroOneOnline_ScoreBoard._Lab_Rounds", Items(8));
+        Add("Panel_ZeroOneOnline_ScoreBoard._Lab_Scores", Items(8));
+        Whole("Panel_Online_Video", () => Part.Of(typeof(Panel_Online_Video), typeof(WebCameraUtil)));
+    }
+}
