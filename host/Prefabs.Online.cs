@@ -35,6 +35,24 @@ public static partial class Prefabs
         // The online 01 score board: eight round slots.
         Add("Panel_ZeroOneOnline_ScoreBoard._Lab_Rounds", Items(8));
         Add("Panel_ZeroOneOnline_ScoreBoard._Lab_Scores", Items(8));
+        // The tip of a rival lost counts down on its label.
+        Add("Panel_OnlineTip_RvialLost._Lab_TimeCount", Holding(typeof(UILabel)));
+        // The online result: the next step's dialog starts hidden; a reaction (sent or received) is a stamp
+        // with its word; the leave dialog of the game's own result board is not there.
+        Add("Panel_OnlineGame_Result._Next_Tip", Off);
+        Add("Panel_OnlineGame_Result._NextDialog", Nothing);
+        foreach ((string name, string word) in new[] { ("Thank", "THANK YOU"), ("Nice", "NICE"), ("Great", "GREAT"), ("Again", "AGAIN") })
+        {
+            Add("Panel_OnlineGame_Result._Pre_ResultInfo_" + name, Template(Part.Of(name, typeof(OnlineResultInfo), typeof(UILabel), ("mText", word))));
+        }
+        // The head-to-head record: ten rows per game, the two sides' names and wins.
+        Whole("Panel_Player_FightRecord", () => Part.Of(typeof(DRAVOVIA.Account.UI.Panel_Player_FightRecord),
+            Part.Of("_01Grid", typeof(UIGrid), Part.Many(10, typeof(DRAVOVIA.Account.UI.FightRecordItem))),
+            Part.Of("_CrGrid", typeof(UIGrid), Part.Many(10, typeof(DRAVOVIA.Account.UI.FightRecordItem)))));
+        foreach (string labels in new[] { "_01Result", "_CRResult", "_SelfPlayerName", "_RivalPlayerName" })
+        {
+            Add("Panel_Player_FightRecord." + labels, Items(2));
+        }
         Whole("Panel_Online_Video", () => Part.Of(typeof(Panel_Online_Video), typeof(WebCameraUtil)));
     }
 }

@@ -24,7 +24,6 @@ namespace ServerStandIn
                 StopSocketServer();
                 mVideoSocket.Close();
             });
-            Log?.Invoke("[server] online game socket on 127.0.0.1:" + SocketPort + ", video relay on udp 127.0.0.1:" + VideoPort);
 
             Api("gateway/servers", call =>
             {
@@ -87,7 +86,7 @@ namespace ServerStandIn
                         ["lost"] = matches.Count(m => m.Winner == rival),
                         ["record"] = new JsonArray(matches.Take(10).Select(m => (JsonNode)new JsonObject
                         {
-                            ["time"] = m.Time.ToString("yyyy-MM-dd HH:mm"),
+                            ["time"] = m.Time.ToUniversalTime().ToString("yyyy-MM-dd HH:mm:ss"),
                             ["selfScore"] = m.Scores[Array.IndexOf(m.Players, self)],
                             ["rivalScore"] = m.Scores[Array.IndexOf(m.Players, rival)],
                             ["isWin"] = m.Winner == self ? 1 : 0,
@@ -111,7 +110,7 @@ namespace ServerStandIn
                 return otherGifts != null ? otherGifts(words) : throw new Refusal("give membership <email or id>");
             });
             Command("drop", words => Drop(words[1]));
-            Command("online", words => string.Join("; ", mConnections.Where(c => c.Player != null).Select(c => c.Player.DranetecId + (c.Dropped ? " (lost)" : "") + " game " + c.GameCode))
+            Command("online", words => "socket 127.0.0.1:" + SocketPort + ", video relay udp 127.0.0.1:" + VideoPort + " | players: " + string.Join("; ", mConnections.Where(c => c.Player != null).Select(c => c.Player.DranetecId + (c.Dropped ? " (lost)" : "") + " game " + c.GameCode))
                 + " | rooms: " + string.Join("; ", mRooms.Select(r => r.Id + " " + string.Join(" vs ", r.Players.Select(p => p.DranetecId)) + (r.Over ? " (over)" : ""))));
         }
 
