@@ -20,6 +20,8 @@ public static partial class Prefabs
         Add("GameIconSort._Icons", Items(4));
         Add("OnlinePlayerItem._Spr_Rings", Items(5));
         Add("OnlinePlayerItem._Count_Bgs", Items(5));
+        // The practice games one may choose for the hall.
+        Add("Panel_PracticeGameSelect._Btns", Items(4));
         // The invite pages: the tip is localized, the option buttons show their names.
         Add("Panel_Online_Continue_InviteIn._Lab_Tip", Holding(typeof(UILabel), typeof(UILocalize)));
         foreach (string button in new[] { "_Btn_Option", "_Btn_Separate", "_Btn_DoubleIn", "_Btn_DoubleOut", "_Btn_MasterIn", "_Btn_MasterOut" })
@@ -32,9 +34,13 @@ public static partial class Prefabs
         Add("Panel_Online_MatchUp._PlayerItems", Items(2));
         Add("Panel_Online_MatchUp.winCount", Items(2));
         Add("Online_GUIController._Pre_WinEffect", Template(Part.Of("WinEffect", typeof(Panel_Onlin_WinEffect))));
-        // The online 01 score board: eight round slots.
-        Add("Panel_ZeroOneOnline_ScoreBoard._Lab_Rounds", Items(8));
-        Add("Panel_ZeroOneOnline_ScoreBoard._Lab_Scores", Items(8));
+        // The online 01 and Half It score boards: eight round slots; Shoot Force's darts board: a label per dart.
+        foreach (string board in new[] { "Panel_ZeroOneOnline_ScoreBoard", "Panel_HalfItOnline_ScoreBoard" })
+        {
+            Add(board + "._Lab_Rounds", Items(8));
+            Add(board + "._Lab_Scores", Items(8));
+        }
+        Add("Panel_OnlineShootForce_DartsBoard._Pre_Darts", Items(3, typeof(UILabel)));
         // The tip of a rival lost counts down on its label.
         Add("Panel_OnlineTip_RvialLost._Lab_TimeCount", Holding(typeof(UILabel)));
         // The online result: the next step's dialog starts hidden; a reaction (sent or received) is a stamp
