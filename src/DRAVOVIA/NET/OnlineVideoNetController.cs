@@ -184,9 +184,9 @@ namespace DRAVOVIA.NET
         {
             while (mLogined)
             {
-                Thread.Sleep(10);
                 try
                 {
+                    Thread.Sleep(10);
                     List<byte[]> data_list = new List<byte[]>();
                     lock (mSendProcess)
                     {
