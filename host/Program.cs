@@ -49,6 +49,9 @@ public static class Program
             }
             return running && !EngineLoop.QuitRequested;
         });
+        // The app's process ends with it, as a player's does, whatever threads the app left running (the
+        // online socket's, for one).
+        Environment.Exit(0);
     }
 
     // Points the app's server settings at the given server on this machine, installs the board and opens
