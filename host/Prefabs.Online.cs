@@ -20,6 +20,9 @@ public static partial class Prefabs
         Add("GameIconSort._Icons", Items(4));
         Add("OnlinePlayerItem._Spr_Rings", Items(5));
         Add("OnlinePlayerItem._Count_Bgs", Items(5));
+        // The online options carry the camera's preview; eight SNS links.
+        Whole("Panel_OnlineGameOption", () => Part.Of(typeof(Panel_OnlineGameOption), typeof(WebCameraUtil)));
+        Add("Panel_OnlineGameOption._Ipt_Socials", Items(8));
         // The practice games one may choose for the hall.
         Add("Panel_PracticeGameSelect._Btns", Items(4));
         // The invite pages: the tip is localized, the option buttons show their names.

@@ -39,14 +39,19 @@ public class OnlineTests
         return server;
     }
 
-    // The app logs in and enters online mode.
-    static void EnterOnline(string id)
+    static void LogIn(string id)
     {
         Assert.True(Stage.RunUntil(() => Stage.OnScreen<Panel_First_Login>() != null));
         Stage.Do("tap Panel_First_Login.OnLoginClick", () => Stage.OnScreen<Panel_Login>() != null);
         Stage.Do("type Panel_Login._Name " + id + "@b.c");
         Stage.Do("type Panel_Login._Pwd secret1");
         Assert.True(Stage.Do("tap Panel_Login.Login", () => Stage.OnScreen<Panel_Home>() != null));
+    }
+
+    // The app logs in and enters online mode.
+    static void EnterOnline(string id)
+    {
+        LogIn(id);
         Assert.True(Stage.Do("tap Panel_Home.OnOnlineClick", () => Stage.OnScreen<Panel_Online>() != null));
         // The splash takes a tap a second after it shows.
         Stage.RunUntil(() => false, 1.2);
@@ -169,12 +174,7 @@ public class OnlineTests
             server.Store.OnlineMatches.Add(new OnlineMatch { GameCode = 101, Players = new[] { "bob0001", "ann0001" }, Winner = "bob0001", Scores = new[] { "70.00", "50.00" } });
             server.Store.OnlineMatches.Add(new OnlineMatch { GameCode = 102, Players = new[] { "cat0001", "ann0001" }, Winner = "cat0001" });
         }
-        Assert.True(Stage.RunUntil(() => Stage.OnScreen<Panel_First_Login>() != null));
-        Stage.Do("tap Panel_First_Login.OnLoginClick", () => Stage.OnScreen<Panel_Login>() != null);
-        Stage.Do("type Panel_Login._Name ann0001@b.c");
-        Stage.Do("type Panel_Login._Pwd secret1");
-        Assert.True(Stage.Do("tap Panel_Login.Login", () => Stage.OnScreen<Panel_Home>() != null));
-
+        LogIn("ann0001");
         GM.PM.GetPage<Panel_Player_FightRecord>().OpenWith(new PlayerEntity("bob0001", "Bob", "/images/bob0001.png"));
         Panel_Player_FightRecord record = Stage.OnScreen<Panel_Player_FightRecord>();
         Assert.True(Stage.RunUntil(() => record._01Result[0].text == "1"));
@@ -182,6 +182,54 @@ public class OnlineTests
         Assert.Equal("0", record._CRResult[0].text);
         Assert.Equal("Bob", record._RivalPlayerName[0].text);
         Assert.Equal(new[] { "", "50.00 - 70.00", "80.00 - 60.00" }, record._01Grid.GetComponentsInChildren<FightRecordItem>().Take(3).Select(i => i._Score.text).OrderBy(t => t));
+    }
+
+    // The camera's frames go through the video relay to the rival by its id, cut in chunks and rebuilt on the
+    // other side, both ways.
+    [Fact]
+    public void VideoFramesGoThroughTheRelayBothWays()
+    {
+        GameServer server = Open("ann0001");
+        LogIn("ann0001");
+        GM.NM.OnlineNet.Rival = new PlayerEntity("bob0001", "Bob", "/images/bob.png");
+        GM.NM.OnlineNet.NewPlayRoom("127.0.0.1", server.VideoPort, 5, true);
+        using (UdpClient bob = new UdpClient(new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, 0)))
+        {
+            try
+            {
+                System.Net.IPEndPoint relay = new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, server.VideoPort);
+                byte[] login = System.Text.Encoding.UTF8.GetBytes("{\"action\":\"login\",\"dranetecId\":\"bob0001\",\"ip\":\"127.0.0.1\",\"port\":1,\"roomId\":5}\n");
+                bob.Send(login, login.Length, relay);
+                Assert.StartsWith("{\"action\":\"login.back\"", System.Text.Encoding.UTF8.GetString(bob.ReceiveAsync().Result.Buffer));
+                GM.NM.OnlineVideoNet.Init();
+                Assert.True(Stage.RunUntil(() => GM.NM.OnlineVideoNet.Logined));
+
+                // Bob's frame in one chunk: [id length][Ann's id][chunk 1][of 1][frame 1][bytes][\n].
+                byte[] id = System.Text.Encoding.UTF8.GetBytes("ann0001");
+                byte[] chunk = new[] { (byte)id.Length }.Concat(id).Concat(new byte[] { 1, 1, 1, 0, 0, 0, 7, 8, 9, 10 }).ToArray();
+                bob.Send(chunk, chunk.Length, relay);
+                byte[] rebuilt = null;
+                Assert.True(Stage.RunUntil(() => (rebuilt = GM.NM.OnlineVideoNet.getBytes()) != null));
+                Assert.Equal(new byte[] { 7, 8, 9 }, rebuilt);
+
+                // Ann's frame of 2500 bytes: three chunks of 1024 at most, each for Bob.
+                byte[] frame = Enumerable.Range(0, 2500).Select(i => (byte)i).ToArray();
+                GM.NM.OnlineVideoNet.SendDataAuto(frame);
+                List<byte> received = new List<byte>();
+                for (int n = 1; n <= 3; n++)
+                {
+                    byte[] part = bob.ReceiveAsync().Result.Buffer;
+                    Assert.Equal("bob0001", System.Text.Encoding.UTF8.GetString(part, 1, part[0]));
+                    Assert.Equal(new byte[] { (byte)n, 3 }, part.Skip(part[0] + 1).Take(2));
+                    received.AddRange(part.Skip(part[0] + 7).Take(part.Length - part[0] - 8));
+                }
+                Assert.Equal(frame, received);
+            }
+            finally
+            {
+                GM.NM.OnlineVideoNet.Dispose();
+            }
+        }
     }
 
     // The socket's frames both ways: the app's own frame as the server reads it, and the server's frame as the
