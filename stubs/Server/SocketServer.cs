@@ -375,6 +375,7 @@ namespace ServerStandIn
             c.Player = p;
             c.AuthCode = authCode;
             Room room = RoomOf(p);
+            c.GameCode = room?.GameCode ?? c.GameCode;
             if (room != null && room.LostAt.Remove(p))
             {
                 Push(room.Rival(p), "room.net.change.push", new JsonObject { ["status"] = 1 });
