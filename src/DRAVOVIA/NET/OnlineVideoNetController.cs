@@ -184,9 +184,9 @@ namespace DRAVOVIA.NET
         {
             while (mLogined)
             {
-                Thread.Sleep(10);
                 try
                 {
+                    Thread.Sleep(10);
                     List<byte[]> data_list = new List<byte[]>();
                     lock (mSendProcess)
                     {
@@ -614,17 +614,16 @@ namespace DRAVOVIA.NET
             mLogined = mP2PConnected = mIsCalling = mIsRivalIpGot = mIsRivalP2PConnected = false;
             if (mSendThread != null && mSendThread.IsAlive)
             {
-                mSendThread.Abort();
+                mSendThread.Interrupt();
                 mSendThread = null;
             }
             if (mGetRivalIpThread != null && mGetRivalIpThread.IsAlive)
             {
-                mGetRivalIpThread.Abort();
                 mGetRivalIpThread = null;
             }
             if (mCallingThread != null && mCallingThread.IsAlive)
             {
-                mCallingThread.Abort();
+                mCallingThread.Interrupt();
                 mCallingThread = null;
             }
             mMainFuns.Clear();
