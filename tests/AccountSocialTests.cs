@@ -124,7 +124,7 @@ public class AccountSocialTests
         Assert.True(Stage.RunUntil(() => AndroidDialog.Last != null && AndroidDialog.Last.Message.Contains("quit")));
         Stage.Do("tap AndroidDialog.NO");
         Assert.False(EngineLoop.QuitRequested);
-        foreach ((string button, string scene) in new[] { ("OnMyDataClick", "MyData"), ("OnBlockKingClick", "BlockKing"), ("OnBleSettingClick", "BleSetup") })
+        foreach ((string button, string scene) in new[] { ("OnMyDataClick", "MyData"), ("OnBlockKingClick", "BlockKing"), ("OnBleSettingClick", "BleSetting") })
         {
             Stage.Do("tap Panel_Home." + button, () => SceneManager.GetActiveScene().name == scene);
             Assert.Equal(scene, SceneManager.GetActiveScene().name);

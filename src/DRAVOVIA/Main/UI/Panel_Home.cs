@@ -362,7 +362,7 @@ namespace DRAVOVIA.Main.UI
         /// </summary>
         public void OnBleSettingClick()
         {
-            GM.PM.LoadScene(Conster.SceneName.BleSetup, false);
+            GM.PM.LoadScene("BleSetting", false);
         }
 
         void Go2MyData(int page)
