@@ -150,6 +150,12 @@ public class HostScreen : MonoBehaviour
             return true;
         }
         List<Component> found = Find(parts[0]);
+        System.Type page = TypeNamed(parts[0]);
+        if (found.Count == 0 && page != null && typeof(AirPanel).IsAssignableFrom(page) && GM.PM != null)
+        {
+            // A page that is not open yet: a button of the scene wired to it reaches it (the scene's, or its prefab).
+            found.Add((Component)typeof(AirPanelManager).GetMethod("GetPage").MakeGenericMethod(page).Invoke(GM.PM, null));
+        }
         string[] many = argument == null ? new string[0] : argument.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         MethodInfo method = found.Count == 0 ? null : found[0].GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
             .Where(m => m.Name == parts[1] && (m.GetParameters().Length <= 1 || m.GetParameters().Length == many.Length))
