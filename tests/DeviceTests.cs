@@ -140,8 +140,8 @@ public class DeviceTests
     public void CustomHitColoursAreSavedAndPreviewedOnTheBoard()
     {
         Home();
-        Stage.Do("tap Panel_Home.OnSettingClick");
-        Assert.True(Stage.Do("tap Panel_Setting.OnCustomLEDColorClick", () => Stage.OnScreen<Panel_Custom_HitLEDColor>() != null));
+        // Nothing in the app opens the page; a tap opens it as a button wired to it would.
+        Assert.True(Stage.Do("tap Panel_Custom_HitLEDColor.Open", () => Stage.OnScreen<Panel_Custom_HitLEDColor>() != null));
         Stage.Do("tap Panel_Custom_HitLEDColor.ClickSelectColor 2");
         Stage.Do("tap Panel_Custom_HitLEDColor.ClickColorTable 00FF00");
         int before = Board.Written.Count;

@@ -157,11 +157,6 @@ namespace DRAVOVIA.Main.UI
             GM.PM.OpenPage<Panel_HueSetting>();
         }
 
-        public void OnCustomLEDColorClick()
-        {
-            GM.PM.OpenPage<Panel_Custom_HitLEDColor>();
-        }
-
         /// <summary>
         /// Steps the search channel 1 → 2 → 3 → 1; without a board the search restarts on it.
         /// </summary>
