@@ -1,8 +1,10 @@
 // Stand-in for the servers the app talks to, all on 127.0.0.1: the game's HTTP API (NetManager.API_URL, the
 // /board/inter/ paths) and its file host (NetManager.API_FILE_URL). It answers from what it was sent and what it
 // stored in memory, with the plain data a server would hold in Data/server-data.json; beside it a Hue bridge
-// (HueBridgeStandIn, SSDP on 127.0.0.1:1900). Lines typed on its console
-// are commands for the stand-ins (e.g. "give coins <email> <n>", as an operator of the server would).
+// (HueBridgeStandIn, SSDP on 127.0.0.1:1900), the online game socket and the video relay. Lines typed on its console
+// are commands for the stand-ins, as an operator of the server would type them (e.g. "give membership <email>",
+// "give game <email> <id>", "hue link", "drop <email>"). Coins and goods come from purchases, which stay unpaid:
+// only a test's own call on the stand-in gives those.
 using System;
 
 namespace ServerStandIn
@@ -21,7 +23,9 @@ namespace ServerStandIn
                 string line;
                 while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
                 {
-                    Console.WriteLine("[server] " + server.Command(line.Trim()));
+                    string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                    bool bought = words.Length > 1 && words[0] == "give" && (words[1] == "coins" || words[1] == "good");
+                    Console.WriteLine("[server] " + (bought ? "coins and goods are bought: the stores answer unpaid" : server.Command(line.Trim())));
                 }
             }
         }
