@@ -45,12 +45,13 @@ public class HostScreen : MonoBehaviour
     // Each frame, after the app's own: what opened, and the texts of toasts and dialogs.
     void LateUpdate()
     {
-        AirPanel[] open = FindObjectsOfType<AirPanel>().Where(p => p.GetType() != typeof(AirPanel)).ToArray();
+        AirPanel[] open = FindObjectsOfType<AirPanel>();
         foreach (AirPanel page in open)
         {
             if (mOpen.Add(page))
             {
-                Print("[host] page: " + page.GetType().Name);
+                // A plain page (a confirmation whose buttons the prefab wires) goes by its object's name.
+                Print("[host] page: " + (page.GetType() == typeof(AirPanel) ? page.gameObject.name : page.GetType().Name));
             }
             if (page is Panel_Toast || page is Panel_OKDialog || page.GetType().Name.Contains("Dialog"))
             {

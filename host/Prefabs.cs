@@ -134,12 +134,21 @@ public static partial class Prefabs
         }
         else if (Own(type))
         {
-            Component under = owner.GetComponentsInChildren(type, true).FirstOrDefault(c => c != owner);
+            // One the owner's other fields don't refer to already (a blank made for another field is not this one).
+            HashSet<object> taken = new HashSet<object>(owner.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                .Select(f => f.GetValue(owner)).Where(v => v != null));
+            Component under = owner.GetComponentsInChildren(type, true).FirstOrDefault(c => c != owner && !taken.Contains(c));
             if (under != null)
             {
                 value = under;
                 return true;
             }
+        }
+        // A page the owner opens (a confirmation, a dialog) starts closed.
+        if (typeof(AirPanel).IsAssignableFrom(type) && !type.IsAbstract)
+        {
+            value = Off(owner, field);
+            return true;
         }
         // An object the code calls a grid lays out its children.
         if (type == typeof(GameObject) && field.Name.EndsWith("Grid"))
