@@ -26,7 +26,7 @@ public class AccountPlayTests
     {
         GameServer server = Open();
         server.Command("account ann@b.c secret1 annann1 Ann");
-        LogIn("annann1");
+        Stage.LogIn("annann1");
         ToShopCategory("CRICKET");
         Stage.Do("tap GoodItem.OnClick Gold Rush", () => Stage.OnScreen<Panel_Customize_Preview>() != null);
 
@@ -44,7 +44,7 @@ public class AccountPlayTests
         GameServer server = Open();
         server.Command("account ann@b.c secret1 annann1 Ann");
         Assert.Equal("ann@b.c has 100 coins", server.Command("give coins ann@b.c 100"));
-        LogIn("annann1");
+        Stage.LogIn("annann1");
         ToShopCategory("CRICKET");
         Stage.Do("tap GoodItem.OnClick Gold Rush", () => Stage.OnScreen<Panel_Customize_Preview>() != null);
         Stage.Do("tap Panel_Customize_Preview.Buy");
@@ -70,7 +70,7 @@ public class AccountPlayTests
             GameServer server = Open();
             server.Command("account ann@b.c secret1 annann1 Ann");
             server.Command("give coins ann@b.c 30");
-            LogIn("annann1");
+            Stage.LogIn("annann1");
             Assert.True(Stage.Do("tap Panel_Home.OnCoinShopClick", () => Stage.OnScreen<Panel_CoinShop>() != null));
             Stage.Do("tap Panel_CoinShop.OnPurchaseClick2");
             Assert.True(Stage.RunUntil(() => WechatPayStandIn.WechatPayBridge.LastPrepayId != null));
@@ -93,7 +93,7 @@ public class AccountPlayTests
         GameServer server = Open();
         server.Command("account ann@b.c secret1 annann1 Ann");
         server.Command("account bob@b.c secret1 bobbob1 Bob");
-        LogIn("annann1");
+        Stage.LogIn("annann1");
         Stage.Do("tap Panel_Home.OnGameSelectBtnClick", () => Stage.OnScreen<GameItem>() != null);
         Stage.Do("tap GameItem.OnClick 1");
         Assert.True(Stage.Do("tap Panel_GameSelect.GoPlayerSelect", () => Stage.OnScreen<PlayerListContainer>() != null));
@@ -123,7 +123,7 @@ public class AccountPlayTests
     {
         GameServer server = Open();
         server.Command("account ann@b.c secret1 annann1 Ann");
-        LogIn("annann1");
+        Stage.LogIn("annann1");
         Stage.Do("tap Panel_Home.OnGameSelectBtnClick", () => Stage.OnScreen<GameItem>() != null);
         Stage.Do("tap GameItem.OnClick 1");
         Stage.Do("tap Panel_GameSelect.GoPlayerSelect", () => Stage.OnScreen<FamilyPlayerItem>() != null);

@@ -30,8 +30,8 @@ public class AccountSocialTests
     public void AFriendRequestIsCountedOnHomeAcceptedSearchedForAndDeleted()
     {
         GameServer server = OpenWithAnnBobAndCarl();
-        Other(server, "playdata/group/invite", "dranetecId", "bobbob1", "friendDranetecId", "annann1");
-        LogIn("annann1");
+        Stage.Ask(server, "playdata/group/invite", "dranetecId", "bobbob1", "friendDranetecId", "annann1");
+        Stage.LogIn("annann1");
         Player ann = server.Store.Player("annann1");
         Assert.True(Stage.RunUntil(() => GM.DBM.Heart_FriendCount == 1 && Stage.OnScreen<Panel_Home>()._FriendCount.text == "1"));
 
@@ -52,7 +52,7 @@ public class AccountSocialTests
         Assert.Equal(new[] { ann }, server.Store.Player("carlca1").Requests);
 
         // Bob's phone beats: Ann's Home lists him among the online friends; his card there deletes him.
-        Other(server, "sync/heart", "userNo", "1001", "playerId", server.Store.Player("bobbob1").PlayerId.ToString());
+        Stage.Ask(server, "sync/heart", "userNo", "1001", "playerId", server.Store.Player("bobbob1").PlayerId.ToString());
         Stage.Do("tap Panel_Mypage_Base.Go2Top", () => Stage.OnScreen<Panel_Home>() != null);
         Assert.True(Stage.RunUntil(() => UnityEngine.Object.FindObjectsOfType<DRAVOVIA.Main.UI.Home.FriendItemAtHome>().Any(f => HostScreen.Texts(f.gameObject).Contains("Bob"))));
         Stage.Do("tap FriendItemAtHome.OnClick Bob", () => Stage.OnScreen<Panel_Player_Card>() != null);
@@ -66,8 +66,8 @@ public class AccountSocialTests
     public void AMessageIsCountedReadAnsweredPolledAndTheChatDeleted()
     {
         GameServer server = OpenWithAnnBobAndCarl();
-        Other(server, "chat/send", "chatId", "0", "type", "1", "sendDranetecId", "bobbob1", "receiveDranetecId", "annann1", "content", "Hi Ann");
-        LogIn("annann1");
+        Stage.Ask(server, "chat/send", "chatId", "0", "type", "1", "sendDranetecId", "bobbob1", "receiveDranetecId", "annann1", "content", "Hi Ann");
+        Stage.LogIn("annann1");
         Assert.True(Stage.RunUntil(() => Stage.OnScreen<Panel_Home>()._MessageCount.text == "1"));
 
         Assert.True(Stage.Do("tap Panel_Home.OnMessagesClick", () => Stage.OnScreen<PlayerItemByChat>() != null), Dump());
@@ -82,7 +82,7 @@ public class AccountSocialTests
         Assert.Equal(new[] { "Hi Ann", "Hi Bob" }, chat.Messages.Select(m => m.Content));
 
         // The open chat polls: Bob's next message shows up.
-        Other(server, "chat/send", "chatId", chat.Id.ToString(), "type", "1", "sendDranetecId", "bobbob1", "receiveDranetecId", "annann1", "content", "See you");
+        Stage.Ask(server, "chat/send", "chatId", chat.Id.ToString(), "type", "1", "sendDranetecId", "bobbob1", "receiveDranetecId", "annann1", "content", "See you");
         Assert.True(Stage.RunUntil(() => HostScreen.Texts(Stage.OnScreen<Panel_Account_Message>().gameObject).Contains("See you"), 15));
 
         Stage.Do("tap PlayerItemByChat.OnClickDelete Bob", () => Stage.OnScreen<Panel_Account_Message_Delete>() != null);
@@ -95,7 +95,7 @@ public class AccountSocialTests
     public void NewsLeadToTheirJumpTargetAndHelpRulesComeFromTheFileHost()
     {
         GameServer server = OpenWithAnnBobAndCarl();
-        LogIn("annann1");
+        Stage.LogIn("annann1");
         Assert.True(Stage.RunUntil(() => Stage.OnScreen<ThumbnailNewsItem>() != null));
         Stage.Do("tap ThumbnailNewsItem.OnItemClick", () => Stage.OnScreen<NewsItem>() != null);
         Stage.Do("tap NewsItem.OnItemClick MY PAGE");
@@ -116,7 +116,7 @@ public class AccountSocialTests
     public void HomeButtonsReachTheirPagesAndScenesAndQuitAsksFirst()
     {
         GameServer server = OpenWithAnnBobAndCarl();
-        LogIn("annann1");
+        Stage.LogIn("annann1");
         Assert.True(Stage.Do("tap Panel_Home.OnSettingClick", () => Stage.OnScreen<Panel_Setting>() != null));
         Assert.True(Stage.Do("tap Panel_Home.OnH5VideoClick", () => Stage.OnScreen<Panel_H5Animation>() != null));
         Assert.True(Stage.Do("tap Panel_Home.OnCoinShopClick", () => Stage.OnScreen<Panel_CoinShop>() != null));
@@ -141,7 +141,7 @@ public class AccountSocialTests
         try
         {
             GameServer server = OpenWithAnnBobAndCarl();
-            LogIn("annann1");
+            Stage.LogIn("annann1");
             Assert.True(Stage.RunUntil(() => server.Store.AccountByEmail("ann@b.c").PushToken.StartsWith("gcm-")));
 
             GoogleCloudMessageService.Launch("Bob sent a message", new Dictionary<string, object> { ["itype"] = "2" });

@@ -12,39 +12,30 @@ using Xunit;
 // and card's editors, sign-out, a lost password, the family and the old accounts' move.
 public class AccountTests
 {
-    static readonly List<string> sPrinted = new List<string>();
-
-    // A fresh program and server; what the screen prints is kept for the test.
+    // A fresh program, its board, and a fresh server (or the given server).
     public static GameServer Open(string server = null)
     {
-        // A fresh phone, its board too. The last program is ended first: ending it in player select makes a
-        // board core as its objects go (GBBleCore.Me in a destroy handler), which a new program's core would
-        // give way to, so that one is forgotten.
-        UnityEngine.EngineLoop.Reset(null, null);
-        typeof(GBBleCore).GetField("sMe", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         BoardStandIn.GBBluetoothBridge.Reset();
         GameServer stand = server == null ? Stage.OpenWithServer() : null;
         if (server != null)
         {
             Stage.Open(server);
         }
-        sPrinted.Clear();
-        HostScreen.Print = sPrinted.Add;
         Assert.True(Stage.RunUntil(() => Stage.OnScreen<Panel_First_Login>() != null));
         Stage.RunUntil(() => false, 0.5);
         return stand;
     }
 
-    public static string Dump() { return string.Join("\n", sPrinted); }
+    public static string Dump() { return string.Join("\n", Stage.Printed); }
 
     public static bool Toasted(string text)
     {
-        return Stage.RunUntil(() => sPrinted.Contains("[host] toast: " + text), 10);
+        return Stage.RunUntil(() => Stage.Printed.Contains("[host] toast: " + text), 10);
     }
 
     public static bool Printed(string line)
     {
-        return Stage.RunUntil(() => sPrinted.Contains(line), 10);
+        return Stage.RunUntil(() => Stage.Printed.Contains(line), 10);
     }
 
     public static void Type(string page, params string[] fields)
@@ -53,27 +44,6 @@ public class AccountTests
         {
             Assert.True(Stage.Do("type " + page + "." + fields[i] + " " + fields[i + 1]));
         }
-    }
-
-    // Logs in from the first page with the id (the stand-in's accounts have the password "secret1").
-    public static void LogIn(string id)
-    {
-        Stage.Do("tap Panel_First_Login.OnLoginClick", () => Stage.OnScreen<Panel_Login>() != null);
-        Type("Panel_Login", "_Name", id, "_Pwd", "secret1");
-        Assert.True(Stage.Do("tap Panel_Login.Login", () => Stage.OnScreen<Panel_Home>() != null && GM.DBM.Logined));
-    }
-
-    // What another phone asks of the server (which must accept it).
-    public static JsonObject Other(GameServer server, string path, params string[] fields)
-    {
-        Call call = new Call { Path = path };
-        for (int i = 0; i < fields.Length; i += 2)
-        {
-            call.Fields[fields[i]] = fields[i + 1];
-        }
-        JsonObject reply = server.Answer(call);
-        Assert.Equal(1, (int)reply["result"]);
-        return reply;
     }
 
     [Fact]
@@ -130,7 +100,7 @@ public class AccountTests
         Assert.True(Stage.Do("tap Panel_Login.Login", () => Stage.OnScreen<Panel_Home>() != null));
         // The refused attempt's handler is not run again: the top loads once.
         Stage.RunUntil(() => false, 1);
-        Assert.Single(sPrinted.Where(l => l == "[host] scene loaded: UI"));
+        Assert.Single(Stage.Printed.Where(l => l == "[host] scene loaded: UI"));
         Assert.Equal("ann@b.c", GM.DBM.UserEntity.email);
         Assert.Equal("Ann", GM.DBM.CurrentPlayer.nickname);
     }
@@ -153,7 +123,7 @@ public class AccountTests
     {
         GameServer server = Open();
         server.Command("account ann@b.c secret1 annann1 Ann");
-        LogIn("annann1");
+        Stage.LogIn("annann1");
         Assert.True(Stage.Do("tap Panel_Home.OnMyPageClick", () => Stage.OnScreen<Panel_Account_Card>() != null));
         Stage.Do("tap Panel_Account_Card.OnEditClick", () => Stage.OnScreen<Panel_Account_Card_Edit>() != null);
 

@@ -21,7 +21,6 @@ using ZXing.QrCode;
 // picture, a tone, a movie's header. The other phone of a QR login is played by calls to the server stand-in.
 public class MediaTests : IDisposable
 {
-    readonly List<string> mPrinted = new List<string>();
     readonly string mFolder = Directory.CreateTempSubdirectory("darts-media-").FullName;
 
     public void Dispose()
@@ -29,21 +28,14 @@ public class MediaTests : IDisposable
         Application.platform = RuntimePlatform.LinuxPlayer;
         PhoneMedia.Reset();
         MediaPlayerCtrl.MovieFolder = null;
-        HostScreen.Print = Console.WriteLine;
     }
 
     // A fresh program and server stand-in, logged in on the screen as a player the server holds.
     GameServer LoggedIn(string id)
     {
         GameServer server = Stage.OpenWithServer();
-        HostScreen.Print = mPrinted.Add;
         Holding(server, id);
-        // With the board found, the login leads to the top page.
-        Assert.True(Stage.RunUntil(() => Stage.OnScreen<Panel_First_Login>() != null && GBBleCore.Me.IsConnected));
-        Stage.Do("tap Panel_First_Login.OnLoginClick", () => Stage.OnScreen<Panel_Login>() != null);
-        Stage.Do("type Panel_Login._Name " + id);
-        Stage.Do("type Panel_Login._Pwd secret1");
-        Assert.True(Stage.Do("tap Panel_Login.Login", () => Stage.OnScreen<Panel_Home>() != null));
+        Stage.LogIn(id);
         return server;
     }
 
@@ -57,18 +49,6 @@ public class MediaTests : IDisposable
         }
     }
 
-    // What the other phone asks the server.
-    static JsonNode Ask(GameServer server, string path, params string[] fields)
-    {
-        Call call = new Call { Path = path };
-        for (int i = 0; i < fields.Length; i += 2)
-        {
-            call.Fields[fields[i]] = fields[i + 1];
-        }
-        JsonObject reply = server.Answer(call);
-        Assert.Equal(1, (int)reply["result"]);
-        return reply["data"];
-    }
 
     // A picture file: colour by position (x, y from the top left).
     string Picture(string name, int w, int h, Func<int, int, Color32> colour)
@@ -119,7 +99,7 @@ public class MediaTests : IDisposable
     {
         GameServer server = LoggedIn("bobbob1");
         Account ann = Holding(server, "annann1");
-        string code = (string)Ask(server, "qrcode/gen", "userNo", ann.UserNo, "dranetecId", "annann1", "action", "guestlogin")["qrcode"];
+        string code = (string)Stage.Ask(server, "qrcode/gen", "userNo", ann.UserNo, "dranetecId", "annann1", "action", "guestlogin")["qrcode"];
         // A frame with no QR code in it: the scanner keeps looking.
         PhoneMedia.BackCamera = Picture("plain.png", 320, 240, (x, y) => Blue);
         Assert.True(Stage.Do("tap Panel_Home.OnQRClick", () => Stage.OnScreen<Panel_QRScanner>() != null));
@@ -130,8 +110,8 @@ public class MediaTests : IDisposable
         Assert.True(Stage.RunUntil(() => server.Store.QRCodes[code].Status == 2));
         Assert.Equal("bobbob1", server.Store.QRCodes[code].Scanner.DranetecId);
         // The showing phone logs its guest in; the scanner, polling, tells the user and leaves.
-        Ask(server, "qrcode/login", "userNo", ann.UserNo, "qrcode", code);
-        Assert.True(Stage.RunUntil(() => mPrinted.Contains("[host] toast: Logined success!")));
+        Stage.Ask(server, "qrcode/login", "userNo", ann.UserNo, "qrcode", code);
+        Assert.True(Stage.RunUntil(() => Stage.Printed.Contains("[host] toast: Logined success!")));
         Assert.True(Stage.RunUntil(() => Stage.OnScreen<Panel_Home>() != null));
     }
 
@@ -141,11 +121,11 @@ public class MediaTests : IDisposable
         GameServer server = LoggedIn("bobbob1");
         Account ann = Holding(server, "annann1");
         Holding(server, "carcar1");
-        string code = (string)Ask(server, "qrcode/gen", "userNo", ann.UserNo, "dranetecId", "annann1", "action", "guestlogin")["qrcode"];
-        Ask(server, "qrcode/scanning", "userNo", "0", "dranetecId", "carcar1", "qrcode", code);
+        string code = (string)Stage.Ask(server, "qrcode/gen", "userNo", ann.UserNo, "dranetecId", "annann1", "action", "guestlogin")["qrcode"];
+        Stage.Ask(server, "qrcode/scanning", "userNo", "0", "dranetecId", "carcar1", "qrcode", code);
 
         PhoneMedia.BackCamera = Qr(code);
-        Assert.True(Stage.Do("tap Panel_Home.OnQRClick", () => mPrinted.Contains("[host] toast: qr code scan by other!")));
+        Assert.True(Stage.Do("tap Panel_Home.OnQRClick", () => Stage.Printed.Contains("[host] toast: qr code scan by other!")));
         Assert.Equal("carcar1", server.Store.QRCodes[code].Scanner.DranetecId);
         Assert.Equal(1, server.Store.QRCodes[code].Status);
 
@@ -166,9 +146,9 @@ public class MediaTests : IDisposable
 
         // The guest's phone reads the code off the screen.
         string code = Decode((Texture2D)Stage.OnScreen<Panel_Account_QRCode>()._Tex_QR.mainTexture);
-        Assert.Equal(1, (int)Ask(server, "qrcode/scanning", "userNo", bob.UserNo, "dranetecId", "bobbob1", "qrcode", code)["ret"]);
+        Assert.Equal(1, (int)Stage.Ask(server, "qrcode/scanning", "userNo", bob.UserNo, "dranetecId", "bobbob1", "qrcode", code)["ret"]);
         Assert.True(Stage.RunUntil(() => Stage.OnScreen<Panel_Account_QRCode>()._Lab_Tip.text == "scanning!"));
-        Ask(server, "qrcode/confirm", "userNo", bob.UserNo, "qrcode", code);
+        Stage.Ask(server, "qrcode/confirm", "userNo", bob.UserNo, "qrcode", code);
         Assert.True(Stage.RunUntil(() => GM.DBM.CurrentPlayer.PlayGuests.Any(g => g.dranetecId == "bobbob1")));
         Assert.Equal(3, server.Store.QRCodes[code].Status);
     }
@@ -354,6 +334,6 @@ public class MediaTests : IDisposable
         Application.platform = RuntimePlatform.IPhonePlayer;
         Stage.Do("tap Panel_SNS_Share.OnInstagramClick");
         Assert.Equal((Screen.width, Screen.width), (SharedPost.Last.Picture.width, SharedPost.Last.Picture.height));
-        Assert.Contains(mPrinted, l => l.StartsWith("[host] mail to support@vendor.example: 「Message from Darts Console App」"));
+        Assert.Contains(Stage.Printed, l => l.StartsWith("[host] mail to support@vendor.example: 「Message from Darts Console App」"));
     }
 }

@@ -21,14 +21,10 @@ using Xunit;
 // stand-in holds one program a process), both through the stand-ins' game socket.
 public class OnlineTests
 {
-    static readonly List<string> sPrinted = new List<string>();
-
     // A fresh program and server, the app's account with its player (its portrait chosen).
     static GameServer Open(params string[] players)
     {
         GameServer server = Stage.OpenWithServer();
-        sPrinted.Clear();
-        HostScreen.Print = sPrinted.Add;
         foreach (string id in players)
         {
             lock (server.Store)
@@ -39,19 +35,10 @@ public class OnlineTests
         return server;
     }
 
-    static void LogIn(string id)
-    {
-        Assert.True(Stage.RunUntil(() => Stage.OnScreen<Panel_First_Login>() != null));
-        Stage.Do("tap Panel_First_Login.OnLoginClick", () => Stage.OnScreen<Panel_Login>() != null);
-        Stage.Do("type Panel_Login._Name " + id + "@b.c");
-        Stage.Do("type Panel_Login._Pwd secret1");
-        Assert.True(Stage.Do("tap Panel_Login.Login", () => Stage.OnScreen<Panel_Home>() != null));
-    }
-
     // The app logs in and enters online mode.
     static void EnterOnline(string id)
     {
-        LogIn(id);
+        Stage.LogIn(id + "@b.c");
         Assert.True(Stage.Do("tap Panel_Home.OnOnlineClick", () => Stage.OnScreen<Panel_Online>() != null));
         // The splash takes a tap a second after it shows.
         Stage.RunUntil(() => false, 1.2);
@@ -114,7 +101,7 @@ public class OnlineTests
                 // Ann logs in elsewhere: this session ends.
                 using (Rival elsewhere = Rival.LogIn(server, "ann0001"))
                 {
-                    Assert.True(Stage.RunUntil(() => sPrinted.Contains("[host] toast: MOnlineOfflineyou") && SceneManager.GetActiveScene().name == "UI"));
+                    Assert.True(Stage.RunUntil(() => Stage.Printed.Contains("[host] toast: MOnlineOfflineyou") && SceneManager.GetActiveScene().name == "UI"));
                     Assert.False(GM.NM.OnlineNet.IsLiving);
                 }
             }
@@ -133,7 +120,7 @@ public class OnlineTests
         GameServer server = Open("cat0001");
         EnterOnline("cat0001");
         Assert.True(Stage.RunUntil(() => Stage.OnScreen<Panel_Online_Apply>() != null));
-        Assert.True(Stage.Do("tap Panel_Online_Apply.ApplyFor", () => sPrinted.Contains("[host] toast: You had apply for the certificate!")));
+        Assert.True(Stage.Do("tap Panel_Online_Apply.ApplyFor", () => Stage.Printed.Contains("[host] toast: You had apply for the certificate!")));
         Account cat = server.Store.AccountByEmail("cat0001@b.c");
         Assert.Equal("unpaid", cat.OnlineState);
 
@@ -174,7 +161,7 @@ public class OnlineTests
             server.Store.OnlineMatches.Add(new OnlineMatch { GameCode = 101, Players = new[] { "bob0001", "ann0001" }, Winner = "bob0001", Scores = new[] { "70.00", "50.00" } });
             server.Store.OnlineMatches.Add(new OnlineMatch { GameCode = 102, Players = new[] { "cat0001", "ann0001" }, Winner = "cat0001" });
         }
-        LogIn("ann0001");
+        Stage.LogIn("ann0001@b.c");
         GM.PM.GetPage<Panel_Player_FightRecord>().OpenWith(new PlayerEntity("bob0001", "Bob", "/images/bob0001.png"));
         Panel_Player_FightRecord record = Stage.OnScreen<Panel_Player_FightRecord>();
         Assert.True(Stage.RunUntil(() => record._01Result[0].text == "1"));
@@ -190,7 +177,7 @@ public class OnlineTests
     public void VideoFramesGoThroughTheRelayBothWays()
     {
         GameServer server = Open("ann0001");
-        LogIn("ann0001");
+        Stage.LogIn("ann0001@b.c");
         GM.NM.OnlineNet.Rival = new PlayerEntity("bob0001", "Bob", "/images/bob.png");
         GM.NM.OnlineNet.NewPlayRoom("127.0.0.1", server.VideoPort, 5, true);
         using (UdpClient bob = new UdpClient(new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, 0)))

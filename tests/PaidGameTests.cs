@@ -14,14 +14,10 @@ using Xunit;
 // game's rules as coded, played from game select through the typed taps and the board's hits.
 public class PaidGameTests
 {
-    static readonly List<string> sPrinted = new List<string>();
-
     // A fresh program signed up (no coins, no games) on a fresh server stand-in, on the Home page.
     static GameServer SignedUp()
     {
         GameServer server = Stage.OpenWithServer();
-        sPrinted.Clear();
-        HostScreen.Print = sPrinted.Add;
         Assert.True(Stage.RunUntil(() => Stage.OnScreen<Panel_First_Login>() != null));
         Stage.RunUntil(() => false, 0.5);
         Stage.Do("tap Panel_First_Login.OnRegisterClick", () => Stage.OnScreen<Panel_User_Register>() != null);
@@ -100,11 +96,11 @@ public class PaidGameTests
 
         // 30 coins against none: the coin shop is offered, and the server refuses the purchase itself.
         Stage.Do("tap Panel_GameDetail.Openalpha");
-        Assert.True(Stage.RunUntil(() => sPrinted.Any(p => p.Contains("Go2Coinshop"))));
+        Assert.True(Stage.RunUntil(() => Stage.Printed.Any(p => p.Contains("Go2Coinshop"))));
         Assert.True(Stage.Do("tap AndroidDialog.YES", () => Stage.OnScreen<Panel_CoinShop>() != null));
         Stage.Do("tap Panel_CoinShop.Close");
         Stage.Do("tap Panel_GameDetail.Buy");
-        Assert.True(Stage.RunUntil(() => sPrinted.Any(p => p.Contains("toast: Go2Coinshop"))));
+        Assert.True(Stage.RunUntil(() => Stage.Printed.Any(p => p.Contains("toast: Go2Coinshop"))));
         Assert.Empty(server.Store.AccountByEmail("a@b.c").Games);
 
         // Past the mask the game's scene is not there: its bundle was never downloaded.
