@@ -263,9 +263,17 @@ public class HostScreen : MonoBehaviour
     // The program's component type with that name (or a plug-in's).
     public static System.Type TypeNamed(string name)
     {
-        return AppDomain.CurrentDomain.GetAssemblies().OrderBy(a => a.GetName().Name == "Assembly-CSharp" ? 0 : 1)
-            .SelectMany(a => a.GetTypes()).FirstOrDefault(t => t.Name == name && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract);
+        if (!sTypes.TryGetValue(name, out System.Type type))
+        {
+            type = AppDomain.CurrentDomain.GetAssemblies().OrderBy(a => a.GetName().Name == "Assembly-CSharp" ? 0 : 1)
+                .SelectMany(a => a.GetTypes()).FirstOrDefault(t => t.Name == name && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract);
+            sTypes[name] = type;
+        }
+        return type;
     }
+
+    // The types looked up by name so far (every placeholder page asks for its own).
+    static readonly Dictionary<string, System.Type> sTypes = new Dictionary<string, System.Type>();
 
     static object Convert(string argument, System.Type type, Component on)
     {
