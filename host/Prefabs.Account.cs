@@ -132,10 +132,6 @@ public static partial class Prefabs
         Whole("Panel_Guest", () => Part.Of(typeof(DRAVOVIA.PlayerSelect.UI.Panel_Guest),
             Part.Of("Families", typeof(UIGrid), Part.Many(3, typeof(DRAVOVIA.PlayerSelect.UI.FamilyPlayerItem), typeof(UIWidget), typeof(BoxCollider2D))),
             Part.Of("Guests", typeof(UIGrid), Part.Many(10, typeof(DRAVOVIA.PlayerSelect.UI.ReadyGuestItem), typeof(BoxCollider2D)))));
-        // Player select: the family's layouts (one to four players), their titles.
-        Add("Family_Container._FamilyContainerPositions", Items(4));
-        Add("Family_Container._GuestContainerPositions", Items(4));
-        Add("Family_Container._FamilyTitle", Items(4));
         // The country list's row.
         Add("Panel_Country_Edit._Pre_CountryItem", Template(Part.Of(typeof(CountryItem), typeof(BoxCollider2D))));
     }

@@ -43,11 +43,6 @@ public static partial class Prefabs
             Part.Of(typeof(Panel_Bg_Select), typeof(UITexture))));
         Add("Panel_GameSelect._JumpCoinItem", Named("8046", "8049", "8047", "8048", "8050"));
         Add("Panel_GameSelect_Horizontal._GamesContainners", (owner, field) => owner.GetComponentsInChildren<UIScrollView>(true).Select(v => v.gameObject).ToArray());
-        Add("Panel_GameSelect_Horizontal._Medleylabel", Items(3));
-        // One settings panel per kind of game (SettingPanel.Init indexes them up to 17); the medley ones hold
-        // their option page.
-        Add("SettingPanel._SettingPanels", (owner, field) => Enumerable.Range(0, 18).Select(i =>
-            Part.Of("Settings" + i, typeof(UIWidget), false, i >= 8 && i <= 10 ? new[] { Part.Of(typeof(Panel_Medley)) } : new Part[0]).MakePrefab(owner.gameObject)).ToArray());
     }
 
     static void DefineBoards()
@@ -64,15 +59,14 @@ public static partial class Prefabs
         sByName["awardCellPrefab"] = Template(Part.Of("AwardCell", typeof(ResultAwardCell),
             Part.Of("GameTitleLabel", typeof(UILabel)), Part.Of("GameScoreLabel", typeof(UILabel))));
         Add("BaseGameResultboard._NextDialog", Made(Part.Of(typeof(DialogNext_Result))));
-        // The 01 result boards for a medley leg, a doubles game and a doubles medley leg.
-        Add("ZeroOne_GUIController._MedleyResultBoard", Made(Part.Of(typeof(Panel_MedleyGame_Result), Part.Off, ("_Pre_ScoreContainer", Part.Of(typeof(MedleyZeroOneResultScoreItem))))));
-        Add("ZeroOne_GUIController._DoublesResultBoard", Made(Part.Of(typeof(Panel_DoublesGameResult), Part.Off, ("_Pre_ScoreContainer", Part.Of(typeof(DoublesZeroOneResultScoreItem))))));
-        Add("ZeroOne_GUIController._DoublesMedleyResultBoard", Made(Part.Of(typeof(Panel_DoublesMedleyGameResult), Part.Off, ("_Pre_ScoreContainer", Part.Of(typeof(DoublesZeroOneResultScoreItem))))));
         // The 01 boards: eight round slots, a label per dart of the turn.
         Add("Panel_ZeroOne_ScoreBoard._Lab_Rounds", Items(8));
         Add("Panel_ZeroOne_ScoreBoard._Lab_Scores", Items(8));
         Add("Panel_ZeroOne_DartsBoard._Darts", Items(3, typeof(UILabel)));
         Add("Panel_ZeroOne_DartsBoard._Pre_Darts", Items(3, typeof(UILabel)));
+        // The common darts board of the other games, the same.
+        Add("Panel_Game_Dartsboard._Darts", Items(3, typeof(UILabel)));
+        Add("Panel_Game_Dartsboard._Pre_Darts", Items(3, typeof(UILabel)));
         // The in-game player board and the result board copy a player item per player.
         foreach (string seat in new[] { "Single", "Double_Left", "Double_Right", "3More" })
         {

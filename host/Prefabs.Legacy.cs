@@ -30,10 +30,7 @@ public static partial class Prefabs
         }
         Add("HiddenCRUIManager.hiddenImage", ChildrenOf("Covers"));
         Add("HiddenCutThroatUIManager.hiddenImage", ChildrenOf("Covers"));
-        // Oniren: the mode's two labels, the hit/miss/failed/clear/excellent effects, a player's eight hearts, a
-        // round row (three darts and the round's result).
-        Add("OnirenSceneManager.label", Items(2));
-        Add("OnirenUIManager.effectPrefabArray", Items(5));
+        // Oniren: a player's eight hearts, a round row (three darts and the round's result).
         Add("OnirenLifeManager.onirenLifeGridPrefab", Template(Part.Of("Hearts", typeof(OnirenLifeGrid), typeof(UIGrid), Part.Many(8, typeof(UISprite)))));
         Add("OnirenRoundScoreContainer.onirenRoundScoreCellPrefab", Template(Part.Of("RoundScoreCell", typeof(OnirenRoundScoreCell),
             Part.Of("totalResultSprite", typeof(UISprite)), Part.Of("shotResultGrid", typeof(UIGrid), Part.Many(3, typeof(UISprite))))));

@@ -45,8 +45,6 @@ public static partial class Prefabs
         // The album: one photo item per photo (its picture loaded from a URL or given), centred in the grid.
         Add("Panel_PhotoAlbum._Pre_Photo", Template(Part.Of("Photo", typeof(PhotoItem), Part.Of("_Tex_Img", typeof(UITexture), typeof(URLTexture)))));
         Add("Panel_PhotoAlbum._PhotoGrid", Holding(typeof(UIGrid), typeof(UICenterOnChild)));
-        // A player's profile shows six photo slots, the album's way in.
-        Add("Panel_Player_Summry._Pic", Items(6, typeof(UITexture)));
 
         foreach (string name in sAwardMovies)
         {

@@ -25,14 +25,9 @@ public static partial class Prefabs
         }
         Add("Panel_TopGameDetail._Arrangetexter", Items(6));
         Add("Panel_GameDetail._Panel_Rules", Off);
-        // The common darts board (a label per dart of the turn) and the Cricket Count Up boards the bull and
-        // cricket games share: eight rounds' scores, the turn's marks award.
-        Add("Panel_Game_Dartsboard._Darts", Items(3, typeof(UILabel)));
-        Add("Panel_Game_Dartsboard._Pre_Darts", Items(3, typeof(UILabel)));
+        // Multiple Cricket's board: eight rounds' scores.
         Add("MultipleCricketScoreBoard._Lab_Rounds", Items(8));
         Add("MultipleCricketScoreBoard._Lab_Scores", Items(8));
-        Add("CricketCountUpAwardController.CountAC", Made(Part.Of("CountAC", typeof(CricketCountUpCountAwardController),
-            Part.Of(typeof(UIGrid), Part.Many(3, typeof(UISprite))))));
         // Spider: the checkout tables (Resources/Arrange, one per out rule) decide which targets can be
         // finished; eight monsters (each with its display and its own animator, and the fire of its death)
         // and their spawn points; the monsters killed; the rounds' board with a clear and a miss anchor.
@@ -44,10 +39,6 @@ public static partial class Prefabs
         Add("SpiderGameController._SpiderObjects", Copies(8, Part.Of("Spider", typeof(Animator), Part.Of("Model", typeof(Animator)), Part.Of("DeathFire", Part.Off))));
         Add("SpiderList.Fireposition", Items(8));
         Add("Panel_SpiderScoreBoard._Lab_Rounds", Items(8));
-        Add("Spider_ScoreBoardItem._Anchors", Items(2));
-        Add("SpiderGUIController._BonusLabel", Items(2));
-        Add("SpiderGUIController._AnimationSpawn", Items(3));
-        Add("SpiderGUIController._Lab_Settings", Items(2));
         // Pirates: three ships, the chest, the smoke of a hit ship, the attacks and the aim (animated); the
         // rounds' board marks each dart at its anchor: a double bull, a single bull or a miss mark.
         Add("PairatesGameController._PiratesObjects", Copies(3, Part.Of("Ship", typeof(Animator))));
@@ -66,7 +57,6 @@ public static partial class Prefabs
         });
         // Multiple Cricket: the eight rounds' targets.
         Add("MultipleCRDartsBoard._Targets", Items(8));
-        Add("MultipleCricketGUIController._TripleAnimationSpawn", Items(1));
         // Fun Mission: the nine missions (GetScore ... HitBoardTarget, in the order of their type 1-9), each
         // a panel that fades out on a miss and has its neon; the lives (ten bars), the neons, the plate
         // that names the mission.
@@ -81,7 +71,6 @@ public static partial class Prefabs
         Add("CountDown._hitlabel", Items(3));
         Add("HalfBomb._Bomb", Items(2));
         Add("HalfBomb._bomblabel", Items(2));
-        Add("Calculation._Valuelabel", Items(2));
         Add("FindAnAnimal._Window", Items(3));
         Add("FindAnAnimal._arealabel", Items(3));
         Add("Multiple.GridSetting", Items(6));
@@ -121,16 +110,11 @@ public static partial class Prefabs
         sByName["numberCalculationBoardPrefab"] = Template(Part.Of("Board", typeof(NumberCalculationBoard), Part.Many(85, typeof(UISprite), typeof(UILabel))));
         Add("EndlessAdvancedResult.circleResultPrefab", Template(Part.Of("Circle", typeof(UISprite), Part.Of(typeof(UILabel)))));
         Add("EndlessAdvancedController._GameResults", Items(2));
-        Add("TimeAttackController._GameResults", Items(2));
         Add("ArrangeMissTip._Tips", Items(3));
         Add("TimeAttackResult._ResultColor", Items(5));
         Add("TimeAttackResult.timeAttackController", (owner, field) => owner.GetComponentInParent(field.FieldType));
         Add("TimeAttackResult.timeattacknumberCalculationController", (owner, field) => owner.GetComponentInParent(field.FieldType));
         Add("TimeAttackResult.resultadviceLabel", Holding(typeof(UILabel), typeof(UILocalize)));
-        // Player select with an account logged in: the family's layouts for one to four players.
-        Add("Family_Container._FamilyContainerPositions", Items(4));
-        Add("Family_Container._GuestContainerPositions", Items(4));
-        Add("Family_Container._FamilyTitle", Items(4));
     }
 
     // A Fun Mission panel: the mission, its widget and the fade its miss starts.

@@ -11,9 +11,6 @@ public static partial class Prefabs
 {
     static partial void DefinePractice()
     {
-        // The common darts board: a label per dart of the turn.
-        Add("Panel_Game_Dartsboard._Darts", Items(3, typeof(UILabel)));
-        Add("Panel_Game_Dartsboard._Pre_Darts", Items(3, typeof(UILabel)));
         // The GUI prefabs refer to the scene's game controller (their code reads the field, not the lookup).
         Add("CricketCountUpGUIController.mCricketCountUpGtl", InScene);
         Add("HalfItGUIController.mHalfItGtl", InScene);

@@ -8,7 +8,6 @@ public static partial class Prefabs
     {
         // The first login page: a background texture, the two buttons it fades, the colours it cycles
         // through, and the tutorial strip (a picture and a localized text) it spawns copies of.
-        Add("Panel_First_Login.Buttons", Items(2));
         Add("Panel_First_Login.colors", Values(Color.white, Color.cyan, Color.magenta));
         Add("Panel_First_Login.Panel_Tutorial", Template(Tutorial()));
         Add("Panel_First_Login.Panel_Tutorial_First", Made(Part.Of("Panel_Tutorial_First", Tutorial())));

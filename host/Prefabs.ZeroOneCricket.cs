@@ -23,18 +23,9 @@ public static partial class Prefabs
             Add("ZeroOneAutoHandicap." + name, (owner, field) => Resources.Load<TextAsset>("Handicap/" + name));
         }
         Add("CRAutoHandicap.HandicapCR", (owner, field) => Resources.Load<TextAsset>("Handicap/HandicapCR"));
-        // Cricket's boards: a label per dart, eight round rows of three mark slots (each slot an
-        // anchor, with the mark prefabs of the seven targets).
-        Add("Panel_Game_Dartsboard._Darts", Items(3, typeof(UILabel)));
-        Add("Panel_Game_Dartsboard._Pre_Darts", Items(3, typeof(UILabel)));
+        // Cricket's board: eight round rows (their items' mark slots are the practice boards' rows).
         Add("Panel_StandardCR_ScoreBoard._Lab_Rounds", Items(8));
         Add("Panel_StandardCR_ScoreBoard._Items", Items(8));
-        Add("StandardCRScoreBoardItem._Items", (owner, field) => Enumerable.Range(0, 7).Select(i => new StandardCRScoreBoardItem.ScoreBoardItem
-        {
-            _TargetName = new TeldaDor.GameJudge.DartsAreaNames[0],
-            _Pre_Mark = Enumerable.Range(0, 3).Select(k => Part.Of("Mark" + k, typeof(UISprite)).MakePrefab()).ToArray(),
-            _Anchor = Resources.NewPlaceholder("Anchor" + i, owner.gameObject).transform,
-        }).ToArray());
         // The centre marks read a target's place from the cricket judge of their game (the animal's in
         // an animal battle); the judges sit elsewhere, not among the seat containers.
         Add("StandardCRCenterScore.SJ", (owner, field) => owner.GetComponentInParent<DRAVOVIA.Game.UI.AnimalCR.AnimalCRGUIController>() != null ? null
