@@ -232,23 +232,18 @@ namespace ServerStandIn
                 }
                 return "account " + a.UserNo + ": " + a.Email + ", players " + words[3];
             });
-            // What an operator may give from the console (the app's stores never pay).
-            Command("give", words =>
+            // Coins and goods, given by a test's own call (the app's stores never pay; the console refuses these).
+            Command("give coins", words =>
             {
                 Account a = Store.AccountByEmail(words[2]) ?? Store.AccountByLogin(words[2]) ?? throw new Refusal("no account " + words[2]);
-                switch (words[1])
-                {
-                    case "coins":
-                        a.ChangeCoins(int.Parse(words[3]), 5, "given by the operator");
-                        return a.Email + " has " + a.Coins + " coins";
-                    case "membership":
-                        a.OnlineStatus = "pay";
-                        return a.Email + " is an online member";
-                    case "good":
-                        a.Goods.Add(int.Parse(words[3]));
-                        return a.Email + " owns good " + words[3];
-                }
-                throw new Refusal("give coins|membership|good <email or id> [n]");
+                a.ChangeCoins(int.Parse(words[3]), 5, "given by the operator");
+                return a.Email + " has " + a.Coins + " coins";
+            });
+            Command("give good", words =>
+            {
+                Account a = Store.AccountByEmail(words[2]) ?? Store.AccountByLogin(words[2]) ?? throw new Refusal("no account " + words[2]);
+                a.Goods.Add(int.Parse(words[3]));
+                return a.Email + " owns good " + words[3];
             });
 
             // A player added to the account under the id the user chose.

@@ -58,14 +58,9 @@ namespace ServerStandIn
                     return new JsonObject { ["md5"] = System.Convert.ToHexString(MD5.HashData(File.ReadAllBytes(file))).ToLowerInvariant() };
                 });
             }
-            // "give game <email> <gameId>" joins the "give" command of the other areas, if any.
-            mCommands.TryGetValue("give", out System.Func<string[], string> other);
-            Command("give", words =>
+            // "give game <email> <gameId>": an operator gives a paid game.
+            Command("give game", words =>
             {
-                if (words.Length < 2 || words[1] != "game")
-                {
-                    return other != null ? other(words) : throw new Refusal("give game <email> <gameId>");
-                }
                 Account a = Store.AccountByLogin(words[2]) ?? throw new Refusal("no account " + words[2]);
                 int id = int.Parse(words[3]);
                 if (!Data["games"].AsObject().Any(g => (int)g.Value["id"] == id))

@@ -96,18 +96,13 @@ namespace ServerStandIn
                 return record;
             });
 
-            // Membership as an operator gives it (other gifts go to the command registered before, if any).
-            mCommands.TryGetValue("give", out Func<string[], string> otherGifts);
-            Command("give", words =>
+            // Membership as an operator gives it.
+            Command("give membership", words =>
             {
-                if (words.Length > 2 && words[1] == "membership")
-                {
-                    Account a = Store.AccountByEmail(words[2]) ?? Store.AccountByLogin(words[2]) ?? throw new Refusal("no account " + words[2]);
-                    a.OnlineStatus = "pay";
-                    a.OnlineUntil = null;
-                    return a.Email + " is an online member";
-                }
-                return otherGifts != null ? otherGifts(words) : throw new Refusal("give membership <email or id>");
+                Account a = Store.AccountByEmail(words[2]) ?? Store.AccountByLogin(words[2]) ?? throw new Refusal("no account " + words[2]);
+                a.OnlineStatus = "pay";
+                a.OnlineUntil = null;
+                return a.Email + " is an online member";
             });
             Command("drop", words => Drop(words[1]));
             Command("online", words => "socket 127.0.0.1:" + SocketPort + ", video relay udp 127.0.0.1:" + VideoPort + " | players: " + string.Join("; ", mConnections.Where(c => c.Player != null).Select(c => c.Player.DranetecId + (c.Dropped ? " (lost)" : "") + " game " + c.GameCode))

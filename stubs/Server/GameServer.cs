@@ -127,7 +127,7 @@ namespace ServerStandIn
             mApi[path] = answer;
         }
 
-        // Registers a console command: its first word, and what it does with the words.
+        // Registers a console command: its first word (or first two, e.g. "give game"), and what it does with the words.
         public void Command(string word, Func<string[], string> run)
         {
             mCommands[word] = run;
@@ -136,7 +136,8 @@ namespace ServerStandIn
         public string Command(string line)
         {
             string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            if (words.Length == 0 || !mCommands.TryGetValue(words[0], out Func<string[], string> run))
+            Func<string[], string> run = null;
+            if (words.Length == 0 || !(words.Length > 1 && mCommands.TryGetValue(words[0] + " " + words[1], out run)) && !mCommands.TryGetValue(words[0], out run))
             {
                 return "commands: " + string.Join(", ", mCommands.Keys);
             }
