@@ -1,7 +1,7 @@
 // The paid offline games' paths: a game's status for the account (shop/game: "1" not owned, with its price and
 // preview; "2" owned, with where its bundle is on the file host), buying one with the account's coins
 // (shop/buygame), the md5 of a hosted file (assetsmd5, by which the app knows its kept bundle is current), and
-// the operator's "give game <email> <gameId>". The games are named by the app's tag ("spider_u2018"...) and
+// "give game <email> <gameId>" for a test's own call. The games are named by the app's tag ("spider_u2018"...) and
 // listed in Data/server-data.json ("games"); their bundles on the file host are blank placeholders (the art and
 // bundles are not part of the source).
 using System.IO;
@@ -58,7 +58,7 @@ namespace ServerStandIn
                     return new JsonObject { ["md5"] = System.Convert.ToHexString(MD5.HashData(File.ReadAllBytes(file))).ToLowerInvariant() };
                 });
             }
-            // "give game <email> <gameId>": an operator gives a paid game.
+            // "give game <email> <gameId>": a test's own call gives a paid game (the console refuses it).
             Command("give game", words =>
             {
                 Account a = Store.AccountByLogin(words[2]) ?? throw new Refusal("no account " + words[2]);

@@ -1,9 +1,9 @@
 // Online play's paths and its two servers. gateway/servers names the game socket server (started here, beside the
 // HTTP server; its port from DARTS_SOCKET_PORT, any free one by default) and tells the player's membership: "unpaid"
-// until an operator gives it or the user pays days with coins (online/pay); only a member gets the pass the socket
+// until the user pays days with coins (online/pay) or a test's own call gives it; only a member gets the pass the socket
 // login needs. online/qualified records the application (an operator decides it). online/getrecord counts the
-// head-to-head matches. The video relay (UDP, DARTS_VIDEO_PORT) is named by each room. Console: "give membership
-// <email>", "drop <email or id>" (the network loses the player's connection), "online" (who is on, which rooms).
+// head-to-head matches. The video relay (UDP, DARTS_VIDEO_PORT) is named by each room. Console: "drop <email or
+// id>" (the network loses the player's connection), "online" (who is on, which rooms).
 using System;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -96,7 +96,7 @@ namespace ServerStandIn
                 return record;
             });
 
-            // Membership as an operator gives it.
+            // Membership as a test's own call gives it (the console refuses it).
             Command("give membership", words =>
             {
                 Account a = Store.AccountByEmail(words[2]) ?? Store.AccountByLogin(words[2]) ?? throw new Refusal("no account " + words[2]);

@@ -2,9 +2,9 @@
 // /board/inter/ paths) and its file host (NetManager.API_FILE_URL). It answers from what it was sent and what it
 // stored in memory, with the plain data a server would hold in Data/server-data.json; beside it a Hue bridge
 // (HueBridgeStandIn, SSDP on 127.0.0.1:1900), the online game socket and the video relay. Lines typed on its console
-// are commands for the stand-ins, as an operator of the server would type them (e.g. "give membership <email>",
-// "give game <email> <id>", "hue link", "drop <email>"). Coins and goods come from purchases, which stay unpaid:
-// only a test's own call on the stand-in gives those.
+// are commands for the stand-ins, as an operator of the server would type them (e.g. "hue link", "drop <email>").
+// Coins, goods, paid games and online membership come from purchases, which stay unpaid: the console refuses every
+// "give" line, and only a test's own call on the stand-in gives those.
 using System;
 
 namespace ServerStandIn
@@ -24,8 +24,8 @@ namespace ServerStandIn
                 while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
                 {
                     string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
-                    bool bought = words.Length > 1 && words[0] == "give" && (words[1] == "coins" || words[1] == "good");
-                    Console.WriteLine("[server] " + (bought ? "coins and goods are bought: the stores answer unpaid" : server.Command(line.Trim())));
+                    bool bought = words.Length > 0 && words[0] == "give";
+                    Console.WriteLine("[server] " + (bought ? "coins, goods, games and membership are bought: the stores answer unpaid" : server.Command(line.Trim())));
                 }
             }
         }

@@ -1,5 +1,5 @@
 // What the game server stand-in keeps of the paid offline games: which games each account owns (none at first;
-// only a purchase with enough coins, a test's own call or the operator's "give game" command adds one).
+// only a purchase with enough coins or a test's own call adds one).
 using System.Collections.Generic;
 
 namespace ServerStandIn

@@ -1,6 +1,6 @@
 // What the game server stand-in keeps of an account's purchases: its coins (points), the goods it owns and the
-// history of what changed its coins. Coins come only from a test's own call or an operator's console command
-// ("give coins"); the stores' payments answer unpaid, so they never add any.
+// history of what changed its coins. Coins come only from a test's own call ("give coins"; the console refuses it);
+// the stores' payments answer unpaid, so they never add any.
 using System;
 using System.Collections.Generic;
 

@@ -1,6 +1,6 @@
 // What the game server stand-in keeps, in memory: the accounts with their players (the account's family), and
 // what each area adds to them (Store.*.cs). A new account starts with no coins, no goods, no paid games and
-// online membership "unpaid": only a test's own call (or a command typed on the server's console) gives more.
+// online membership "unpaid": only a test's own call gives more.
 using System.Collections.Generic;
 using System.Linq;
 
