@@ -84,7 +84,8 @@ public static partial class Prefabs
         Whole("Panel_Account_Family_Edit", () => Part.Of(typeof(Panel_Account_Family_Edit), Part.Of("1", typeof(UISprite)), Part.Of("2", typeof(UISprite)), Part.Of("3", typeof(UISprite))));
         Add("Panel_Account_Family_Edit._DeleteButtons", Named("1", "2", "3"));
         Add("Panel_Account_Family_Edit._Portraits", Items(3, typeof(UITexture)));
-        Add("Panel_Account_Family_Edit.NameLabel", Items(3, typeof(UILocalize)));
+        // Each name label is the label of its name input: what the user types shows there.
+        Add("Panel_Account_Family_Edit.NameLabel", (owner, field) => ((Panel_Account_Family_Edit)owner)._Names.Select(n => n.label = (UILabel)Child(n, "Label", typeof(UILabel), new[] { typeof(UILocalize) })).ToArray());
         Add("Panel_Account_Family_Edit._Buttons", Items(3));
         foreach (string slots in new[] { "_FamilyRanks", "_NotEntryFamily", "_CameraIcon", "_Iconfence" })
         {

@@ -211,5 +211,10 @@ public class AccountTests
         Stage.Do("tap Panel_Account_Family_Delete.Delete", () => old.Players.Count == 2);
         Assert.Equal("Grandma", old.Players[1].Nickname);
         Assert.True(Stage.RunUntil(() => HostScreen.Texts(Stage.OnScreen<Panel_Account_Family>().gameObject).StartsWith("Grandma")));
+
+        // A member renamed in the editor is saved when it closes.
+        Stage.Do("tap Panel_Account_Family.Edit", () => Stage.OnScreen<Panel_Account_Family_Edit>() != null);
+        Type("Panel_Account_Family_Edit", "_Names[0]", "Granny");
+        Assert.True(Stage.Do("tap Panel_Account_Family_Edit.Close", () => old.Players[1].Nickname == "Granny"));
     }
 }
