@@ -106,6 +106,8 @@ public class HostScreen : MonoBehaviour
                     return IBeaconPlugin.Do(line.Trim().Substring(6).Trim());
                 case "phone":
                     Application.platform = words[1] == "android" ? RuntimePlatform.Android : words[1] == "ios" ? RuntimePlatform.IPhonePlayer : RuntimePlatform.LinuxPlayer;
+                    // An Android phone has Play services (push, the Google store).
+                    GooglePlayManager.Status = words[1] == "android" ? GP_PlayServicesStatus.SUCCESS : GP_PlayServicesStatus.SERVICE_MISSING;
                     return true;
                 case "album":
                     PhoneMedia.Album = words[1] == "cancel" ? null : File(words[1]);
@@ -292,6 +294,7 @@ public class HostScreen : MonoBehaviour
         {
             return Enum.Parse(type, argument, true);
         }
-        return argument == null ? (type.IsValueType ? Activator.CreateInstance(type) : null) : System.Convert.ChangeType(argument, type, System.Globalization.CultureInfo.InvariantCulture);
+        // No argument: a value's default, or an empty text, as an empty field gives.
+        return argument == null ? (type.IsValueType ? Activator.CreateInstance(type) : type == typeof(string) ? "" : null) : System.Convert.ChangeType(argument, type, System.Globalization.CultureInfo.InvariantCulture);
     }
 }

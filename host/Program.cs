@@ -16,6 +16,8 @@ public static class Program
     {
         string server = Environment.GetEnvironmentVariable("DARTS_SERVER") ?? "http://127.0.0.1:8480";
         string data = Environment.GetEnvironmentVariable("DARTS_DATA") ?? Path.Combine(Path.GetTempPath(), "darts-host");
+        // The phone the program starts on (its store is set up at the start): DARTS_PHONE=android|ios|desktop.
+        HostScreen.Do("phone " + (Environment.GetEnvironmentVariable("DARTS_PHONE") ?? "desktop"));
         Open(server, data);
         Console.WriteLine("[host] scene loaded: " + SceneManager.GetActiveScene().name);
 
