@@ -62,7 +62,8 @@ public static partial class Prefabs
             Part.Of(typeof(Panel_New_Rules), Part.Of("_Grid", typeof(UIGrid), Part.Many(6, typeof(RuleCaption))))));
 
         // The card's editors: eleven colours and six built-in pictures for the background (tapped by name,
-        // "_Colors3"), the four SNS inputs' hints, the profile's six photos.
+        // "_Colors3"), the four SNS inputs' hints; the two profile pages' six photos and localized shape and day
+        // labels, and the editor's two inputs, each showing its text on its label.
         sByType[typeof(AccountBackgroundObject)] = Holding(typeof(UITexture));
         Add("Panel_Background_Edit_Card._Colors", Items(11));
         Add("Panel_Background_Edit_Card._Bgs", Items(6));
@@ -70,7 +71,12 @@ public static partial class Prefabs
         Add("Panel_Account_Summry._Pic", Items(6, typeof(UITexture)));
         Add("Panel_Account_Summry._Fav_Shap", Holding(typeof(UILabel), typeof(UILocalize)));
         Add("Panel_Account_Summry._OnlineDayLabel", Holding(typeof(UILabel), typeof(UILocalize)));
+        Fill input = (owner, field) => { UIInput i = (UIInput)Holding(typeof(UILabel))(owner, field); i.label = i.GetComponent<UILabel>(); return i; };
+        Add("Panel_Account_Summry._Profile", input);
+        Add("Panel_Account_Summry._Fav_Player", input);
         Add("Panel_Player_Summry._Pic", Items(6, typeof(UITexture)));
+        Add("Panel_Player_Summry._Fav_Shap", Holding(typeof(UILabel), typeof(UILocalize)));
+        Add("Panel_Player_Summry._Online_Day", Holding(typeof(UILabel), typeof(UILocalize)));
         Add("Panel_Player_SNS._Sns", Items(4));
 
         // Family: three members' slots, each member's data page; the editor's member rows ("1".."3" are its

@@ -144,11 +144,16 @@ public class AccountTests
         Type("Panel_Account_Summry", "_Profile", "Darts every day");
         Stage.Do("tap Panel_Account_Summry.CloseGender 2");
         Stage.Do("tap Panel_Account_Summry.CloseLocation Tokyo");
+        Stage.Do("tap Panel_Account_Summry.CloseDay Weekend");
         Stage.Do("tap Panel_Account_Summry.Confirm", () => Stage.OnScreen<Panel_Account_Summry>() == null);
 
         Account ann = server.Store.AccountByEmail("ann@b.c");
         Assert.Equal((3, "1", "2", ";ann_tw;;", 1392, "Annie"), (ann.Color, ann.BackgroundType, ann.BackgroundIndex, ann.Sns, ann.CountryCode, ann.Master.Nickname));
         Assert.Equal(("Darts every day", 2, "Tokyo"), ((string)ann.Card["introduce"], (int)ann.Card["gender"], (string)ann.Card["address"]));
+        // Reopened, the editor shows what was kept, and so does the profile others see.
+        Assert.True(Stage.Do("tap Panel_Account_Card_Edit.OnProfileClick", () => HostScreen.Texts(Stage.OnScreen<Panel_Account_Summry>().gameObject) == "Darts every day | Tokyo | Weekend"));
+        GM.PM.GetPage<Panel_Player_Summry>().OpenWith(GM.DBM.CurrentPlayer);
+        Assert.True(Stage.RunUntil(() => HostScreen.Texts(Stage.OnScreen<Panel_Player_Summry>().gameObject) == "Darts every day | Tokyo | Weekend"));
 
         // The account editor: a new e-mail and password, kept for the next login; then sign-out.
         Stage.Do("tap Panel_Mypage_Base.OnEditUserClick", () => Stage.OnScreen<Panel_User_Editor>() != null);
