@@ -85,7 +85,7 @@ public static partial class Scenes
                 Part.Of("_CenterBoard", Blocks(9), Blocks(16))),
             Effects(typeof(NomalEffectControllor)));
         // Arrange Practice: its data, the menu of modes (with the soft/hard choice) and the modes, each with its
-        // own keypad and result; a mode takes the board's hits once started (tap UIButton.OnClick <mode>).
+        // own keypad and result, hidden until started (tap UIButton.OnClick <mode>): then it takes the board's hits.
         PaidScene("ArrangePractice", 8051, Part.Of("Data", typeof(ArrangePracticeDataManager), typeof(CoinGameSoundManager)),
             Part.Of(typeof(ArrangePracticeMenuController),
                 Part.Of("buttonGrid", typeof(UIGrid), new[] { "Endless", "TimeAttack", "NumberCalculation", "TimeAttackNumberCalculation", "ArrangeStudy", "Advanced" }
@@ -93,11 +93,11 @@ public static partial class Scenes
                 Part.Of("optionDialog", typeof(ArrangePracticeOptionDialog),
                     Part.Of("buttonGrid", typeof(UIGrid), new[] { "SoftMode", "HardMode", "SeparateBull" }
                         .Select(b => Part.Of(b, typeof(UIButton), typeof(UISprite), Part.Of("Label", typeof(UILabel)), Part.Of("Description", typeof(UILabel), typeof(UILocalize)))).ToArray()))),
-            Part.Of(typeof(EndlessAdvancedController), Keypad(), Part.Of("result", typeof(EndlessAdvancedResult), typeof(UIPanel))),
-            Part.Of(typeof(TimeAttackController), Keypad(), Part.Of(typeof(TimeAttackResult))),
-            Part.Of(typeof(NumberCalculationController)),
-            Part.Of(typeof(TimeAttackNumberCalculationController), Part.Of(typeof(TimeAttackResult), ("_NumberCalculation", true))),
-            Part.Of(typeof(ArrangeStudyController)));
+            Part.Of(typeof(EndlessAdvancedController), Part.Off, Keypad(), Part.Of("result", typeof(EndlessAdvancedResult), typeof(UIPanel))),
+            Part.Of(typeof(TimeAttackController), Part.Off, Keypad(), Part.Of(typeof(TimeAttackResult))),
+            Part.Of(typeof(NumberCalculationController), Part.Off),
+            Part.Of(typeof(TimeAttackNumberCalculationController), Part.Off, Part.Of(typeof(TimeAttackResult), ("_NumberCalculation", true))),
+            Part.Of(typeof(ArrangeStudyController), Part.Off));
     }
 
     // A mode's keypad: the darts of the round in three circles, the small board beside it.

@@ -14,6 +14,18 @@ public class ArrangePracticeMenuController : MonoBehaviour
 	void Awake ()
 	{
 		OnGameSelected += StartSelectedGame;
+		EndlessAdvancedResult.exitEvent += BackToMenu;
+		NumberCalculationController.exitEvent += BackToMenu;
+		TimeAttackResult.exitEvent += BackToMenu;
+		ArrangeStudyController.exitEvent += BackToMenu;
+	}
+
+	void OnDestroy ()
+	{
+		EndlessAdvancedResult.exitEvent -= BackToMenu;
+		NumberCalculationController.exitEvent -= BackToMenu;
+		TimeAttackResult.exitEvent -= BackToMenu;
+		ArrangeStudyController.exitEvent -= BackToMenu;
 	}
 
 	void OnEnable ()
@@ -115,25 +127,43 @@ public class ArrangePracticeMenuController : MonoBehaviour
 	{
 		switch (ArrangePracticeTempDataHolder.GameType) {
 		case ArrangePractice.GameType.GameTypeEndressMode:
-			FindObjectOfType<EndlessAdvancedController> ().StartGame ();
+			Mode<EndlessAdvancedController> ().StartGame ();
 			break;
 		case ArrangePractice.GameType.GameTypeAdvancedMode:
-			FindObjectOfType<EndlessAdvancedController> ().ModeStart ();
-			FindObjectOfType<EndlessAdvancedController> ().StartGame ();
+			Mode<EndlessAdvancedController> ().ModeStart ();
+			Mode<EndlessAdvancedController> ().StartGame ();
 			break;
 		case ArrangePractice.GameType.GameTypeTimeAtack:
-			FindObjectOfType<TimeAttackController> ().StartGame ();
+			Mode<TimeAttackController> ().StartGame ();
 			break;
 		case ArrangePractice.GameType.GameTypeNumberCalculation:
-			FindObjectOfType<NumberCalculationController> ().StartGame ();
+			Mode<NumberCalculationController> ().StartGame ();
 			break;
 		case ArrangePractice.GameType.GameTypeTimeAtackNumberCalculation:
-			FindObjectOfType<TimeAttackNumberCalculationController> ().StartGame ();
+			Mode<TimeAttackNumberCalculationController> ().StartGame ();
 			break;
 		case ArrangePractice.GameType.GameTypeArrangeStudy:
-			FindObjectOfType<ArrangeStudyController> ().StartGame ();
+			Mode<ArrangeStudyController> ().StartGame ();
 			break;
 		}
+	}
+
+	/// <summary>
+	/// A mode's back: the mode hides again, as each waits hidden under the menu until its StartGame shows it.
+	/// </summary>
+	private void BackToMenu ()
+	{
+		Mode<EndlessAdvancedController> ().gameObject.SetActive (false);
+		Mode<TimeAttackController> ().gameObject.SetActive (false);
+		Mode<NumberCalculationController> ().gameObject.SetActive (false);
+		Mode<TimeAttackNumberCalculationController> ().gameObject.SetActive (false);
+		Mode<ArrangeStudyController> ().gameObject.SetActive (false);
+	}
+
+	// The scene's mode, shown or hidden.
+	private T Mode<T> () where T : MonoBehaviour
+	{
+		return Resources.FindObjectsOfTypeAll<T> () [0];
 	}
 
 	public void Back2Home ()

@@ -38,17 +38,19 @@ public class NumberCalculationBoard : MonoBehaviour
     }
     void ShowTarget(int target, bool show3, bool uselabel = true)
     {
-        // Targets are 1-based here, while TargetAreaCheck takes 0-based child indexes.
+        // Targets are 1-based here, while TargetAreaCheck takes 0-based child indexes. The marker may
+        // be hidden (it shows at the end, and its mode may have been left), so the searches include
+        // hidden objects.
         Transform targetObject = transform.GetChild(target - 1);
         if (target == 82)
         {
             if (ArrangePracticeTempDataHolder.GameOption == ArrangePractice.GameOption.GameOptionHardMode)
             {
-                targetObject.GetComponentInChildren<UISprite>().color = _HardModeColor;
+                targetObject.GetComponentInChildren<UISprite>(true).color = _HardModeColor;
             }
             else
             {
-                targetObject.GetComponentInChildren<UISprite>().color = _SoftModeColor;
+                targetObject.GetComponentInChildren<UISprite>(true).color = _SoftModeColor;
             }
         }
 
@@ -56,14 +58,14 @@ public class NumberCalculationBoard : MonoBehaviour
         {
             if (show3)
             {
-                targetObject.GetComponentInChildren<UILabel>().text = "3";
+                targetObject.GetComponentInChildren<UILabel>(true).text = "3";
             }
             else
             {
                 // "2" is written only on a marker already visible, i.e. an area hit a second time.
                 if (targetObject.gameObject.activeSelf)
                 {
-                    targetObject.GetComponentInChildren<UILabel>().text = "2";
+                    targetObject.GetComponentInChildren<UILabel>(true).text = "2";
                 }
             }
         }

@@ -34,7 +34,8 @@ public class NumberCalculationController : MonoBehaviour
 
     #endregion
 
-    private void Start()
+    // Awake, not Start: the mode waits hidden, and StartGame reads the board as it first shows it.
+    private void Awake()
     {
         {
             GameObject board = NGUITools.AddChild(this.gameObject, numberCalculationBoardPrefab, numberCalculationBoardPrefab.transform.position);
@@ -264,7 +265,6 @@ public class NumberCalculationController : MonoBehaviour
     public void OnExitClicked()
     {
         ArrangePracticeDataManager.instance.PlaySE(SE.CoinGameChannel.Exit);
-        // Throws if nothing has subscribed to exitEvent.
         exitEvent();
     }
 

@@ -76,7 +76,8 @@ public class TimeAttackNumberCalculationController : MonoBehaviour
     float mTime;
     float mMinutes;
 
-    void Start()
+    // Awake, not Start: the mode waits hidden, and StartGame reads the board as it first shows it.
+    void Awake()
     {
         var ob = NGUITools.AddChild(gameObject, numberCalculationBoardPrefab, numberCalculationBoardPrefab.transform.position);
         mNumberCalculationBoard = ob.GetComponent<NumberCalculationBoard>();

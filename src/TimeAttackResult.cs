@@ -148,7 +148,8 @@ public class TimeAttackResult : MonoBehaviour
     }
 
     /// <summary>
-    /// Nothing happens, not even the sound or quitting, unless something subscribes to exitEvent.
+    /// The menu listens to exitEvent (back to the menu); without a listener nothing happens, not
+    /// even the sound or quitting.
     /// </summary>
     public void ExitButtonClicked()
     {

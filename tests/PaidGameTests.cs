@@ -194,7 +194,7 @@ public class PaidGameTests
     }
 
     [Fact]
-    public void ArrangePracticeOnceGivenStartsTheModePickedOnItsMenuAndJudgesTheFinish()
+    public void ArrangePracticeOnceGivenPlaysEachModeOfItsMenuAndEachModesBackReturnsToTheMenu()
     {
         GameServer server = SignedUp();
         Stage.Do("tap Panel_Home.OnArrangePracticeClick");
@@ -202,16 +202,55 @@ public class PaidGameTests
         server.Command("give game a@b.c 8051");
         Stage.Do("tap Panel_TopGameDetail.Close");
         Assert.True(Stage.Do("tap Panel_Home.OnArrangePracticeClick", () => Stage.OnScreen<ArrangePracticeMenuController>() != null));
-
-        Stage.Do("tap UIButton.OnClick Endless");
-        Stage.Do("tap UIButton.OnClick SoftMode");
-        int question = ArrangePracticeTempDataHolder.QuestionScore;
-        Assert.InRange(question, 2, 180);
-        // The question finished as the master-out table (soft mode) gives it, from the board.
-        string[] route = Resources.Load<TextAsset>("Arrange/MasterOut").text.Split('\n')[question].Split('\t').Skip(1).Where(d => d != " ").ToArray();
-        Hits(route.Select(d => d == "BULL" ? "4.0@" : Key(char.IsDigit(d[0]) ? "S" + d : d)).ToArray());
-        Stage.Do("tap EndlessAdvancedController.ClickDecideButton");
-        Assert.Equal(1f, Stage.OnScreen<EndlessAdvancedController>()._GameResults[0].alpha);
+        // The menu with no mode over it.
+        System.Func<bool> menu = () => Stage.OnScreen<ArrangePracticeMenuController>() != null && new Component[] { Stage.OnScreen<EndlessAdvancedController>(),
+            Stage.OnScreen<TimeAttackController>(), Stage.OnScreen<NumberCalculationController>(), Stage.OnScreen<TimeAttackNumberCalculationController>(), Stage.OnScreen<ArrangeStudyController>() }.All(m => m == null);
+        Assert.True(menu());
+        // A mode picked (soft mode; the study has no option), past the timed modes' five seconds' countdown.
+        System.Action<string> pick = mode =>
+        {
+            Stage.Do("tap UIButton.OnClick " + mode);
+            if (mode != "ArrangeStudy")
+            {
+                Stage.Do("tap UIButton.OnClick SoftMode");
+            }
+            EngineLoop.RunSeconds(mode.StartsWith("TimeAttack") ? 6f : 1f);
+        };
+        foreach (string mode in new[] { "Endless", "Advanced", "TimeAttack" })
+        {
+            pick(mode);
+            string game = mode == "TimeAttack" ? "TimeAttackController" : "EndlessAdvancedController";
+            // The question finished as the master-out table gives it, from the board: right.
+            string[] route = Resources.Load<TextAsset>("Arrange/MasterOut").text.Split('\n')[int.Parse(Stage.OnScreen<ArrangePracticeKeyBoard>().numberLabel.text)]
+                .Split('\t').Skip(1).Where(d => d != " ").ToArray();
+            Hits(route.Select(d => d == "BULL" ? "4.0@" : Key(char.IsDigit(d[0]) ? "S" + d : d)).ToArray());
+            Stage.Do("tap " + game + ".ClickDecideButton");
+            Assert.Equal(1f, (mode == "TimeAttack" ? Stage.OnScreen<TimeAttackController>()._GameResults : Stage.OnScreen<EndlessAdvancedController>()._GameResults)[0].alpha);
+            // The time attack's back answers once its next question is up.
+            EngineLoop.RunSeconds(1.5f);
+            Assert.True(Stage.Do("tap " + game + ".onBackButtonClicked", menu));
+        }
+        // The number modes keyed in: the three areas' total (right), then a total no three areas make (wrong).
+        pick("NumberCalculation");
+        foreach (char key in Stage.OnScreen<NumberCalculationController>().answerNumberLabel.text)
+        {
+            Assert.True(Stage.Do("tap UIButton.OnClick " + key));
+        }
+        Stage.Do("tap NumberCalculationController.OnNextButtonClicked");
+        Assert.True(Stage.OnScreen<NumberCalculationController>().circleSprite.gameObject.activeSelf);
+        Assert.True(Stage.Do("tap NumberCalculationController.OnExitClicked", menu));
+        pick("TimeAttackNumberCalculation");
+        Assert.True(Stage.Do("tap UIButton.OnClick 0"));
+        Stage.Do("tap TimeAttackNumberCalculationController.OnNextButtonClicked");
+        Assert.True(Stage.OnScreen<TimeAttackNumberCalculationController>().crossSprite.gameObject.activeSelf);
+        Assert.True(Stage.Do("tap TimeAttackNumberCalculationController.OnExitClicked", menu));
+        // The study: a score to look up keyed in (whose description nothing shows).
+        pick("ArrangeStudy");
+        Assert.True(Stage.Do("tap UIButton.OnClick 1"));
+        Assert.True(Stage.Do("tap UIButton.OnClick 2"));
+        Assert.Equal("12", Stage.OnScreen<ArrangeStudyController>().numberLabel.text);
+        Assert.True(Stage.Do("tap ArrangeStudyController.OnExitClicked", menu));
+        Assert.Empty(EngineLoop.Exceptions);
         // Home again: the keypads stop taking the board's hits while this program still runs.
         Assert.True(Stage.Do("tap ArrangePracticeMenuController.Back2Home", () => Stage.OnScreen<Panel_Home>() != null));
     }
