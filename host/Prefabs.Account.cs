@@ -71,7 +71,7 @@ public static partial class Prefabs
         Add("Panel_Account_Summry._Pic", Items(6, typeof(UITexture)));
         Add("Panel_Account_Summry._Fav_Shap", Holding(typeof(UILabel), typeof(UILocalize)));
         Add("Panel_Account_Summry._OnlineDayLabel", Holding(typeof(UILabel), typeof(UILocalize)));
-        Fill input = (owner, field) => { UIInput i = (UIInput)Holding(typeof(UILabel))(owner, field); i.label = i.GetComponent<UILabel>(); return i; };
+        Fill input = (owner, field) => { UIInput i = (UIInput)Holding()(owner, field); LabelOf(i); return i; };
         Add("Panel_Account_Summry._Profile", input);
         Add("Panel_Account_Summry._Fav_Player", input);
         Add("Panel_Player_Summry._Pic", Items(6, typeof(UITexture)));
@@ -91,7 +91,7 @@ public static partial class Prefabs
         Add("Panel_Account_Family_Edit._DeleteButtons", Named("1", "2", "3"));
         Add("Panel_Account_Family_Edit._Portraits", Items(3, typeof(UITexture)));
         // Each name label is the label of its name input: what the user types shows there.
-        Add("Panel_Account_Family_Edit.NameLabel", (owner, field) => ((Panel_Account_Family_Edit)owner)._Names.Select(n => n.label = (UILabel)Child(n, "Label", typeof(UILabel), new[] { typeof(UILocalize) })).ToArray());
+        Add("Panel_Account_Family_Edit.NameLabel", (owner, field) => ((Panel_Account_Family_Edit)owner)._Names.Select(n => LabelOf(n, typeof(UILocalize))).ToArray());
         Add("Panel_Account_Family_Edit._Buttons", Items(3));
         foreach (string slots in new[] { "_FamilyRanks", "_NotEntryFamily", "_CameraIcon", "_Iconfence" })
         {

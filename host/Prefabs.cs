@@ -263,6 +263,13 @@ public static partial class Prefabs
         return o;
     };
 
+    // The input's label, under it, where what is typed shows (a blank input has none: the engine leaves a
+    // plug-in's fields as they are).
+    static UILabel LabelOf(UIInput input, params Type[] with)
+    {
+        return input.label = (UILabel)Child(input, "Label", typeof(UILabel), with);
+    }
+
     static object Get(GameObject go, Type type)
     {
         return type == typeof(GameObject) ? go : (object)go.GetComponent(type);

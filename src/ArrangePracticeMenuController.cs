@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using TeldaDor;
 using UnityEngine;
 
@@ -160,10 +161,10 @@ public class ArrangePracticeMenuController : MonoBehaviour
 		Mode<ArrangeStudyController> ().gameObject.SetActive (false);
 	}
 
-	// The scene's mode, shown or hidden.
+	// The scene's mode, shown or hidden (FindObjectsOfTypeAll also returns loaded assets, which have no scene).
 	private T Mode<T> () where T : MonoBehaviour
 	{
-		return Resources.FindObjectsOfTypeAll<T> () [0];
+		return Resources.FindObjectsOfTypeAll<T> ().First (m => m.gameObject.scene.name != null);
 	}
 
 	public void Back2Home ()
