@@ -115,6 +115,10 @@ public static partial class Prefabs
         Add("TimeAttackResult.timeAttackController", (owner, field) => owner.GetComponentInParent(field.FieldType));
         Add("TimeAttackResult.timeattacknumberCalculationController", (owner, field) => owner.GetComponentInParent(field.FieldType));
         Add("TimeAttackResult.resultadviceLabel", Holding(typeof(UILabel), typeof(UILocalize)));
+        // The weekly ranking's rows (copies of a row, laid out by the grid); a row's colours by rank (1-3, then the rest).
+        Add("ArrangeRankingPanel._RankingItem", Template(Part.Of("RankingItem", typeof(RankingItem))));
+        Add("RankingItem._bgColor", Items(4));
+        Add("RankingItem._CrownColor", Items(4));
     }
 
     // A Fun Mission panel: the mission, its widget and the fade its miss starts.

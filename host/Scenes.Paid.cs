@@ -84,7 +84,7 @@ public static partial class Scenes
                 Part.Of(typeof(Panel_Game_Dartsboard)), Part.Of(typeof(TicTacToePlayerBoard)), Part.Of(typeof(Panel_Game_Scoreboard)),
                 Part.Of("_CenterBoard", Blocks(9), Blocks(16))),
             Effects(typeof(NomalEffectControllor)));
-        // Arrange Practice: its data, the menu of modes (with the soft/hard choice) and the modes, each with its
+        // Arrange Practice: its data, the menu of modes (with the soft/hard choice, the weekly rankings) and the modes, each with its
         // own keypad and result, hidden until started (tap UIButton.OnClick <mode>): then it takes the board's hits.
         PaidScene("ArrangePractice", 8051, Part.Of("Data", typeof(ArrangePracticeDataManager), typeof(CoinGameSoundManager)),
             Part.Of(typeof(ArrangePracticeMenuController),
@@ -92,7 +92,10 @@ public static partial class Scenes
                     .Select(b => Part.Of(b, typeof(UIButton), typeof(UISprite))).ToArray()),
                 Part.Of("optionDialog", typeof(ArrangePracticeOptionDialog),
                     Part.Of("buttonGrid", typeof(UIGrid), new[] { "SoftMode", "HardMode", "SeparateBull" }
-                        .Select(b => Part.Of(b, typeof(UIButton), typeof(UISprite), Part.Of("Label", typeof(UILabel)), Part.Of("Description", typeof(UILabel), typeof(UILocalize)))).ToArray()))),
+                        .Select(b => Part.Of(b, typeof(UIButton), typeof(UISprite), Part.Of("Label", typeof(UILabel)), Part.Of("Description", typeof(UILabel), typeof(UILocalize)))).ToArray())),
+                // The weekly ranking: a button per score type uploaded (named by it, as OpenRanking reads it), its page closed.
+                new[] { "501", "502", "503", "504" }.Select(b => Part.Of(b, typeof(UIButton), typeof(UISprite))).ToArray(),
+                Part.Of(typeof(ArrangeRankingPanel), Part.Off)),
             Part.Of(typeof(EndlessAdvancedController), Part.Off, Keypad(), Part.Of("result", typeof(EndlessAdvancedResult), typeof(UIPanel))),
             Part.Of(typeof(TimeAttackController), Part.Off, Keypad(), Part.Of(typeof(TimeAttackResult))),
             Part.Of(typeof(NumberCalculationController), Part.Off),

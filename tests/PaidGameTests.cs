@@ -193,8 +193,8 @@ public class PaidGameTests
         Assert.Equal(TicTacToeBlockData.TargetState.Player1, game.TicTacToeBlockData[0].BlockState);
     }
 
-    [Fact]
-    public void ArrangePracticeOnceGivenPlaysEachModeOfItsMenuAndEachModesBackReturnsToTheMenu()
+    // Arrange Practice's menu, after its buy page, the game given by the test's own call.
+    static void ArrangePracticeGiven()
     {
         GameServer server = SignedUp();
         Stage.Do("tap Panel_Home.OnArrangePracticeClick");
@@ -202,6 +202,21 @@ public class PaidGameTests
         server.Command("give game a@b.c 8051");
         Stage.Do("tap Panel_TopGameDetail.Close");
         Assert.True(Stage.Do("tap Panel_Home.OnArrangePracticeClick", () => Stage.OnScreen<ArrangePracticeMenuController>() != null));
+    }
+
+    // The keypad's question finished as the master-out table gives it, from the board, and judged.
+    static void FinishQuestion(string game)
+    {
+        string[] route = Resources.Load<TextAsset>("Arrange/MasterOut").text.Split('\n')[int.Parse(Stage.OnScreen<ArrangePracticeKeyBoard>().numberLabel.text)]
+            .Split('\t').Skip(1).Where(d => d != " ").ToArray();
+        Hits(route.Select(d => d == "BULL" ? "4.0@" : Key(char.IsDigit(d[0]) ? "S" + d : d)).ToArray());
+        Stage.Do("tap " + game + ".ClickDecideButton");
+    }
+
+    [Fact]
+    public void ArrangePracticeOnceGivenPlaysEachModeOfItsMenuAndEachModesBackReturnsToTheMenu()
+    {
+        ArrangePracticeGiven();
         // The menu with no mode over it.
         System.Func<bool> menu = () => Stage.OnScreen<ArrangePracticeMenuController>() != null && new Component[] { Stage.OnScreen<EndlessAdvancedController>(),
             Stage.OnScreen<TimeAttackController>(), Stage.OnScreen<NumberCalculationController>(), Stage.OnScreen<TimeAttackNumberCalculationController>(), Stage.OnScreen<ArrangeStudyController>() }.All(m => m == null);
@@ -220,11 +235,8 @@ public class PaidGameTests
         {
             pick(mode);
             string game = mode == "TimeAttack" ? "TimeAttackController" : "EndlessAdvancedController";
-            // The question finished as the master-out table gives it, from the board: right.
-            string[] route = Resources.Load<TextAsset>("Arrange/MasterOut").text.Split('\n')[int.Parse(Stage.OnScreen<ArrangePracticeKeyBoard>().numberLabel.text)]
-                .Split('\t').Skip(1).Where(d => d != " ").ToArray();
-            Hits(route.Select(d => d == "BULL" ? "4.0@" : Key(char.IsDigit(d[0]) ? "S" + d : d)).ToArray());
-            Stage.Do("tap " + game + ".ClickDecideButton");
+            // The question finished as the master-out table gives it: right.
+            FinishQuestion(game);
             Assert.Equal(1f, (mode == "TimeAttack" ? Stage.OnScreen<TimeAttackController>()._GameResults : Stage.OnScreen<EndlessAdvancedController>()._GameResults)[0].alpha);
             // The time attack's back answers once its next question is up.
             EngineLoop.RunSeconds(1.5f);
@@ -253,5 +265,31 @@ public class PaidGameTests
         Assert.Empty(EngineLoop.Exceptions);
         // Home again: the keypads stop taking the board's hits while this program still runs.
         Assert.True(Stage.Do("tap ArrangePracticeMenuController.Back2Home", () => Stage.OnScreen<Panel_Home>() != null));
+    }
+
+    [Fact]
+    public void ArrangePracticesWeeklyRankingListsThePlayersTimeAttackCountAndCountsATypeNotPlayedAsZero()
+    {
+        ArrangePracticeGiven();
+        Stage.Do("tap UIButton.OnClick TimeAttack");
+        Stage.Do("tap UIButton.OnClick SoftMode");
+        EngineLoop.RunSeconds(6f);
+        FinishQuestion("TimeAttackController");
+        // The keypad's minute runs on the wall clock; its result page uploads the count (score type 501).
+        TimeAttackResult result = null;
+        Assert.True(Stage.RunUntil(() => (result = Stage.OnScreen<TimeAttackResult>()) != null, 75));
+        string count = GM.DBM.CheckLanguageData("Count");
+        string answered = result.timeLabel.text.Replace(count, "");
+        Assert.NotEqual("0", answered);
+        Stage.RunUntil(() => false, 1);
+        Assert.True(Stage.Do("tap ArrangeRankingPanel.OpenRanking 501", () => Stage.OnScreen<RankingItem>() != null && Stage.OnScreen<ArrangeRankingPanel>()._YourRank._PlayerCount.text != ""));
+        ArrangeRankingPanel ranking = Stage.OnScreen<ArrangeRankingPanel>();
+        RankingItem row = ranking._RankingGrid.GetComponentInChildren<RankingItem>();
+        Assert.Equal(new[] { "1", GM.DBM.CurrentPlayer.nickname, answered }, new[] { row._Rank.text, row._PlayerName.text, row._PlayerCount.text });
+        Assert.Equal(answered + count, ranking._YourRank._PlayerCount.text);
+        // Score type 503 (the number time attack, soft), not played yet: no rows, the player's count 0.
+        Assert.True(Stage.Do("tap ArrangeRankingPanel.OpenRanking 503", () => ranking._YourRank._PlayerCount.text == "0" + count));
+        Assert.Empty(ranking._RankingGrid.GetComponentsInChildren<RankingItem>());
+        Assert.Empty(EngineLoop.Exceptions);
     }
 }

@@ -104,12 +104,12 @@ namespace ServerStandIn
                     : Store.Accounts.SelectMany(a => a.Players).Where(p => call.Int("categoryType") != 1 || p.Owner.CountryCode == me.Owner.CountryCode);
                 return Ranking(among.Where(p => award > 0 || p.Results.Any(r => r.ScoreType == scoreType)), me, value);
             });
-            // The arrange practice's ranking of its score.
+            // The arrange practice's ranking of its score: each player's best (0 for one who has none of that type yet).
             Api("playdata/rank/getrank", call =>
             {
                 string scoreType = call.Str("scoreType");
                 return Ranking(Store.Accounts.SelectMany(a => a.Players).Where(p => p.Results.Any(r => r.ScoreType == scoreType)), Store.Player(call.Str("dranetecId")),
-                    p => p.Results.Where(r => r.ScoreType == scoreType).Max(r => r.Score1));
+                    p => p.Results.Where(r => r.ScoreType == scoreType).Select(r => r.Score1).DefaultIfEmpty().Max());
             });
             Api("player/getfamilystats", call =>
             {
