@@ -281,7 +281,7 @@ public class PaidGameTests
         string count = GM.DBM.CheckLanguageData("Count");
         string answered = result.timeLabel.text.Replace(count, "");
         Assert.NotEqual("0", answered);
-        Stage.RunUntil(() => false, 1);
+        Assert.True(Stage.RunUntil(() => Stage.Server.Store.Player("player1").Results.Any(r => r.ScoreType == "501")));
         Assert.True(Stage.Do("tap ArrangeRankingPanel.OpenRanking 501", () => Stage.OnScreen<RankingItem>() != null && Stage.OnScreen<ArrangeRankingPanel>()._YourRank._PlayerCount.text != ""));
         ArrangeRankingPanel ranking = Stage.OnScreen<ArrangeRankingPanel>();
         RankingItem row = ranking._RankingGrid.GetComponentInChildren<RankingItem>();
