@@ -5,7 +5,7 @@ using UnityEngine;
 public class AnimalThrowPoint : MonoBehaviour
 {
 
-    List<Transform> hitList;
+    List<Transform> hitList = new List<Transform>();
 
 
     // Use this for initialization
@@ -34,8 +34,7 @@ public class AnimalThrowPoint : MonoBehaviour
 
         var index = (int)boardAreaName;
         var target = transform.GetChild(index);
-        // hitList is created only in HideAllChild, so a bull hit before any other hit finds it
-        // null.
+        // hitList starts empty and is renewed in HideAllChild, so bull hits add to the current list.
         hitList.Add(target);
         target.gameObject.SetActive(true);
     }
