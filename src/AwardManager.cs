@@ -59,11 +59,11 @@ public class AwardManager : MonoBehaviour
     // below.
     if (GBB.ble_nm_dic[areaKey] == "S-BULL")
     {
-      achieveAwardEvent(Award.Type.SBull, string.Empty);
+      achieveAwardEvent?.Invoke(Award.Type.SBull, string.Empty);
     }
     if (GBB.ble_nm_dic[areaKey] == "D-BULL")
     {
-      achieveAwardEvent(Award.Type.DBull, string.Empty);
+      achieveAwardEvent?.Invoke(Award.Type.DBull, string.Empty);
     }
 
     // The whole turn so far is passed, so a combination can be recognised on the second or third
@@ -104,7 +104,7 @@ public class AwardManager : MonoBehaviour
       // A TON80 also raises the ThreeInABed add-event as well as its own award.
       case "TON80_data":
         achieveAwardEvent(Award.Type.TonEighty, movieName);
-        addAwardEvent(Award.Type.ThreeInABed);
+        addAwardEvent?.Invoke(Award.Type.ThreeInABed);
         break;
 
       case "BED":
