@@ -118,7 +118,7 @@ public class CRAutoHandicap : MonoBehaviour
         double maxRating = players[0].PlayerEntiy.rating;
         string maxRank = players[0].PlayerEntiy.rank;
 
-        double minRating = players[0].PlayerEntiy.rating;
+        double minRating = double.MaxValue;
         string minRank = players[0].PlayerEntiy.rank;
 
         //ハンデを決める材料となるプレイヤーを取り出している
@@ -131,8 +131,8 @@ public class CRAutoHandicap : MonoBehaviour
                 maxRating = players[i].PlayerEntiy.rating;
                 maxRank = players[i].PlayerEntiy.rank;
             }
-            // Only members (non-empty dranetecId) can lower the minimum. The seed still comes from
-            // players[0], even when that entry is a guest.
+            // Only members (non-empty dranetecId) can lower the minimum. The rank falls back to
+            // players[0] only when no member is in the list.
             if ((minRating > players[i].PlayerEntiy.rating) && (!players[i].PlayerEntiy.dranetecId.Equals(string.Empty)))
             {
                 minRating = players[i].PlayerEntiy.rating;
@@ -234,15 +234,17 @@ public class CRAutoHandicap : MonoBehaviour
     /// </summary>
     public void SetGuestPlayerRating()
     {
-        // Starts from the first entry's rating, then takes any lower rating held by a member.
+        // Takes the lowest rating held by a member; the first entry's rating is kept only when no member exists.
         double maxRating = GM.GJ.PlayersList[0].PlayerEntiy.rating;
         string maxRank = GM.GJ.PlayersList[0].PlayerEntiy.rank;
+        bool memberFound = false;
         for (int i = 0; i < GM.GJ.PlayersList.Count; i++)
         {
-            if ((maxRating > GM.GJ.PlayersList[i].PlayerEntiy.rating) && (!GM.GJ.PlayersList[i].PlayerEntiy.dranetecId.Equals(string.Empty)))
+            if ((!memberFound || maxRating > GM.GJ.PlayersList[i].PlayerEntiy.rating) && (!GM.GJ.PlayersList[i].PlayerEntiy.dranetecId.Equals(string.Empty)))
             {
                 maxRating = GM.GJ.PlayersList[i].PlayerEntiy.rating;
                 maxRank = GM.GJ.PlayersList[i].PlayerEntiy.rank;
+                memberFound = true;
             }
         }
 
