@@ -9,6 +9,7 @@ using UnityEngine.SceneManagement;
 public class CloseLineGrid : MonoSingleton<CloseLineGrid>
 {
     private UIGrid mGrid;
+    private bool mSinglePlayerShifted;
 
     public override void OnInitialize()
     {
@@ -19,6 +20,7 @@ public class CloseLineGrid : MonoSingleton<CloseLineGrid>
         {
             transform.localPosition = new Vector3(0, 310, 0);
         }
+        mSinglePlayerShifted = false;
         mGrid = GetComponent<UIGrid>();
         List<Transform> list = mGrid.GetChildList();
         foreach (Transform n2 in list)
@@ -52,9 +54,13 @@ public class CloseLineGrid : MonoSingleton<CloseLineGrid>
             {
                 case 1:
                     sprite.width = 200;
-                    // Translate moves the grid each time a line is shown, so the shift adds up
-                    // with every call.
-                    transform.Translate(-0.2f, 0, 0);
+                    // Translate moves the grid only the first time a line is shown, so the shift
+                    // is applied once.
+                    if (!mSinglePlayerShifted)
+                    {
+                        transform.Translate(-0.2f, 0, 0);
+                        mSinglePlayerShifted = true;
+                    }
                     break;
                 case 2:
                     sprite.width = 340;
