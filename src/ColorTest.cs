@@ -53,6 +53,8 @@ public class ColorTest : MonoBehaviour {
 		Vector3 selecterPos = _targetPanel.transform.InverseTransformPoint (mouseWorldPos);
 		Selecter.transform.localPosition = new Vector2 (selecterPos.x, selecterPos.y);
 		color = (Color)tex.GetPixel (1, 1);
+		outputImage.color = color;
+		imagelabel.text = ColorUtility.ToHtmlStringRGB (color);
 	}
 
 	private void PickUpColor()
