@@ -296,8 +296,8 @@ public class CutThroatTargetManager : MonoSingleton<CutThroatTargetManager> {
 				if(beforeHitCount[Score, arrayNum] == 2)
 				{
 					roundScoreStyle = 1;
+					RoundMarkCount -= shotMarkCount - 1;
 					shotMarkCount = 1;
-					RoundMarkCount -= 2;
                     MonoSingleton<UIManager>.instance.WhiteHoseFlag = false;
 				}
 				if (beforeHitCount[Score, arrayNum] == 1)
@@ -309,9 +309,8 @@ public class CutThroatTargetManager : MonoSingleton<CutThroatTargetManager> {
 				}
 			}
 			Log.i(roundScoreStyle + "マーククローズしたので変更したラウンドスコアスタイル");
-            // This overwrites the target's mark count with the round total, not with
-            // beforeHitCount plus the throw.
-            mTargetMarkArray[Score, arrayNum].MarkCount = RoundMarkCount;
+            // This sets the target's mark count to beforeHitCount plus the throw's counted marks.
+            mTargetMarkArray[Score, arrayNum].MarkCount = beforeHitCount[Score, arrayNum] + shotMarkCount;
 			Log.i(Score + "番目の人が" + (arrayNum + 15) + "のマークをクローズしたので獲得スコア" + 0);
 			Log.i(scoreStyle_val[roundScoreStyle] + "ラウンドスコア");
 		}
@@ -389,10 +388,10 @@ public class CutThroatTargetManager : MonoSingleton<CutThroatTargetManager> {
                     if (beforeHitCount[Score, arrayNum] == 2)
                     {
                         roundScoreStyle = 1;
+                        RoundMarkCount -= shotMarkCount - 1;
                         shotMarkCount = 1;
-                        RoundMarkCount -= 2;
                         MonoSingleton<UIManager>.instance.WhiteHoseFlag = false;
-                        mTargetMarkArray[Score, arrayNum].MarkCount = RoundMarkCount;
+                        mTargetMarkArray[Score, arrayNum].MarkCount = beforeHitCount[Score, arrayNum] + shotMarkCount;
                         SendMessage(0, areaKey, areaName,
                                             scoreStyle_val[mTargetMarkArray[Score, arrayNum].ScoreStyle],
                                             scoreStyle_val[roundScoreStyle],
@@ -404,7 +403,7 @@ public class CutThroatTargetManager : MonoSingleton<CutThroatTargetManager> {
                         shotMarkCount = 2;
                         RoundMarkCount -= 1;
                         MonoSingleton<UIManager>.instance.WhiteHoseFlag = false;
-                        mTargetMarkArray[Score, arrayNum].MarkCount = RoundMarkCount;
+                        mTargetMarkArray[Score, arrayNum].MarkCount = beforeHitCount[Score, arrayNum] + shotMarkCount;
                         SendMessage(0, areaKey, areaName,
                                             scoreStyle_val[mTargetMarkArray[Score, arrayNum].ScoreStyle],
                                             scoreStyle_val[roundScoreStyle],
