@@ -89,7 +89,16 @@ namespace Cyrafen.Net
 										if (mSocket == null || !mSocket.Connected) {
 												break;
 										}
-										int size = mSocket.Receive (header);
+										int size = 0;
+										int got = 1;
+										while (size < 4 && got > 0) {
+												got = mSocket.Receive (header, size, 4 - size, SocketFlags.None);
+												size += got;
+										}
+										if (got <= 0) {
+												Disconnect ();
+												break;
+										}
 										if (size == 4) {
 												int len = (int)ByteUtil.convertInt (header, 0) - 4;
 												if (len > 0) {
@@ -101,6 +110,9 @@ namespace Cyrafen.Net
 																if (size > 0) {
 																		body.Write (chunk, 0, size);
 																		_t += size;
+																} else {
+																		Disconnect ();
+																		break;
 																}
 																if (_t == len) {
 																		bool result = ReceiveData (body.ToArray ());
