@@ -73,10 +73,11 @@ namespace DRAVOVIA.Account.UI.Message
             _BtnSend.SetActive(false);
             _BtnCancel.SetActive(false);
 
-            // Recordings shorter than one second are dropped. mVoiceData then keeps whatever it
-            // held before.
+            // Recordings shorter than one second are dropped. mVoiceData is then cleared so
+            // nothing is sent.
             if (Time.realtimeSinceStartup - mStartRecordTime < 1)
             {
+                mVoiceData = null;
                 return;
             }
 
@@ -88,6 +89,11 @@ namespace DRAVOVIA.Account.UI.Message
         {
             Log.w("Send");
             StopListen();
+
+            if (mVoiceData == null)
+            {
+                return;
+            }
 
             mLastRecordTime = Time.realtimeSinceStartup;
 
