@@ -197,7 +197,7 @@ namespace DRAVOVIA.Account.UI
                 return;
             }
 
-            ResetFriends("Rank");
+            ResetFriends(mSelectRankValue == "ALL" ? "Country" : "Rank");
         }
 
         /// <summary>
@@ -236,7 +236,7 @@ namespace DRAVOVIA.Account.UI
                 return;
             }
 
-            ResetFriends("Country");
+            ResetFriends(mSelectContryCode == 0 ? "Rank" : "Country");
         }
 
         /// <summary>
@@ -518,22 +518,23 @@ namespace DRAVOVIA.Account.UI
 
               
 
+                // The view starts at page one: no Previous, and Next only when a second page exists.
                 int count = PlayerEntityArray.Length;
                 if (count < 1)
                 {
-                    _Btn_NextInvite.SetActive(true);
-                    _Btn_PreInvite.SetActive(true);
+                    _Btn_NextInvite.SetActive(false);
+                    _Btn_PreInvite.SetActive(false);
                 }
                 else
                 {
-                    _Btn_NextInvite.SetActive(false);
-                    _Btn_PreInvite.SetActive(false);
-
-                    if (count < 5)
-                    {
-                        _Btn_NextInvite.SetActive(true);
-                    }
+                    _Btn_NextInvite.SetActive(true);
                     _Btn_PreInvite.SetActive(true);
+
+                    if (count <= 5)
+                    {
+                        _Btn_NextInvite.SetActive(false);
+                    }
+                    _Btn_PreInvite.SetActive(false);
                 }
             }
             catch (Exception)
@@ -545,10 +546,10 @@ namespace DRAVOVIA.Account.UI
         public void NextInvitePage()
         {
             mInvitePage++;
-            _Btn_PreInvite.SetActive(false);
+            _Btn_PreInvite.SetActive(true);
             if (mInvitePage >= this.MaxInvitePlayerPage)
             {
-                _Btn_NextInvite.SetActive(true);
+                _Btn_NextInvite.SetActive(false);
             }
             RefreshInvitePlayerPage();
         }
@@ -556,10 +557,10 @@ namespace DRAVOVIA.Account.UI
         public void PreInvitePage()
         {
             mInvitePage--;
-            _Btn_NextInvite.SetActive(false);
+            _Btn_NextInvite.SetActive(true);
             if (mInvitePage <= 1)
             {
-                _Btn_PreInvite.SetActive(true);
+                _Btn_PreInvite.SetActive(false);
             }
             RefreshInvitePlayerPage();
         }
@@ -882,16 +883,16 @@ namespace DRAVOVIA.Account.UI
         }
 
         /// <summary>
-        /// Both helpers invert their argument: passing true hides the button.
+        /// Both helpers follow their argument: passing true shows the button.
         /// </summary>
         private void TurnNextButton(bool on)
         {
-            _Btn_NextSearch.SetActive(!on);
+            _Btn_NextSearch.SetActive(on);
         }
 
         private void TurnPreButton(bool on)
         {
-            _Btn_PreSearch.SetActive(!on);
+            _Btn_PreSearch.SetActive(on);
         }
 
         /// <summary>
