@@ -87,12 +87,12 @@ namespace DRAVOVIA.Account.UI
 
                 _Btn_Next.SetActive(true);
                 _Btn_Pre.SetActive(true);
-                if (mPage > 1)
+                if (mPage <= 1)
                 {
                     _Btn_Pre.SetActive(false);
                 }
-                // Only a page of five or more hides Next. With fewer results, Next stays visible.
-                if (lenght >= 1 && lenght >= 5)
+                // Only a page of fewer than five hides Next. With a full page, Next stays visible.
+                if (lenght < 5)
                 {
                     _Btn_Next.SetActive(false);
                 }
