@@ -177,6 +177,11 @@ namespace DRAVOVIA.Account.UI
             ResetColor();
             item.GetComponentInChildren<UISprite>().color = Color.gray;
             _SelectLabel.text = mSelectValue = item.GetComponentInChildren<UILabel>().text;
+            if (mSelectkey == "Day" || mSelectkey == "Shape")
+            {
+                // Day and Shape report the localization key, not the translated label.
+                mSelectValue = item.GetComponentInChildren<UILocalize>().key;
+            }
             if (mSelectkey == "Gender")
             {
                 // Gender has to go back to the key, because SetNumberofGender matches "Male" and
