@@ -79,10 +79,10 @@ namespace DRAVOVIA.Account.UI
                 manufactor = "Hinotori";
             }
 
-            _Fav_Factory.text = string.Empty;
+            _Fav_Factory.text = manufactor;
             _Factory_Logo.mainTexture = Resources.Load("Textures/FactoryLogos/" + manufactor) as Texture;
             // If a logo texture exists it replaces the text label. If none is found, the text
-            // label is shown instead, and its text has just been cleared.
+            // label is shown instead, and it carries the maker name.
             if (_Factory_Logo.mainTexture != null)
             {
                 _Fav_Factory.gameObject.SetActive(false);
