@@ -44,6 +44,11 @@ namespace DRAVOVIA.Account.UI
             mColorIndex = DBM.UserEntity.color;
             // Type "1" means a built-in background. Any other value is treated as custom.
             mIsCustmize = DBM.UserEntity.CardBackgroundType.Equals("1") ? false : true;
+            int nativeIndex;
+            if (!mIsCustmize && int.TryParse(DBM.UserEntity.backgroundIndex, out nativeIndex))
+            {
+                mNativeBgIndex = nativeIndex;
+            }
             _ColorMask.color = AppSettings.Colors[mColorIndex];
         }
 
