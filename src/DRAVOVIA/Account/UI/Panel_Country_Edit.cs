@@ -20,8 +20,7 @@ namespace DRAVOVIA.Account.UI
         {
             base.Open();
 
-            // Each Open adds a new row to the grid for every country without clearing the rows
-            // already there.
+            // Each Open rebuilds the grid with one row for every country.
             GM.NM.UserNet.Reg_GetCountries(OnGetCountries_Callback, false);
             GM.NM.UserNet.GetCountryList();
         }
@@ -30,6 +29,11 @@ namespace DRAVOVIA.Account.UI
         {
             GM.NM.UserNet.UnReg_GetCountries();
             mCountries = JsonMapper.ToObject<GBEntities.CountryEntity[]>(data["countries"].ToJson());
+
+            for (int i = _CountryGrid.transform.childCount - 1; i >= 0; i--)
+            {
+                NGUITools.Destroy(_CountryGrid.transform.GetChild(i).gameObject);
+            }
 
             foreach(GBEntities.CountryEntity c in mCountries)
             {
