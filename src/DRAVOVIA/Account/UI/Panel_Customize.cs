@@ -21,12 +21,12 @@ namespace DRAVOVIA.Account.UI
 
         public UISprite[] _BtnCategorys;
 
-        private ShopOrderEntity[] mShopCategoryEntity = new ShopOrderEntity[0];
+        private ShopOrderEntity[] mShopCategoryEntity = null;
 
         private int mCurrentType = GoodItem.GOODTYPE_BG;
 
         /// <summary>
-        /// On first open the category array is empty, so the switch below triggers the network
+        /// On first open the category array is not loaded yet, so the switch below triggers the network
         /// fetch and nothing is drawn until it returns.
         /// </summary>
         void Start()
@@ -158,11 +158,11 @@ namespace DRAVOVIA.Account.UI
 
         /// <summary>
         /// Returns the cached categories of one type, sorted, or null after starting a fetch when
-        /// the cache is empty.
+        /// nothing has been fetched yet.
         /// </summary>
         private List<ShopOrderEntity> GetCategoriesByType(int type)
         {
-            if (mShopCategoryEntity.Length <= 0)
+            if (mShopCategoryEntity == null)
             {
                 GetGoodsCategory();
                 return null;
@@ -188,7 +188,7 @@ namespace DRAVOVIA.Account.UI
         /// </summary>
         public int GetCategoriesCountByType(int type)
         {
-            if (mShopCategoryEntity.Length <= 0)
+            if (mShopCategoryEntity == null)
             {
                 GetGoodsCategory();
                 return 0;
