@@ -352,6 +352,12 @@ namespace DRAVOVIA.Account.UI
         private void Download_CallBack(JsonData data)
         {
             GM.NM.ShopNet.UnReg_GetDownloadInfo();
+
+            if (data == null)
+            {
+                mDownLoading = false;
+                return;
+            }
             
             string url = data["url"].ToString();
             Log.i("down load url is: " + url);
@@ -368,6 +374,16 @@ namespace DRAVOVIA.Account.UI
                 {
                     case HTTPRequestStates.Processing:
                         mDownLoading = true;
+                        {
+                            List<byte[]> partFragments = resp.GetStreamedFragments();
+                            if (partFragments != null)
+                            {
+                                string partPath = GM.DBM.GetAndMakeGoodFile(mType, mCategory, mGoodItemEntity.itemCode);
+                                using (System.IO.FileStream fs = new System.IO.FileStream(partPath, System.IO.FileMode.Append))
+                                    foreach (byte[] fragment in partFragments)
+                                        fs.Write(fragment, 0, fragment.Length);
+                            }
+                        }
                         break;
 
                     case HTTPRequestStates.Finished:
@@ -393,8 +409,6 @@ namespace DRAVOVIA.Account.UI
                                 Set();
 
                                 _Progress.value = 0;
-
-                                GoBack();
                             }
                         }
                         else
