@@ -36,7 +36,7 @@ namespace DRAVOVIA.Account.UI
         /// Empty until the category reply arrives. Meanwhile the count and list lookups send the
         /// request and return 0 or null.
         /// </summary>
-        ShopOrderEntity[] mShopCategoryEntity = new ShopOrderEntity[0];
+        ShopOrderEntity[] mShopCategoryEntity = null;
         int mCurrentType = ShopType.BackGround;
         int mCurrentItemType = 1;
         int mCurrentOrder = 1;
@@ -127,7 +127,7 @@ namespace DRAVOVIA.Account.UI
 
         #region Init Data
         /// <summary>
-        /// While the array is empty, each count call sends a category request. The reply fills
+        /// Until the categories are loaded, each count call sends a category request. The reply fills
         /// mShopCategoryEntity and rebuilds the category buttons.
         /// </summary>
         void Init()
@@ -148,6 +148,10 @@ namespace DRAVOVIA.Account.UI
         void RefreshGoodCategoryItem()
         {
             List<ShopOrderEntity> tempCategories = GetCategoriesByType(ShopType.BackGround);
+            if (tempCategories == null)
+            {
+                return;
+            }
 
             int i = 1;
 
@@ -176,8 +180,11 @@ namespace DRAVOVIA.Account.UI
 
             tempCategories = GetCategoriesByType(5);
             i = 0;
-            GoodCategoryItem item2 = _ThemeItem[i];
-            item2.Init(tempCategories[0]);
+            if (tempCategories.Count > 0)
+            {
+                GoodCategoryItem item2 = _ThemeItem[i];
+                item2.Init(tempCategories[0]);
+            }
         }
 
         /// <summary>
@@ -197,7 +204,7 @@ namespace DRAVOVIA.Account.UI
         /// </summary>
         List<ShopOrderEntity> GetCategoriesByType(int type)
         {
-            if (mShopCategoryEntity.Length <= 0)
+            if (mShopCategoryEntity == null)
             {
                 GetGoodsCategory(type);
                 return null;
@@ -355,7 +362,7 @@ namespace DRAVOVIA.Account.UI
         /// </summary>
         public int GetCategoriesCountByType(int type)
         {
-            if (mShopCategoryEntity.Length <= 0)
+            if (mShopCategoryEntity == null)
             {
                 GetGoodsCategory(type);
                 return 0;
@@ -421,7 +428,7 @@ namespace DRAVOVIA.Account.UI
             {
                 if (mCurrentOrder == 0)
                 {
-                    mCatogoryType = GM.PM.GetPage<Panel_Customize>().GetCategoriesCountByType(mCurrentType);
+                    mCatogoryType = GetCategoriesCountByType(mCurrentType);
                     for (int i = 0; i <= mCatogoryType; i++)
                     {
                         GM.DBM.SaveSelfBackground(i, result.Image.EncodeToJPG());
@@ -450,7 +457,7 @@ namespace DRAVOVIA.Account.UI
             {
                 if (mCurrentOrder == 0)
                 {
-                    mCatogoryType = GM.PM.GetPage<Panel_Customize>().GetCategoriesCountByType(mCurrentType);
+                    mCatogoryType = GetCategoriesCountByType(mCurrentType);
                     for (int i = 0; i <= mCatogoryType; i++)
                     {
                         GM.DBM.SaveSelfBackground(i, result.Image.EncodeToJPG());
