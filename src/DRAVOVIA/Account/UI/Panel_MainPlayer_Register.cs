@@ -138,13 +138,13 @@ namespace DRAVOVIA.Account.UI
                 mPortraitData = new byte[0];
             }
 
-            // These assignments overwrite any choice from the background editor, so colour 6 and
-            // built-in background 1 are always sent.
-            ConfigursInHash["color"] = 6;
-            ConfigursInHash["bg_customize"] = false;
-            ConfigursInHash["bg"] = null;
-            ConfigursInHash["bgIndex"] = 1;
-            // These keys were just set, so each of these checks always passes.
+            // Defaults fill in only what the background editor has not chosen: colour 6 and
+            // built-in background 1.
+            if (!ConfigursInHash.ContainsKey("color")) ConfigursInHash["color"] = 6;
+            if (!ConfigursInHash.ContainsKey("bg_customize")) ConfigursInHash["bg_customize"] = false;
+            if (!ConfigursInHash.ContainsKey("bg")) ConfigursInHash["bg"] = null;
+            if (!ConfigursInHash.ContainsKey("bgIndex")) ConfigursInHash["bgIndex"] = 1;
+            // These keys are always present here, so each of these checks always passes.
             if (ConfigursInHash.ContainsKey("color"))
             {
                 mColorIndex = (int)ConfigursInHash["color"];
