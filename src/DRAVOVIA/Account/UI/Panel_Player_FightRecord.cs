@@ -62,14 +62,14 @@ namespace DRAVOVIA.Account.UI
                     FightRecordEntity[] a01 = JsonMapper.ToObject<FightRecordEntity[]>(data["101"]["record"].ToJson());
                     FightRecordEntity[] acr = JsonMapper.ToObject<FightRecordEntity[]>(data["102"]["record"].ToJson());
 
-                    // One item per record; more records than prefabs in the grid would overrun
-                    // _01RecorItems.
-                    for (int i = 0; i < a01.Length; i++)
+                    // One item per record; records beyond the number of prefabs in the grid
+                    // are not shown.
+                    for (int i = 0; i < Math.Min(a01.Length, _01RecorItems.Length); i++)
 					{
 						_01RecorItems[i].Init(a01[i]);
 					}
 					
-					for (int i = 0; i < acr.Length; i++)
+					for (int i = 0; i < Math.Min(acr.Length, _CRRecorItems.Length); i++)
 					{
 						_CRRecorItems[i].Init(acr[i]);
 					}
