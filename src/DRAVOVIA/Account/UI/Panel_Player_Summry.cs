@@ -51,6 +51,11 @@ namespace DRAVOVIA.Account.UI {
                     if ((int)data["ret"] == 0)
                     {
                         ResetProfile();
+                        foreach (URLTexture pic in _Pic)
+                        {
+                            pic.Photo.mainTexture = null;
+                        }
+                        mPhotoList.Clear();
                         _ContryLabel.text = GetContryName(tPlayer.countryCode);
                         return;
                     }
