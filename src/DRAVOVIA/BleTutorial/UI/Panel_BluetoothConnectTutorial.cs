@@ -38,7 +38,7 @@ namespace DRAVOVIA.BleTutorial.UI
                 // does not also fall through to the fail or contact page.
                 if (_Panel_ConnetToGb._Open_Connect)
                 {
-                    StopCoroutine(_Panel_ConnetToGb.Counting());
+                    _Panel_ConnetToGb.StopAllCoroutines();
                 }
                 Jump(_Panel_ConnectSuccess);
             }
