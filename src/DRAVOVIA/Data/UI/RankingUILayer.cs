@@ -64,8 +64,8 @@ namespace DRAVOVIA.Data.UI
 
             if (PrefsUtil.IphoneXSupported)
             {
-                // A zero z scale is harmless for flat UI and only shrinks the list in x and y.
-                ScrollLayer.gameObject.transform.localScale = new Vector3(0.93f, 0.93f, 0);
+                // Shrinks the list in x and y; z stays 1 so the transform remains invertible.
+                ScrollLayer.gameObject.transform.localScale = new Vector3(0.93f, 0.93f, 1);
             }
         }
 
