@@ -35,9 +35,9 @@ namespace DRAVOVIA.Data.UI
         private void netDataCallback()
         {
             PlayerHeadLayer.showData();
-            // Two cells per row at 60 units each; integer division drops an odd last item, so 5
-            // scores give 5 / 2 * 60 = 120, one row short.
-            int midHeight = PlayDataNetManager.Instance.ScoreData.Scores.Count / 2 * 60;
+            // Two cells per row at 60 units each; an odd last item gets its own row, so 5
+            // scores give (5 + 1) / 2 * 60 = 180.
+            int midHeight = (PlayDataNetManager.Instance.ScoreData.Scores.Count + 1) / 2 * 60;
 
             RectTransform table = TableContent.GetComponent<RectTransform>();
 
