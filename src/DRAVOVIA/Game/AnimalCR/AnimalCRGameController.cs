@@ -283,11 +283,10 @@ namespace DRAVOVIA.Game.AnimalCR
 				MPR80Persent ();
 			}			
 			// Final per-player stats must be copied before SetRank and before the results are
-			// built. AnimalGameOver reads _AnimalResult, and SetRank only writes that value
-			// afterwards, so the animation uses the previous value.
+			// built. AnimalGameOver reads _AnimalResult, so it runs after SetRank writes that value.
 			MPR100Persent ();	
-			AnimalGameOver ();
 			SetRank ();
+			AnimalGameOver ();
 
 			string playerId = string.Empty;
 			for (int i = 1; i <= GM.GJ.PlayerCount; i++) {
@@ -742,6 +741,8 @@ namespace DRAVOVIA.Game.AnimalCR
 			this._AnimalState = _AnimalAI.AnimalState;
 			GM.GJ.GameCtl.GUI.GetComponentInChildren<AnimalCRGUIController> ().PlayAnimalAnimation(_AnimalState);
 			GM.GJ.GameCtl.GUI.GetComponentInChildren<AnimalCRGUIController> ().ShowVirtualBoard ();
+			if (mStartAnimalTurn != null)
+				StopCoroutine (mStartAnimalTurn);
 			mStartAnimalTurn = AnimalThrow ();
 			StartCoroutine (mStartAnimalTurn);
 		}
