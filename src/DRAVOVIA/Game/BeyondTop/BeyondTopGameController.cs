@@ -293,13 +293,14 @@ namespace DRAVOVIA.Game.BeyondTop
             {
                 return playerList[0];
             }
-            // If the given player is out, picks the first active player other than the current
-            // one.
+            // If the given player is out, picks the next active player after them, wrapping to
+            // the first active player.
             if (!GetBeyondTopGBplayer(nextPlayerIndex).GamePlay)
             {
+                nextPlayerIndex = playerList[0];
                 foreach (int item in playerList)
                 {
-                    if (item != this.mPlayerIndex)
+                    if (item > index)
                     {
                         nextPlayerIndex = item;
                         break;
