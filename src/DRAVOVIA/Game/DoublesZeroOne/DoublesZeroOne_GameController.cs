@@ -527,7 +527,7 @@ namespace DRAVOVIA.Game.DoublesZeroOne
             // low-ton award.
             if (ThrowCount == 2)
             {
-                GJ.GameCtl.GUI.GetComponent<DRAVOVIA.Game.UI.DoublesZeroOne.DoublesZeroOne_GUIController>().SetLowTonAward(mNowPlayerNumber + 1, mPPRPlayerRound[mNowPlayerNumber], CheckAward(mNowPlayerNumber, mPPRPlayerRound[mNowPlayerNumber]));
+                GJ.GameCtl.GUI.GetComponent<DRAVOVIA.Game.UI.DoublesZeroOne.DoublesZeroOne_GUIController>().SetLowTonAward(mNowPlayerNumber + 1, mPPRPlayerRound[mNowPlayerNumber], CheckAward(mNowPlayerNumber + 1, mPPRPlayerRound[mNowPlayerNumber]));
             }
         }
 
