@@ -303,6 +303,15 @@ namespace DRAVOVIA.Game.Pairates
 			this.ReverseScore(GJ.CurrentPlayerIndex);
 			this.ResetChest();
 			this.ReverseRound(GJ.CurrentPlayerIndex, GJ.CurrentRound);
+			if (IsInvoking("ActiveBonusMode"))
+			{
+				CancelInvoke("ActiveBonusMode");
+			}
+			if (ShowNextShipAnimationcoroutine != null)
+			{
+				PM.StopCoroutine(ShowNextShipAnimationcoroutine);
+				ShowNextShipAnimationcoroutine = null;
+			}
 			// Rebuilds the ship or chest from the restored destroy count.
 			this.InitPairatsAnimator(GetDestroyCount(GJ.CurrentPlayerIndex));
 
