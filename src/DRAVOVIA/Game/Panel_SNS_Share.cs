@@ -26,9 +26,9 @@ namespace DRAVOVIA.Game {
             int orHeight = Screen.height; //螢幕截取之成品圖片高度
 
             mMainTextureForInstagram = new Texture2D(width, height, TextureFormat.ARGB32, false);
-            // Reads a width-by-width block and shifts it vertically by (width-height)/2. With
+            // Reads the whole screen area and places it vertically at (width-height)/2. With
             // 1920x1080 this is an offset of 420, which centres the screen area within the square.
-            mMainTextureForInstagram.ReadPixels(new Rect(0,0, width, height), 0, (height-orHeight)/2);
+            mMainTextureForInstagram.ReadPixels(new Rect(0,0, width, orHeight), 0, (height-orHeight)/2);
             mMainTextureForInstagram.Apply();
 
             // The full-screen capture is the one previewed and shared on Facebook and Twitter.
@@ -49,6 +49,8 @@ namespace DRAVOVIA.Game {
         public override void Close() {
             Screen.orientation = ScreenOrientation.LandscapeLeft;
             base.Close();
+            if (mMainTexture != null) Destroy(mMainTexture);
+            if (mMainTextureForInstagram != null) Destroy(mMainTextureForInstagram);
             mMainTexture = null;
             mMainTextureForInstagram = null;
         }
