@@ -23,6 +23,7 @@ namespace DRAVOVIA.Game.Rotation
         private int mRoundIndex;
         private int mRoundIndexChace;
         private int mThrowCount = 0;
+        private int mHitCount = 0;
 
         public bool _UseFakeStartTarget = false;
         public int _FakeStartTarget = 1;
@@ -132,6 +133,7 @@ namespace DRAVOVIA.Game.Rotation
             // fresh turn, where the snapshot made by Reset already holds zero.
             if (mThrowCount == 1)
             {
+                mHitCount = 0;
                 if (CurrentGBPlayer(mPlayerIndex).ContinuationRound)
                 {
                     CreateChace(round);
@@ -148,13 +150,14 @@ namespace DRAVOVIA.Game.Rotation
 
             if (mHitTarget)
             {
+                ++mHitCount;
                 SetPlayerScore(GJ.GetScore(key), CurrentPlayerScore(mPlayerIndex), key);
                 
                 if (CurrentGBPlayer(mPlayerIndex).GamePlay)
                 {     
-                    // Only a third dart that hits grants the extra turn; once the player has
-                    // cleared, the finish path below runs instead.
-                    if (gThrow == 3)
+                    // Only a turn whose three darts all hit grants the extra turn; once the player
+                    // has cleared, the finish path below runs instead.
+                    if (gThrow == 3 && mHitCount == 3)
                     {
                         GJ.ContinuationRound = mContinuationRound = true;
                         GJ.GameCtl.GUI.GetComponent<RotationGUIController>().PlayContinuationAnimation();
@@ -583,9 +586,10 @@ namespace DRAVOVIA.Game.Rotation
 
             if (!CurrentGBPlayer(nextindex).GamePlay)
             {
+                nextindex = activePlayers[0];
                 foreach (int i in activePlayers)
                 {
-                    if (i != mPlayerIndex)
+                    if (i > index)
                     {
                         nextindex = i;
                         break;
