@@ -1029,6 +1029,8 @@ public class SpiderGBPlayer
     }
     public void ReverseCombo()
     {
+        if(!DestroyFlag)
+            return;
         DestroyCombo = gotCombo;
         Log.i("beforecombo" + gotCombo);
     }
