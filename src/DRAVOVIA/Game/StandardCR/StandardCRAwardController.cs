@@ -265,8 +265,8 @@ namespace DRAVOVIA.Game.StandardCR
                 crPlayer = AnimalCRGtl.GetCurrentPlayerCRGBPlayer(_PlayerIndex);
                 if (!AnimalCRGtl.ChangeDownKey && !AnimalCRGtl.ChangeKey && !AnimalCRGtl.IsHitMissArea)
                 {
-                    // This branch calls base.ShowAward, not CheckAward.
-                    base.ShowAward(keys, out result);
+                    // This branch calls base.CheckAward, like the other branches.
+                    base.CheckAward(keys, out result);
                     if(WhiteHorse(crPlayer.GetKeys(GJ.CurrentRound)) && _Use_WhiteHorse)
                     {
                         result = true;
