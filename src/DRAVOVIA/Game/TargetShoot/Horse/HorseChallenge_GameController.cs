@@ -66,7 +66,7 @@ namespace DRAVOVIA.Game.TargetShoot.Horse
                 int round = GM.GJ.CurrentRound;
                 // Rate is WhiteHorse awards per round, rounded to one decimal: 4 in 25 rounds give
                 // 16.0.
-                int awardCount = GM.GJ.GameCtl.GUI.Award.GetAwardCount(GM.GJ.CurrentPlayerIndex,BaseAwardControllor.AwardType.WhiteHorse);
+                int awardCount = GM.GJ.GameCtl.GUI.Award.GetAwardCount(i,BaseAwardControllor.AwardType.WhiteHorse);
                 float scorePer = ((float)awardCount / (float)round) * 100;
                 scorePer = (Mathf.Round(scorePer * 10)) / 10.0f;
                 Log.i("Horse%" + scorePer);
