@@ -390,7 +390,7 @@ namespace DRAVOVIA.Game.UI.AnimalCR
 			bool result = false;
 			this.Award.GetComponentInChildren<StandardCRAwardController>()._PlayerIndex = index;
 			this.Award.GetComponentInChildren<StandardCRAwardController>()._RoundIndex = round;
-			this.Award.ShowAward(GJ.GetPlayer(index).GetKeys(GJ.CurrentRound), out result);
+			this.Award.ShowAward(GJ.GetPlayer(index).GetKeys(round), out result);
 			return result;
 		}
 
