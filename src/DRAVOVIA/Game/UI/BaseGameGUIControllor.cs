@@ -20,6 +20,7 @@ namespace DRAVOVIA.Game.UI
         protected Panel_GameOption mOptionboard;
 
         protected GameObject mFinishAnimation;
+        private GameJudge mJudge;
 
 
         protected NomalEffectControllor mEffectCtl;
@@ -67,6 +68,26 @@ namespace DRAVOVIA.Game.UI
             GM.NM.GameNet.UnReg_UploadResult(OnGameResultUpload_CallBack);
             GM.NM.OnNetStateCallback -= OnNetState_CallBack;
             GM.NM.GameNet.CancelUpload();
+        }
+
+        private void OnDestroy() {
+            UnRegGameJudgeEvents();
+        }
+
+        private void UnRegGameJudgeEvents() {
+            // Only the judge that Init subscribed to; GM.GJ would make a new one.
+            if (mJudge == null) {
+                return;
+            }
+            mJudge.OnGameStart -= OnGameStart;
+            mJudge.OnBoardHit -= OnBoardHit;
+            mJudge.OnRoundReverse -= OnRoundReverse;
+            mJudge.OnTurnFinish -= OnTurnFinish;
+            mJudge.OnRoundChange -= OnRoundChange;
+            mJudge.OnPlayerChange -= OnPlayerChange;
+            mJudge.OnGameOver -= OnGameOver;
+            mJudge.OnGameRestart -= OnGameRestart;
+            mJudge.OnRedButtonPressed -= OnRedButtonPressed;
         }
 
         private void OnGameResultUpload_CallBack(bool success) {
@@ -284,8 +305,10 @@ namespace DRAVOVIA.Game.UI
         /// </summary>
         public virtual void Init()
         {
-            // Subscribes every game-judge event; there is no matching unsubscribe here, so calling
-            // Init twice fires each handler twice.
+            // Subscribes every game-judge event; earlier subscriptions are removed first, so calling
+            // Init twice does not fire each handler twice.
+            UnRegGameJudgeEvents();
+            mJudge = GM.GJ;
             GM.GJ.OnGameStart += OnGameStart;
             GM.GJ.OnBoardHit += OnBoardHit;
             GM.GJ.OnRoundReverse += OnRoundReverse;
