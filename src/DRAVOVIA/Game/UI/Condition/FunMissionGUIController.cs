@@ -183,6 +183,7 @@ namespace DRAVOVIA.Game.UI.Condition {
                 Invoke("ShowResult", 7f);
             }
             else {
+                CancelInvoke("ShowWinAnimation");
                 if (IsInvoking("ShowFinishAnimation")) {
                     CancelInvoke("ShowFinishAnimation");
                 }
