@@ -57,7 +57,7 @@ namespace DRAVOVIA.Game.UI
                 // Players whose nickname contains "fake player" get no portrait load at all.
                 if (!player.PlayerEntiy.nickname.Contains("fake player"))
                 {
-                    // In animal games this stays 0, so the lookup below reads index -1.
+                    // In animal games this stays 0, so no default portrait is loaded.
                     int originalIndex = 0;
                     if (!GJ.AnimalGame)
                     {
@@ -65,7 +65,10 @@ namespace DRAVOVIA.Game.UI
                         originalIndex = int.Parse(tIndex);
                     }
 
-                    _Portrait.LoadPic(_DefaultPortraits[originalIndex - 1]);
+                    if (originalIndex > 0)
+                    {
+                        _Portrait.LoadPic(_DefaultPortraits[originalIndex - 1]);
+                    }
                 }
             }
         }
