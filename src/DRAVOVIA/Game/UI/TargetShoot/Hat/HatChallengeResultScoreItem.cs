@@ -47,8 +47,8 @@ namespace DRAVOVIA.Game.UI.TargetShoot.Hat
 			int hitCount = 0;
 			// Hits are ThreeInTheBlack plus HatTrick awards per round, rounded to one decimal: 3
 			// in 8 rounds give 37.5.
-			hitCount = GM.GJ.GameCtl.GUI.Award.GetAwardCount(GM.GJ.CurrentPlayerIndex, BaseAwardControllor.AwardType.ThreeInTheBlack)
-				+ GM.GJ.GameCtl.GUI.Award.GetAwardCount(GM.GJ.CurrentPlayerIndex, BaseAwardControllor.AwardType.HatTrick);
+			hitCount = GM.GJ.GameCtl.GUI.Award.GetAwardCount(gridIndex + 1, BaseAwardControllor.AwardType.ThreeInTheBlack)
+				+ GM.GJ.GameCtl.GUI.Award.GetAwardCount(gridIndex + 1, BaseAwardControllor.AwardType.HatTrick);
 			float hitPercent = ((float)hitCount / (float)round) * 100;
 			hitPercent = (Mathf.Round(hitPercent * 10)) / 10.0f;
 			hitPLabel[0].text = hitPercent.ToString("0.0") + "%";
