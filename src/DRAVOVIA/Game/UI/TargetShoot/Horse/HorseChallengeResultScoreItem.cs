@@ -37,7 +37,7 @@ namespace DRAVOVIA.Game.UI.TargetShoot.Horse {
 				failedLabel.SetActive (true);
 			}
 
-			int whiteHorseCount = GM.GJ.GameCtl.GUI.Award.GetAwardCount (GM.GJ.CurrentPlayerIndex, BaseAwardControllor.AwardType.WhiteHorse);
+			int whiteHorseCount = GM.GJ.GameCtl.GUI.Award.GetAwardCount (index + 1, BaseAwardControllor.AwardType.WhiteHorse);
 			// Gives one possible white horse per round; for example 3 over 8 rounds is 37.5%.
 			// Rounding to one decimal place keeps the label stable.
 			float hitRate = (float)whiteHorseCount / (float)round * 100;
