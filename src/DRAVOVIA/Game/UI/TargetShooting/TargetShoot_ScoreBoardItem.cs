@@ -35,6 +35,10 @@ namespace DRAVOVIA.Game.UI.TargetShooting
                     UnityEngine.Object.Destroy(it.gameObject);
                 }
             }
+            foreach (Transform child in _Anchors[1])
+            {
+                UnityEngine.Object.Destroy(child.gameObject);
+            }
         }
 
         /// <summary>
@@ -62,7 +66,7 @@ namespace DRAVOVIA.Game.UI.TargetShooting
                     {
                         NGUITools.AddChild(_Anchors[1].gameObject, Miss);
                     }
-
+                    return;
                 }
                 else
                 {
