@@ -218,7 +218,7 @@ namespace DRAVOVIA.Game.UI.ZeroOne {
                     CurrentPlayerIndex=0;
                 }
 
-                remainScore = GM.GJ.GetRemainScore(GM.GJ.CurrentPlayer.TeamTag, ZeroOneGtl.PlayerIndex);
+                remainScore = GM.GJ.GetRemainScore(GM.GJ.CurrentPlayer.TeamTag, CurrentPlayerIndex + 1);
             }
 
             ShowHintBar(remainScore, gThrow);
