@@ -541,13 +541,14 @@ namespace DRAVOVIA.Game.ZeroOne
 
         /// <summary>
         /// Adds each team member's PPR80 to the stored total and halves it, which gives an average
-        /// only for two players per team. The array is not cleared here, so each call adds on top
-        /// of the current value.
+        /// only for two players per team. The array is cleared first, so each call starts from
+        /// zero.
         /// </summary>
         private void TeamPPR80Persent()
         {
             List<GBPlayer> temp = TeldaDor.GM.GJ.GetTeam(GBPlayer.TeamTagEnum.A);
             List<GBPlayer> temp1 = TeldaDor.GM.GJ.GetTeam(GBPlayer.TeamTagEnum.B);
+            mPPR80[0] = mPPR80[1] = 0f;
             foreach (var i in temp)
             {
                 mPPR80[0] += i.PPR80;
@@ -569,6 +570,7 @@ namespace DRAVOVIA.Game.ZeroOne
         {
             List<GBPlayer> temp = TeldaDor.GM.GJ.GetTeam(GBPlayer.TeamTagEnum.A);
             List<GBPlayer> temp1 = TeldaDor.GM.GJ.GetTeam(GBPlayer.TeamTagEnum.B);
+            mPPD100[0] = mPPD100[1] = 0f;
             foreach (var i in temp)
             {
                 mPPD100[0] += i.PPD100;
