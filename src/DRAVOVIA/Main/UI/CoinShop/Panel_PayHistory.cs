@@ -35,7 +35,6 @@ namespace DRAVOVIA.Main.UI.CoinShop
                 {
                     if (!Purechasecheck)
                         GM.PM.Toast("NotFoundHistory");
-                    return;
                 }
                 else
                 {
