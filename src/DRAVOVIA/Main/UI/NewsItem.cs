@@ -49,7 +49,7 @@ namespace DRAVOVIA.Main.UI
 
             // Split always returns at least one element, but indexes 1 and 2 need the string to
             // hold at least two ';'.
-            if(countryCodeArray.Length > 0) {
+            if(countryCodeArray.Length > 2) {
                 string codes = countryCodeArray[0];
                 string links = countryCodeArray[1];
                 string buttontitles = countryCodeArray[2];
