@@ -130,6 +130,7 @@ namespace DRAVOVIA.Main.UI
             if (ColorUtility.ToHtmlStringRGB(nowcolor).Equals("000000"))
             { 
                 _Selecter.gameObject.SetActive(false);
+                yield break;
             }
             else
             {
