@@ -10,10 +10,12 @@ namespace DRAVOVIA.Main.UI
 	{
 		public MediaPlayerCtrl _Movie;
 		public UISlider _MovieSlider;
+		private float mShownValue;
 		
 		void Start () 
 		{
 			_MovieSlider.onDragFinished = HandleOnDragFinished;
+			mShownValue = _MovieSlider.value;
 		}
 		
 		/// <summary>
@@ -26,6 +28,7 @@ namespace DRAVOVIA.Main.UI
 			{
 				_Movie.SetSeekBarValue(_MovieSlider.value);
 			}
+			mShownValue = _MovieSlider.value;
 		}
 		
 		public override void Open ()
@@ -81,17 +84,18 @@ namespace DRAVOVIA.Main.UI
 		}
 
 		/// <summary>
-		/// The slider follows playback every frame, which overwrites any value the user is
-		/// dragging.
+		/// The slider follows playback every frame, except while the user has moved it and the
+		/// drag has not finished yet.
 		/// </summary>
 		protected override void Update ()
 		{
 
 			base.Update ();
-			if (_Movie != null)
+			if (_Movie != null && _MovieSlider.value == mShownValue)
 			{
 
 				_MovieSlider.value = _Movie.GetSeekBarValue();
+				mShownValue = _MovieSlider.value;
 			}
 		}
 		
@@ -144,6 +148,7 @@ namespace DRAVOVIA.Main.UI
 		{
 			GM.PM.Loading(false);
 			_MovieSlider.value = 0f;
+			mShownValue = _MovieSlider.value;
 			NGUITools.SetActive(_MovieSlider.gameObject,false);
 			_Movie.GetComponent<UITexture>().mainTexture = null;
 			_Movie.Stop();
