@@ -39,8 +39,8 @@ namespace DRAVOVIA.Main.UI
         }
 
         /// <summary>
-        /// When info is false, only push == 1 items are shown. The date label is indexed by
-        /// position in the full News array, not in the filtered list.
+        /// When info is false, only push == 1 items are shown. Paging reads the date label from
+        /// the shown item at the current position.
         /// </summary>
         public override void OpenWith(object info) {
             base.OpenWith(info);
@@ -79,9 +79,9 @@ namespace DRAVOVIA.Main.UI
                 _DotsGrid.repositionNow = true;
 
                 _NewsGrid.GetComponent<UICenterOnChild>().CenterOn(_NewsGrid.GetChild(mCurrentIndex));
-                _Lab_Date.text = GM.NM.NewsNet.News[0].date.ToString();
+                _Lab_Date.text = _NewsGrid.GetChild(0).GetComponent<NewsItem>().NewsEntity.date.ToString();
             } else if (mNewsCount == 1) {
-                _Lab_Date.text = GM.NM.NewsNet.News[0].date.ToString();
+                _Lab_Date.text = _NewsGrid.GetChild(0).GetComponent<NewsItem>().NewsEntity.date.ToString();
             }
 
             // _OpenPageId -1 centers on the first item; any other value centers on the item with
@@ -98,7 +98,7 @@ namespace DRAVOVIA.Main.UI
             if (mCurrentIndex >= mNewsCount - 1) {
                 _Btn_Next.SetActive(false);
             }
-            _Lab_Date.text = GM.NM.NewsNet.News[mCurrentIndex].date.ToString();
+            _Lab_Date.text = _NewsGrid.GetChild(mCurrentIndex).GetComponent<NewsItem>().NewsEntity.date.ToString();
             _Btn_Pre.SetActive(true);
 
             _DotsGrid.GetChild(mCurrentIndex).GetComponent<NewsDotItem>().Focus(true);
@@ -116,7 +116,7 @@ namespace DRAVOVIA.Main.UI
                 _Btn_Pre.SetActive(false);
             }
 
-            _Lab_Date.text = GM.NM.NewsNet.News[mCurrentIndex].date.ToString();
+            _Lab_Date.text = _NewsGrid.GetChild(mCurrentIndex).GetComponent<NewsItem>().NewsEntity.date.ToString();
             _Btn_Next.SetActive(true);
 
             _DotsGrid.GetChild(mCurrentIndex).GetComponent<NewsDotItem>().Focus(true);
@@ -131,17 +131,21 @@ namespace DRAVOVIA.Main.UI
             _Btn_Next.SetActive(true);
 
             mCurrentIndex = 0;
-            // When no item matches the id, mCurrentIndex ends up equal to the child count and no
+            // When no item matches the id, mCurrentIndex falls back to the first item and no
             // dot is focused.
             if (id != -1) {
                 foreach(Transform t in _NewsGrid.GetChildList()) {
                     if (t.GetComponent<NewsItem>().NewsEntity.id == id) {
                         _DotsGrid.GetChild(mCurrentIndex).GetComponent<NewsDotItem>().Focus(true);
                         _NewsGrid.GetComponent<UICenterOnChild>().CenterOn(t);
+                        _Lab_Date.text = t.GetComponent<NewsItem>().NewsEntity.date.ToString();
                         break;
                     } else {
                         mCurrentIndex++;
                     }
+                }
+                if (mCurrentIndex >= mNewsCount) {
+                    mCurrentIndex = 0;
                 }
             } else {
                 _DotsGrid.GetChild(0).GetComponent<NewsDotItem>().Focus(true);
