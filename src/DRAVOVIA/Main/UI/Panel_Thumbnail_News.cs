@@ -34,6 +34,7 @@ namespace DRAVOVIA.Main.UI {
 
         List<Transform> mNewsItems = new List<Transform>();
         List<NewsDotItem> mDotItems = new List<NewsDotItem>();
+        List<GBEntities.NewsEntity> mShownNews = new List<GBEntities.NewsEntity>();
 
         void Awake() {
             mUICenterOnChild = _NewsGrid.GetComponent<UICenterOnChild>();
@@ -73,11 +74,13 @@ namespace DRAVOVIA.Main.UI {
             // CleanNewsItem runs.
             mDotItems.Clear();
             mNewsItems.Clear();
+            mShownNews.Clear();
             foreach (GBEntities.NewsEntity news in mLocalNews) {
                 if (!isOpen && news.push != 1) { continue; }
                 ThumbnailNewsItem ni = NGUITools.AddChild(_NewsGrid.gameObject, _Pre_News).GetComponent<ThumbnailNewsItem>();
                 ni.Init(news, mNewsCount);
                 mNewsItems.Add(ni.transform);
+                mShownNews.Add(news);
                 mDotItems.Add(NGUITools.AddChild(_DotsGrid.gameObject, _Pre_Dots).GetComponent<NewsDotItem>());
                 mNewsCount++;
             }
@@ -100,11 +103,10 @@ namespace DRAVOVIA.Main.UI {
 
                 mUICenterOnChild.CenterOn(mNewsItems[mCurrentIndex]);
                 mDotItems[mCurrentIndex].Focus(true);
-                // The date comes from the unfiltered mLocalNews by position, so it may belong to a
-                // different item than the one shown.
-                _Lab_Date.text = mLocalNews[0].date.ToString();
+                // The date comes from the shown item at the current position.
+                _Lab_Date.text = mShownNews[mCurrentIndex].date.ToString();
             }else if (mNewsCount == 1) {
-                _Lab_Date.text = mLocalNews[0].date.ToString();
+                _Lab_Date.text = mShownNews[0].date.ToString();
             }
 
             StartAnimation();
@@ -116,11 +118,11 @@ namespace DRAVOVIA.Main.UI {
             // Wraps from the last item back to the first.
             if (mCurrentIndex >= mNewsCount) {
                 mCurrentIndex = 0;
-                _Lab_Date.text = mLocalNews[mCurrentIndex].date.ToString();
+                _Lab_Date.text = mShownNews[mCurrentIndex].date.ToString();
                 mDotItems[mCurrentIndex].Focus(true);
                 mUICenterOnChild.CenterOn(mNewsItems[mCurrentIndex]);
             } else {
-                _Lab_Date.text = mLocalNews[mCurrentIndex].date.ToString();
+                _Lab_Date.text = mShownNews[mCurrentIndex].date.ToString();
                 mDotItems[mCurrentIndex].Focus(true);
                 mUICenterOnChild.CenterOn(mNewsItems[mCurrentIndex]);
             }
