@@ -96,14 +96,12 @@ namespace DRAVOVIA.Main.UI.Rule
 
 		void LoadHelpFile(string data)
 		{
-			// The text search falls back to English whenever the language name appears nowhere in
-			// the JSON. A name that appears only inside other text still passes, and then the key
-			// lookup fails.
+			// Falls back to English whenever the language name is not a top-level key of the JSON.
 			LitJson.JsonData tOrgData = LitJson.JsonMapper.ToObject(data);
 
 			string tLanguage = GM.DBM.Language;
 
-			if(!tOrgData.ToJson().Contains(tLanguage))
+			if(!((System.Collections.IDictionary)tOrgData).Contains(tLanguage))
 			{
 				tLanguage = "English";
 				Log.i("not contains language");
