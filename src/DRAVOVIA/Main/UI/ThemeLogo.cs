@@ -12,18 +12,21 @@ namespace DRAVOVIA.Main.UI
 
         void Awake()
         {
-            // Max level equals Count, so the clamp to it still lands one past the last valid
-            // index.
-            mMaxLevel = _Unit.Count;
+            // Max level is the last valid index.
+            mMaxLevel = _Unit.Count - 1;
         }
 
         public void ChangTheme(int level)
         {
             mCurrentLevel = level;
-            // Negative levels are not clamped.
+            // Negative levels are clamped to zero.
             if (level > mMaxLevel)
             {
                 mCurrentLevel = mMaxLevel;
+            }
+            if (mCurrentLevel < 0)
+            {
+                mCurrentLevel = 0;
             }
             GetComponent<UITexture>().mainTexture = _Unit[mCurrentLevel];
         }
