@@ -105,8 +105,9 @@ namespace DRAVOVIA.Main.UI {
                         string path = data2["path"].ToString();
                     } else {
                         mCurrentItem._Progress.gameObject.SetActive(false);
+                        return;
                     }
-                    // The scene loads whether the returned path is empty or not.
+                    // The scene loads only when the returned path is not empty.
                     Go2GameScene();
                 }
             }, true);
