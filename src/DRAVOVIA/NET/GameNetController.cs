@@ -22,8 +22,8 @@ namespace DRAVOVIA.NET
         private NetManager.Del_RequestBack OnGetGameRusultRecordCallback;
         private NetManager.Del_RequestBack OnGetArrangeRanking;
         /// <summary>
-        /// Counts sent result requests whose responses have not arrived yet. UploadResult
-        /// increments it for each send and UpdatePlayerDataAtNomal decrements it on each matched
+        /// Counts sent packs whose responses have not arrived yet. UploadResult increments it on a
+        /// pack's first send only, and UpdatePlayerDataAtNomal decrements it on each matched
         /// response.
         /// </summary>
         private int mRecord;
@@ -183,17 +183,16 @@ namespace DRAVOVIA.NET
             foreach (ResultPack pack in mAccounts)
             {
                 // A first send passes this check because sendTime starts at 0. A pack that was
-                // tried recently is skipped, but its stamp is still refreshed. So calling this
-                // more often than every 10 s keeps pushing the resend back, and a pack sent at
-                // t=100 that is polled at t=105 waits until after t=115.
-                if (Time.realtimeSinceStartup - pack.sendTime <= 10)
+                // tried recently is skipped and keeps its stamp, so a pack sent at t=100 is
+                // resent on the first poll after t=110.
+                if (pack.sendTime != 0 && Time.realtimeSinceStartup - pack.sendTime <= 10)
                 {
-                    pack.sendTime = Time.realtimeSinceStartup;
                     continue;
                 }
-                // Incremented once per actual send. A pack sent twice is only removed once by the
-                // response handler, which can leave this counter above zero.
-                mRecord++;
+                // Incremented once per pack, on its first send, since the response handler
+                // removes each pack only once.
+                if (pack.sendTime == 0)
+                    mRecord++;
                 Hashtable table = this.MakeURLData(new object[]
                 {
                 "userNo",
