@@ -376,9 +376,18 @@ namespace DRAVOVIA.NET
         {
             // This drains on the main thread everything SocketDataCallback queued. It runs every
             // 0.05 s through InvokeRepeating, so Unity APIs and callbacks are safe to touch here.
-            while (mActionQueue.Count > 0)
+            while (true)
             {
-                ActionData data = mActionQueue.Dequeue();
+                ActionData data;
+                lock (mActionQueue)
+                {
+                    if (mActionQueue.Count == 0)
+                    {
+                        break;
+                    }
+
+                    data = mActionQueue.Dequeue();
+                }
                 string action = data.action;
                 LitJson.JsonData jsonData = new LitJson.JsonData();
                 try
@@ -808,12 +817,15 @@ namespace DRAVOVIA.NET
 
         /// <summary>
         /// This may be called off the main thread. It only enqueues, and UpdateMainThread does the
-        /// work. The queue itself is not locked.
+        /// work. The queue itself is locked.
         /// </summary>
         public bool SocketDataCallback(string action, string data)
         {
             ActionData actionData = new ActionData(action, data);
-            mActionQueue.Enqueue(actionData);
+            lock (mActionQueue)
+            {
+                mActionQueue.Enqueue(actionData);
+            }
 
             return true;
         }
