@@ -165,7 +165,7 @@ namespace DRAVOVIA.NET
             {
                 mCurrentDataPath = path;
             }
-            if (mSendThread == null)
+            if (mLogined && (mSendThread == null || !mSendThread.IsAlive))
             {
                 mSendThread = new Thread(SendVideoDataThread);
                 mSendThread.Start();
