@@ -132,13 +132,14 @@ namespace DRAVOVIA.NET {
         }
 
         /// <summary>
-        /// The key built here has no "version" field, unlike the GetGoodsList request, so it only
-        /// matches an entry whose parameters are the same as these.
+        /// The key built here has the same fields as the GetGoodsList request, so it matches the
+        /// entry cached for the last category requested.
         /// </summary>
         public void RemoveLastGoodListCache() {
             Hashtable hash_data = MakeURLData(new object[] {
                 "userNo", GM.DBM.UserNo.ToString(),
-                "categoryCode", mLastCode
+                "categoryCode", mLastCode,
+                "version", "u54"
             });
             GM.NM.RemoveDataFromCache(LIST, hash_data);
         }
