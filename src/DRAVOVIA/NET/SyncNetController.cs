@@ -66,8 +66,8 @@ namespace DRAVOVIA.NET {
 
         private bool mIsNotificationHeartStarted = false;
         /// <summary>
-        /// The flag is set once and never cleared, so later starts return right away even after the
-        /// loop ends on logout.
+        /// The flag is set while the loop runs and cleared when it ends on logout, so a later start
+        /// after that begins a new loop.
         /// </summary>
         public IEnumerator StartNotificationHeart()
         {
@@ -80,6 +80,7 @@ namespace DRAVOVIA.NET {
                 yield return new WaitForSeconds(NOTIFICATION_TIME_STEP);
                 NotificationHeart();
             }
+            mIsNotificationHeartStarted = false;
         }
 
         private NetManager.Del_RequestBack OnGetFriendListCallback;
