@@ -20,7 +20,7 @@ namespace DRAVOVIA.NET
         public delegate void NetByteCallBack(byte[] data);
 
         /// <summary>
-        /// Used for the socket buffer sizes and for the size of each receive chunk.
+        /// Used for the socket buffer sizes.
         /// </summary>
         private static int SIZE = 10240;
 
@@ -51,12 +51,12 @@ namespace DRAVOVIA.NET
             try
             {
                 // A host name that is not a literal address is resolved through DNS, and the first
-                // address returned is used.
+                // IPv4 address returned is used.
                 if (!IPAddress.TryParse(GM.NM.OnlineVideoNet.VIDEO_IP, out ipAddress))
                 {
                     IPHostEntry hosEntry = Dns.GetHostEntry(GM.NM.OnlineVideoNet.VIDEO_IP);
                     IPAddress[] addr = hosEntry.AddressList;
-                    ipAddress = addr[0];
+                    ipAddress = Array.Find(addr, a => a.AddressFamily == AddressFamily.InterNetwork) ?? addr[0];
                 }
 
                 remoteServerEndPoint = new IPEndPoint(ipAddress, GM.NM.OnlineVideoNet.VIDEO_PORT);
@@ -192,7 +192,7 @@ namespace DRAVOVIA.NET
         /// </summary>
         private void ReceiveThread()
         {
-            int readSize = SIZE;
+            int readSize = ushort.MaxValue;
             EndPoint sender = new IPEndPoint(IPAddress.Any, 0);
             while (mReceiveble)
             {
@@ -207,8 +207,8 @@ namespace DRAVOVIA.NET
                 {
                     MemoryStream ms = new MemoryStream();
                     int len = readSize;
-                    // Keeps reading while a read fills the whole buffer and more data is waiting,
-                    // then joins the chunks into one message.
+                    // The buffer holds any whole datagram, so one read takes exactly one message
+                    // and never fills the buffer.
                     while (len == readSize)
                     {
                         byte[] recieveData = new byte[readSize];
