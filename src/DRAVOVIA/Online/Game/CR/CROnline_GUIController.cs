@@ -271,7 +271,7 @@ namespace DRAVOVIA.Online.Game.CR
             bool flag = false;
             this.Award.GetComponentInChildren<StandardCRAwardController>()._PlayerIndex = index;
             this.Award.GetComponentInChildren<StandardCRAwardController>()._RoundIndex = round;
-            this.Award.ShowAward(GJ.GetPlayer(index).GetKeys(GJ.CurrentRound), out flag);
+            this.Award.ShowAward(GJ.GetPlayer(index).GetKeys(round), out flag);
             return flag;
         }
 
