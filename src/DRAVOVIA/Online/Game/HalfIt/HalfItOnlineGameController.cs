@@ -124,12 +124,12 @@ namespace DRAVOVIA.Online.Game.HalfIt
 			mPlayerThrowCount[mPlayerIndex - 1]++;
 			
 			Log.i("Key:" + key);
-			SetHitArea(round, gThrow,HalfItJudge(key, round));	
-			int score = GM.GJ.GetScore(GetHitArea_HalfIt(round,gThrow));
+			SetHitArea(player, round, gThrow,HalfItJudge(key, round));	
+			int score = GM.GJ.GetScore(halfItGBplayer[player-1].GetKey(round,gThrow));
 			Log.i("GetScore:" + score);
 			Log.i("RoundScore:" + halfItGBplayer[player - 1].GetRoundMark(round));
 			
-			SetPlayerScore(score,halfItGBplayer[player-1].Score,GetHitArea_HalfIt(round,gThrow));
+			SetPlayerScore(player, round, score,halfItGBplayer[player-1].Score,halfItGBplayer[player-1].GetKey(round,gThrow));
 		}
 		
 		/// <summary>
@@ -146,6 +146,10 @@ namespace DRAVOVIA.Online.Game.HalfIt
 					for (int j = 0; j < GM.GJ.MaxThrow; j++)
 					{
 						HitDartsBoard(GM.GJ.GetPlayerIndex(player), i + 1, j + 1, player.AllKeys[i][j]);
+					}
+					if (i + 1 < GM.GJ.CurrentRound || GM.GJ.GetPlayerIndex(player) < GM.GJ.CurrentPlayerIndex)
+					{
+						SkullCalca(GM.GJ.GetPlayerIndex(player), i + 1);
 					}
 				}
 			}
@@ -282,13 +286,13 @@ namespace DRAVOVIA.Online.Game.HalfIt
 		{
 			base.OnGameOver();
 			
+			// A game ending mid-turn never reaches OnPlayerChange, so the last round's halving is
+			// applied here.
+			if(mThrowCount < 3) {SkullCalca (mPlayerIndex, mRoundIndex);}
 			SetMPR();
 			CheckWinner();
 			
 			GM.NM.OnlineNet.FinishOlineGame("0","0");
-			// A game ending mid-turn never reaches OnPlayerChange, so the last round's halving is
-			// applied here.
-			if(mThrowCount < 3) {SkullCalca (mPlayerIndex, mRoundIndex);}
 			mGameCode = 6;
 			for (int i = 1; i <= GM.GJ.PlayerCount; i++)
 			{
@@ -326,7 +330,12 @@ namespace DRAVOVIA.Online.Game.HalfIt
 		
 		public void SetHitArea(int round,int throwCount, string key)
 		{
-			halfItGBplayer[GM.GJ.CurrentPlayerIndex-1].AddKeyList(round,throwCount,key);
+			SetHitArea(GM.GJ.CurrentPlayerIndex, round, throwCount, key);
+		}
+		
+		private void SetHitArea(int player, int round, int throwCount, string key)
+		{
+			halfItGBplayer[player-1].AddKeyList(round,throwCount,key);
 			Log.i(round + "round " + throwCount + "s " + key + " key");
 			
 			string dart = GM.GJ.GetDart(key);
@@ -335,7 +344,7 @@ namespace DRAVOVIA.Online.Game.HalfIt
 			if(dart.Contains("T") && !dart.Equals("OUT")) { multiplier = 3; }
 			else if(dart.Contains("D")) { multiplier = 2; }
 			else if(dart.Contains("S")) { multiplier = 1; }
-			halfItGBplayer[GM.GJ.CurrentPlayerIndex-1].AddMarkCountList(round, multiplier);
+			halfItGBplayer[player-1].AddMarkCountList(round, multiplier);
 		}
 		
 		public string GetHitArea_HalfIt(int round,int throwCount)
@@ -345,14 +354,19 @@ namespace DRAVOVIA.Online.Game.HalfIt
 		
 		public void SetPlayerScore(int score,int tCurrentScore,string key)
 		{
+			SetPlayerScore(GM.GJ.CurrentPlayerIndex, GM.GJ.CurrentRound, score, tCurrentScore, key);
+		}
+		
+		private void SetPlayerScore(int player, int round, int score,int tCurrentScore,string key)
+		{
 			// Single bull always scores 25 whatever GetScore returns.
 			if(GM.GJ.GetAreaName(key) == DartsAreaNames.Single_Bull) { score = 25;} 
 			
 			tCurrentScore += score;
 			
-			halfItGBplayer[GM.GJ.CurrentPlayerIndex-1].Score = tCurrentScore;
+			halfItGBplayer[player-1].Score = tCurrentScore;
 
-			halfItGBplayer[GM.GJ.CurrentPlayerIndex-1].AddScoreList(GM.GJ.CurrentRound,key);
+			halfItGBplayer[player-1].AddScoreList(round,key);
 			
 		}
 		
