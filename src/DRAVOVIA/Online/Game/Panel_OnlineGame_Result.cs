@@ -692,8 +692,8 @@ namespace DRAVOVIA.Online.Game
         /// </summary>
         private void SetParame(int nextPageIndex)
         {
-            if (IsInvoking("Go2NextPage"))
-                CancelInvoke("Go2NextPage");
+            if (IsInvoking("OnTopClick"))
+                CancelInvoke("OnTopClick");
             PlayerPrefs.SetInt("ReplayOnlineGameIndex", nextPageIndex);
             PrefsUtil.ShowOnlineSplash = false;
             GM.GJ.InitDelegates();
