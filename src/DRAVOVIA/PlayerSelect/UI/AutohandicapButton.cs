@@ -18,7 +18,7 @@ namespace DRAVOVIA.PlayerSelect.UI
         public void Show()
         {
             gameObject.SetActive(true);
-            GetComponent<Collider>().enabled = false;
+            GetComponent<Collider2D>().enabled = false;
             UpdateState(false);
         }
 
