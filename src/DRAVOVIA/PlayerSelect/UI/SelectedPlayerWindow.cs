@@ -114,9 +114,10 @@ namespace DRAVOVIA.PlayerSelect.UI
 
 		/// <summary>
 		/// Clicking a filled slot clears that player's selection filter, lowers the count and
-		/// removes them; mUser must be set.
+		/// removes them; a slot with no player entered does nothing.
 		/// </summary>
 		void OnClick(){
+			if (mUser == null) return;
 			if (mUser.isFamily)
 			{
 				filterObject = GM.PM.GetPage<PlayerListContainer>().SelectFamilyButtonArray[mUserId]._Filter;
