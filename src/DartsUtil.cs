@@ -13,6 +13,7 @@ public static class DartsUtil {
         // The bull names are checked before the letter checks, because they contain S and D too.
         if (section == SingleBull) return AreaType.SingleBull;
         if (section == DoubleBull) return AreaType.DoubleBull;
+        if (section == Out) return AreaType.Out;
         if (section.Contains("S")) return AreaType.Single;
         if (section.Contains("D")) return AreaType.Double;
         if (section.Contains("T")) return AreaType.Triple;
