@@ -51,8 +51,9 @@ public class Family_Container : MonoBehaviour
 			familyCount++;
 		}
 		// Uses the last filled index, so two players pick the second layout slot; with no players
-		// this would index -1.
-		MoveContainer(familyCount - 1);
+		// no layout slot is picked.
+		if(familyCount > 0)
+			MoveContainer(familyCount - 1);
 		
 		// Runs a frame later so the first slot's position is set after the grid has laid out its
 		// children.
