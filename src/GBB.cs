@@ -517,7 +517,7 @@ public static class GBB
         if (player_info[player_sq].throw_rslt[0].Contains("BULL") && player_info[player_sq].throw_rslt[1].Contains("BULL") && player_info[player_sq].throw_rslt[2].Contains("BULL"))
         {
             player_info[player_sq].award_cnt[4]++;
-            award_cnt_current[3] = 1;
+            award_cnt_current[4] = 1;
             return 4;//D/S BULL
         }
         // Strict bounds: exactly 150 or 180 points matches neither HIGH TON nor LOW TON, and 100
