@@ -48,11 +48,9 @@ public class GroupReplyLayer : MonoBehaviour {
 		needReload = true;
 		// 1 is sent for accept and 2 for refuse.
 		PlayDataNetManager.Instance.requestReply (netcallback, data.dranetecId, 1);
-		onBtnCloseClick ();
 	}
 	void onBtnRefuseClick() {
 		PlayDataNetManager.Instance.requestReply (netcallback, data.dranetecId, 2);
-		onBtnCloseClick ();
 	}
 
 	/// <summary>
