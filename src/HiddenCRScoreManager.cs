@@ -252,7 +252,7 @@ public class HiddenCRScoreManager : MonoSingleton<HiddenCRScoreManager>
 
         // A count award is added only on the third dart, so it is removed only when three darts
         // were thrown.
-        if(gotCount >= 5 && HiddenCRSceneManager.instance.ThrewDartsCount == 3)
+        if(gotCount >= 5 && HiddenCRSceneManager.instance.ThrewDartsCount >= 3)
         {
             Log.i("5Count以上なのでCountAward削除");
             result.AwardList.RemoveAt(result.AwardList.Count - 1);
