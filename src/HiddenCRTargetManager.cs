@@ -300,8 +300,8 @@ public class HiddenCRTargetManager : MonoSingleton<HiddenCRTargetManager>
                 if (beforeHitCount[playerNumber, hitTarget] == 2)//後２
                 {
                     roundScoreStyle = 1;
+                    RoundMarkCount -= shotMarkCount - 1;
                     shotMarkCount = 1;
-                    RoundMarkCount -= 2;
                     MonoSingleton<UIManager>.instance.WhiteHoseFlag = false;
                 }
                 if (beforeHitCount[playerNumber, hitTarget] == 1)
@@ -313,8 +313,8 @@ public class HiddenCRTargetManager : MonoSingleton<HiddenCRTargetManager>
                 }
             }
             Log.i(roundScoreStyle + "マーククローズしたので変更したラウンドスコアスタイル");
-            // MarkCount is overwritten with the round total, not the per-target total.
-            mTargetMarkArray[playerNumber, hitTarget].MarkCount = RoundMarkCount;
+            // The target keeps its marks before the throw plus the marks this throw counted.
+            mTargetMarkArray[playerNumber, hitTarget].MarkCount = beforeHitCount[playerNumber, hitTarget] + shotMarkCount;
 
             /*マーククローズしたのでポイント加算を0点に*/
             Log.i(playerNumber + "番目の人が" + hitTarget + "のマークをクローズしたので獲得スコア" + 0);
@@ -369,10 +369,10 @@ public class HiddenCRTargetManager : MonoSingleton<HiddenCRTargetManager>
                     if (beforeHitCount[playerNumber, hitTarget] == 2)//後２
                     {
                         roundScoreStyle = 1;
+                        RoundMarkCount -= shotMarkCount - 1;
                         shotMarkCount = 1;
-                        RoundMarkCount -= 2;
                         MonoSingleton<UIManager>.instance.WhiteHoseFlag = false;
-                        mTargetMarkArray[playerNumber, hitTarget].MarkCount = RoundMarkCount;
+                        mTargetMarkArray[playerNumber, hitTarget].MarkCount = 3;
                         SendMessage(0, areaKey, areaName, scoreStyle_val[mTargetMarkArray[playerNumber, hitTarget].ScoreStyle], scoreStyle_val[roundScoreStyle], targetStyle_val[hitTarget]);
                     }
                     else if (beforeHitCount[playerNumber, hitTarget] == 1)
@@ -381,7 +381,7 @@ public class HiddenCRTargetManager : MonoSingleton<HiddenCRTargetManager>
                         shotMarkCount = 2;
                         RoundMarkCount -= 1;
                         MonoSingleton<UIManager>.instance.WhiteHoseFlag = false;
-                        mTargetMarkArray[playerNumber, hitTarget].MarkCount = RoundMarkCount;
+                        mTargetMarkArray[playerNumber, hitTarget].MarkCount = 3;
                         SendMessage(0, areaKey, areaName, scoreStyle_val[mTargetMarkArray[playerNumber, hitTarget].ScoreStyle], scoreStyle_val[roundScoreStyle], targetStyle_val[hitTarget]);
                     }
                     else
