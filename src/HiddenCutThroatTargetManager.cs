@@ -275,8 +275,8 @@ public class HiddenCutThroatTargetManager : MonoSingleton<HiddenCutThroatTargetM
                 if (beforeHitCount[nowPlayer, targetNum] == 2)
                 {
                     roundScoreStyle = 1;
+                    RoundMarkCount -= shotMarkCount - 1;
                     shotMarkCount = 1;
-                    RoundMarkCount-=2;
                     MonoSingleton<UIManager>.instance.WhiteHoseFlag = false;
                 }
                 if (beforeHitCount[nowPlayer, targetNum] == 1)
@@ -288,7 +288,7 @@ public class HiddenCutThroatTargetManager : MonoSingleton<HiddenCutThroatTargetM
                 }
             }  
             Log.i(roundScoreStyle + "マーククローズしたので変更したラウンドスコアスタイル");
-            mTargetMarkArray[nowPlayer, targetNum].MarkCount = RoundMarkCount;
+            mTargetMarkArray[nowPlayer, targetNum].MarkCount = beforeHitCount[nowPlayer, targetNum] + shotMarkCount;
             Log.i(nowPlayer + "番目の人が" + (targetNum + 15) + "のマークをクローズしたので獲得スコア" + 0);
             Log.i(scoreStyle_val[roundScoreStyle] + "ラウンドスコア");
         }
@@ -365,10 +365,10 @@ public class HiddenCutThroatTargetManager : MonoSingleton<HiddenCutThroatTargetM
                     if(beforeHitCount[nowPlayer, targetNum] == 2)
                     {
                         roundScoreStyle = 1;
+                        RoundMarkCount -= shotMarkCount - 1;
                         shotMarkCount = 1;
-                        RoundMarkCount-=2;
                         MonoSingleton<UIManager>.instance.WhiteHoseFlag = false;
-                        mTargetMarkArray[nowPlayer, targetNum].MarkCount = RoundMarkCount;
+                        mTargetMarkArray[nowPlayer, targetNum].MarkCount = beforeHitCount[nowPlayer, targetNum] + shotMarkCount;
                         SendMessage(0, areaKey, areaName, scoreStyle_val[mTargetMarkArray[nowPlayer, targetNum].ScoreStyle], scoreStyle_val[roundScoreStyle], targetStyle_val[targetNum]);
                     }
                     else if(beforeHitCount[nowPlayer, targetNum] == 1)
@@ -377,7 +377,7 @@ public class HiddenCutThroatTargetManager : MonoSingleton<HiddenCutThroatTargetM
                         shotMarkCount = 2;
                         RoundMarkCount-=1;
                         MonoSingleton<UIManager>.instance.WhiteHoseFlag = false;
-                        mTargetMarkArray[nowPlayer, targetNum].MarkCount = RoundMarkCount;
+                        mTargetMarkArray[nowPlayer, targetNum].MarkCount = beforeHitCount[nowPlayer, targetNum] + shotMarkCount;
                         SendMessage(0, areaKey, areaName, scoreStyle_val[mTargetMarkArray[nowPlayer, targetNum].ScoreStyle], scoreStyle_val[roundScoreStyle], targetStyle_val[targetNum]);
                     }
                     else
