@@ -157,12 +157,15 @@ public class HideAndSeekScore
 
 
     /// <summary>
-    /// Shallow copy: the clone shares RoundScoreArray and RoundHalfArray with the original, so
-    /// editing a round changes both.
+    /// Copy: the clone gets its own RoundScoreArray and RoundHalfArray, so editing a round in
+    /// one does not change the other.
     /// </summary>
     public HideAndSeekScore Clone()
     {
-        return (HideAndSeekScore)this.MemberwiseClone();
+        var clone = (HideAndSeekScore)this.MemberwiseClone();
+        clone.RoundScoreArray = (int[])RoundScoreArray.Clone();
+        clone.RoundHalfArray = (bool[])RoundHalfArray.Clone();
+        return clone;
     }
 
 }
