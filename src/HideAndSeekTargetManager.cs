@@ -60,6 +60,7 @@ public class HideAndSeekTargetManager : MonoBehaviour {
 			target.AnimalId =
 				this.SearchAnimalIdNotExistPenalty();
 			target.IsPenalty = true;
+			this.SetScores();
 			break;
 		}
 	}
