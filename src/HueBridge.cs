@@ -231,6 +231,9 @@ public class HueBridge : MonoBehaviour
             else
             {
                 if (OnErrorCallback != null) OnErrorCallback(request.error);
+
+                yield return new WaitForSeconds(1);
+                retryCount++;
             }
         }
     }
@@ -270,6 +273,8 @@ public class HueBridge : MonoBehaviour
             // LightGroupParent.
             yield return StartCoroutine(IeGetGroup());
             mGroupId = PlayerPrefs.GetString("HueGroup", "0");
+            if (!mGroupId.Equals("0") && !LightGroupParent.ContainsKey(mGroupId))
+                mGroupId = "0";
 
             IsAuthenticated = true;
             Log.i("player's hue group id is " + mGroupId);
@@ -278,6 +283,8 @@ public class HueBridge : MonoBehaviour
         else
         {
             yield return StartCoroutine(Register());
+            if (IsAuthenticated)
+                yield return StartCoroutine(UpdateHueDatas());
         }
     }
 
