@@ -12,13 +12,17 @@ public class HueTestor : MonoBehaviour
 	public float _OutTime = 1;
 	public int _LoopTimes = 1;
 
-	void Start()
+	private void OnEnable()
 	{
-		_Ipt_Ip.text = PlayerPrefs.GetString("hueIp", string.Empty);
 		GM.HUE.OnLinkButtonClickTip += OnLinkButtonClickTip;
 		GM.HUE.OnBridgeConnected += OnBridgeConnected;
 		GM.HUE.OnLightGroupConnected += OnLightGroupConnected;
 		GM.HUE.OnErrorCallback += OnErrorCallback;
+	}
+
+	void Start()
+	{
+		_Ipt_Ip.text = PlayerPrefs.GetString("hueIp", string.Empty);
 		// Only this subscription stays in place when the object is disabled, so a re-enabled
 		// tester adds a second handler.
 		GBBleCore.Me.OnTalking_Callback += OnTalking_Callback;
