@@ -67,6 +67,11 @@ public class ImageManager : MonoBehaviour
         string filePath = TeldaDor.NetManager.IMAGE_HOST + url;
         WWW www = new WWW(filePath);
         yield return www;
+        if (!string.IsNullOrEmpty(www.error))
+        {
+            www.Dispose();
+            yield break;
+        }
         Texture2D tex2d = www.texture;
         if (tex2d != null)
         {
