@@ -261,6 +261,10 @@ public class LineChart : MonoBehaviour
             }
             prev_point = current_point;
         }
+
+        if(value - this.current_point >= 1f){
+            onUpdateDrawLine(value);
+        }
     }
 
     private void onDrawFinished(){
