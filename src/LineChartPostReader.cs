@@ -10,6 +10,9 @@ public class LineChartPostReader : MonoBehaviour
 
     public GameObject PanelDraw;//展示的位置
 
+    private Texture2D lastTexture;
+    private Sprite lastSprite;
+
     // Use this for initialization
     void Start () {}
 
@@ -37,6 +40,10 @@ public class LineChartPostReader : MonoBehaviour
         //创建一个sprite到面板上
         Image image = PanelDraw.GetComponent<Image>();
         image.color = Color.white;
-        image.sprite = Sprite.Create(t, new Rect(0f, 0f, t.width, t.height), Vector2.zero);
+        if (lastSprite != null) Destroy(lastSprite);
+        if (lastTexture != null) Destroy(lastTexture);
+        lastTexture = t;
+        lastSprite = Sprite.Create(t, new Rect(0f, 0f, t.width, t.height), Vector2.zero);
+        image.sprite = lastSprite;
     }
 }
