@@ -200,7 +200,10 @@ public class MatchModeGrid : MonoBehaviour
 			indexNeg = 0;
 		}
 		
-		mGrid.GetChild(indexNeg).GetComponent<DoublesMatchModeWindow>().BatFirst = false;
+		if (GBB.player_num > 2)
+		{
+			mGrid.GetChild(indexNeg).GetComponent<DoublesMatchModeWindow>().BatFirst = false;
+		}
 		
 	}
 }
