@@ -18,7 +18,8 @@ public class MedleyDoublesResultPlayerwindow : MonoBehaviour
         // チーム判定
         UIGrid parentGrid = this.GetComponentInParent<UIGrid>();
         // The grid index serves as both the team index and the player index. Names come from
-        // GetPlayer(index+1) and GetPlayer(index+2), so index 1 shows players 2 and 3.
+        // GetPlayer(index+1) and GetPlayer(index+3), so index 1 shows players 2 and 4; with three
+        // players the second team has no partner.
         int playerId = parentGrid.GetIndex(this.transform);
         Player_Info playerInfo = GBB.player_info[playerId];
 
@@ -31,7 +32,8 @@ public class MedleyDoublesResultPlayerwindow : MonoBehaviour
             // プレイヤー2を中央に移す
             items[1].gameObject.transform.localPosition = new Vector3(-76.0f,0.0f,0.0f);
         }
-        this.SetNameLabel(GM.GJ.GetPlayer(playerId + 1).PlayerEntiy.nickname, GM.GJ.GetPlayer(playerId + 2).PlayerEntiy.nickname);
+        bool hasPartner = playerId + 3 <= GM.GJ.PlayerCount;
+        this.SetNameLabel(GM.GJ.GetPlayer(playerId + 1).PlayerEntiy.nickname, hasPartner ? GM.GJ.GetPlayer(playerId + 3).PlayerEntiy.nickname : string.Empty);
 
         // 動物の画像を非表示にする
         this.animalsprite.gameObject.SetActive(false);
@@ -51,7 +53,10 @@ public class MedleyDoublesResultPlayerwindow : MonoBehaviour
         {
             // Webから取る。
             this.player_Sprite[0].LoadPic(GM.GJ.GetPlayer(playerId + 1).PlayerEntiy.imagePass);
-            this.player_Sprite[1].LoadPic(GM.GJ.GetPlayer(playerId + 1).PlayerEntiy.imagePass);
+            if (hasPartner)
+            {
+                this.player_Sprite[1].LoadPic(GM.GJ.GetPlayer(playerId + 3).PlayerEntiy.imagePass);
+            }
         }
 		// This overwrites player_Sprite[0] again. An empty imagePass falls back to
 		// defautPlayerSpriteArray at the grid index.
