@@ -2,6 +2,8 @@ using UnityEngine;
 using TeldaDor;
 public class MedleyGameStartButton : MonoBehaviour
 {
+    bool clicked;
+
     // Use this for initialization
     void Awake()
     {
@@ -28,6 +30,7 @@ public class MedleyGameStartButton : MonoBehaviour
     
     public void Show()
     {
+        clicked = false;
         gameObject.SetActive(true);
 		GetComponent<Collider>().enabled = true;
     }
@@ -44,6 +47,9 @@ public class MedleyGameStartButton : MonoBehaviour
     }
     void OnClick()
     {
+        if (clicked)
+            return;
+        clicked = true;
 		// The final leg skips team switching by roulette and uses its own start flow.
 		if (MonoSingleton<MedleyManager>.instance.Final)
         {
