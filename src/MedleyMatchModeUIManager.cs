@@ -129,7 +129,7 @@ public class MedleyMatchModeUIManager : UIManager
     {
         TeldaDor.GM.Sound.PlaySE(SE.Channel.GAME_START_BUTTON);
         mLoadLevelName = TeldaDor.GM.DBM.gameInfo.sceneName.ToString();
-        // Unlike SwitchTeam, only team 1 triggers a swap and team counts are left unchanged.
+        // Unlike SwitchTeam, only team 1 triggers a swap; team counts are swapped with the player list.
         if (MonoSingleton<MedleyReferee>.instance.FirstPlayerId == 1)
         {
             if (TeldaDor.GM.GJ.IsVSMod)
@@ -139,6 +139,9 @@ public class MedleyMatchModeUIManager : UIManager
             else
             {
                 TeldaDor.GM.GJ.PlayersList.Reverse();
+                int tmp = MonoSingleton<MedleyManager>.instance._TeamCount_A;
+                MonoSingleton<MedleyManager>.instance._TeamCount_A = MonoSingleton<MedleyManager>.instance._TeamCount_B;
+                MonoSingleton<MedleyManager>.instance._TeamCount_B = tmp;
             }
         }
         PlayExitAnimation();
