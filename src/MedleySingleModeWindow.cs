@@ -81,12 +81,16 @@ public class MedleySingleModeWindow : MonoBehaviour
         else
         {
             // Player5...
-            string tempString = GM.GJ.GetPlayer(id + 1).PlayerEntiy.nickname.Substring(5, 1);
-            // This fallback parses the sixth character of the nickname as a digit. For example,
-            // "Player3" gives 3 and loads defautPlayerSpriteArray[2]. A shorter nickname throws,
-            // and a non-digit character throws a FormatException.
-            id = int.Parse(tempString);
-            this.playerSprite.LoadPic(defautPlayerSpriteArray[id - 1]);
+            string nickname = GM.GJ.GetPlayer(id + 1).PlayerEntiy.nickname;
+            // This fallback parses the last character of the nickname as a digit. For example,
+            // "Player3" gives 3 and loads defautPlayerSpriteArray[2]. Any other nickname uses
+            // the player's own number instead.
+            int number;
+            if (string.IsNullOrEmpty(nickname) || !int.TryParse(nickname.Substring(nickname.Length - 1), out number) || number < 1 || number > defautPlayerSpriteArray.Length)
+            {
+                number = id + 1;
+            }
+            this.playerSprite.LoadPic(defautPlayerSpriteArray[number - 1]);
         }
     }
 
