@@ -117,6 +117,8 @@ public class Micphoner : MonoBehaviour
 
         if (time < 1)
         {
+            mVoiceData = null;
+            mVoiceLenghForSend = 0;
             return;
         }
 
@@ -139,6 +141,11 @@ public class Micphoner : MonoBehaviour
     {
         StopListen();
         mLastRecordTime = Time.realtimeSinceStartup;
+
+        if (mVoiceData == null)
+        {
+            return;
+        }
 
         GM.NM.OnlineNet.UploadVoice(mVoiceData, mVoiceLenghForSend, delegate (JsonData data)
         {
