@@ -32,6 +32,10 @@ public class NetHandle
         {
             if (res == null)
             {
+                if (FailCallback != null)
+                {
+                    FailCallback(param.getUrl(), req.Exception != null ? req.Exception.Message : req.State.ToString());
+                }
                 return;
             }
             string message = res.DataAsText;
@@ -63,6 +67,10 @@ public class NetHandle
         {
             if (res == null)
             {
+                if (FailCallback != null)
+                {
+                    FailCallback(param.getUrl(), req.Exception != null ? req.Exception.Message : req.State.ToString());
+                }
                 return;
             }
             string message = res.DataAsText;
