@@ -71,7 +71,7 @@ public class OnirenRoundManager : MonoSingleton<OnirenRoundManager>
         InitShotResultList();
 
         // 現在のラウンド結果をクリアする
-        roundScoreContainer.ClearSprite(CurrentRoundCount);
+        roundScoreContainer.ClearSprite(Mathf.Min(CurrentRoundCount, 8));
 
         // オレンジランプをクリアする
         MonoSingleton<RoundResultContainer>.instance.ClearAllTest();
@@ -97,7 +97,7 @@ public class OnirenRoundManager : MonoSingleton<OnirenRoundManager>
         InitShotResultList();
 
         // 現在のラウンド結果をクリアする
-        roundScoreContainer.ClearSprite(CurrentRoundCount);
+        roundScoreContainer.ClearSprite(Mathf.Min(CurrentRoundCount, 8));
 
         // オレンジランプをクリアする
         MonoSingleton<RoundResultContainer>.instance.ClearAllTest();
@@ -267,6 +267,7 @@ public class OnirenRoundManager : MonoSingleton<OnirenRoundManager>
 
         if (totalResult == Oniren.TotalResult.Miss) {
             MonoSingleton<OnirenLifeManager>.instance.DecrementLife();
+            MonoSingleton<OnirenRoundReverseManager>.instance.MissTake();
         }
     }
 
@@ -284,7 +285,7 @@ public class OnirenRoundManager : MonoSingleton<OnirenRoundManager>
 
         // Bull targets light no number segment, so every pair is zero.
         if (target.Contains("B")) {
-            targetAreaNumberLedFormat = "00000000000000000000000000000000000000";
+            targetAreaNumberLedFormat = "0000000000000000000000000000000000000000";
         } else {
             // Drops the one-letter prefix, leaving the number 1 to 20; the LED string gets one
             // two-digit pair per number, 40 characters in all, with "05" at the target number.
