@@ -79,6 +79,12 @@ public class Panel_Gb3Check : AirPanel {
 
         yield return tw;
 
+        if (!string.IsNullOrEmpty(tw.error))
+        {
+            Log.i("tutorial url download failed: " + tw.error);
+            yield break;
+        }
+
         LitJson.JsonData tData = LitJson.JsonMapper.ToObject(tw.text);
 
         // Throws if the language or platform key is missing from the downloaded JSON.
