@@ -23,8 +23,7 @@ public class Panel_PermissionError : AirPanel
         _TitleLabel.text = TeldaDor.GM.DBM.CheckLanguageData(key);
         // The Later button is hidden for this key, and with it hidden Close never restarts the
         // search.
-        if(key.Equals("Check3BluetoothPermission"))
-            _Laterbtn.SetActive(false);
+        _Laterbtn.SetActive(!key.Equals("Check3BluetoothPermission"));
     }
 
     public void OKBtn()
