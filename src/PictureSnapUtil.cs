@@ -25,7 +25,7 @@ public class PictureSnapUtil : MonoBehaviour
         Vector3 screenPosBR = _ViewCamera.WorldToScreenPoint(br);
         Log.i(screenPosTL + ", " + screenPosTR + ", " + screenPosBL + ", " + screenPosBR);
 
-        Rect rect = new Rect(screenPosTR.x, screenPosTR.y, screenPosBL.x - screenPosTR.x, screenPosBL.y - screenPosBR.y);
+        Rect rect = new Rect(screenPosTR.x, screenPosBR.y, screenPosBL.x - screenPosTR.x, screenPosBL.y - screenPosBR.y);
 
         Texture2D tex = new Texture2D((int)rect.width, (int)rect.height, TextureFormat.RGB24, false);
         tex.ReadPixels(rect, 0, 0);
