@@ -195,7 +195,7 @@ public class PlayDataNetManager {
 		int count = 7;
 		float t = max / (count - 1);
 		// Example: max 300 gives step 50 and labels 0..300. If every value is 0 the step is 0, and
-		// the ratios come out NaN.
+		// the ratios are set to 0.
 		t = UnityEngine.Mathf.Ceil (t);
 		max = t * (count - 1);
 		int[] showSet = new int[count];
@@ -204,7 +204,7 @@ public class PlayDataNetManager {
 		}
 
 		foreach (AwardData item in AwardDatas) {
-			float bi = item.value[i] / max;
+			float bi = max > 0 ? item.value[i] / max : 0;
 			// Values above the capped max clamp to a full bar.
 			if (bi > 1) {
 				bi = 1;
