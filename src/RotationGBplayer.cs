@@ -175,7 +175,7 @@ public class RotationGBplayer
 
         if (firstIndex <= 0)
         {
-            firstIndex = 0;
+            firstIndex = 1;
         }
 
 
