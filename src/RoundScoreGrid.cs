@@ -25,7 +25,7 @@ public class RoundScoreGrid : MonoBehaviour
 
     void Awake()
     {
-        // Keeps every score ever set, so earlier rounds can be redrawn when the view scrolls.
+        // Keeps the latest score of each round, so earlier rounds can be redrawn when the view scrolls.
         mScoreStringList = new List<Score>();
         mGrid = GetComponent<UIGrid>();
         var scoreLabelPrefab = Resources.Load<GameObject>("Prefabs/Game/RoundScoreLabel");
@@ -38,7 +38,11 @@ public class RoundScoreGrid : MonoBehaviour
     public void SetRoundScoreText(int round, string text, Color color)
     {
         Score tmp = new Score(text, color);
-        mScoreStringList.Add(tmp);
+        while (mScoreStringList.Count < round)
+        {
+            mScoreStringList.Add(new Score(string.Empty, color));
+        }
+        mScoreStringList[round - 1] = tmp;
 
         // Rounds 1 to 8 each write straight into their own slot.
         if (round <= 8)
@@ -52,21 +56,22 @@ public class RoundScoreGrid : MonoBehaviour
         }
         else
         {
-            // Reverses both lists so that the newest score lands in the last child; for round 10,
+            // Reverses both lists so that the given round's score lands in the last child; for round 10,
             // children 8 down to 1 get rounds 10 down to 3.
             mScoreStringList.Reverse();
+            var offset = mScoreStringList.Count - round;
             List<Transform> childList = mGrid.GetChildList();
             childList.Reverse();
             for (int i = 0; i < childList.Count; i++)
             {
-                var text2 = mScoreStringList[i].ScoreString;
-                var color2 = mScoreStringList[i].Color;
+                var text2 = mScoreStringList[offset + i].ScoreString;
+                var color2 = mScoreStringList[offset + i].Color;
                 var labelObject = childList[i].gameObject;
                 var label = labelObject.GetComponent<UILabel>();
                 label.text = text2;
                 label.color = color2;
             }
-            // Restores chronological order so later Adds still append at the end.
+            // Restores chronological order so entries stay indexed by round.
             mScoreStringList.Reverse();
         }
     }
