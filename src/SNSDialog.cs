@@ -32,10 +32,12 @@ public class SNSDialog : MonoSingleton<SNSDialog> {
 
 		int orHeight = Screen.height;
 
+		if (mMainTextureForInstagram != null) Object.Destroy(mMainTextureForInstagram);
+		if (mMainTexture != null) Object.Destroy(mMainTexture);
 		mMainTextureForInstagram = new Texture2D(width, height, TextureFormat.ARGB32, false);
 		// The destination y offset is (width - screen height) / 2, which centres the screen in the
 		// square; e.g. 1920x1080 gives an offset of 420.
-		mMainTextureForInstagram.ReadPixels(new Rect(0.0f, 0.0f, width, height), 0, (height - orHeight) / 2);
+		mMainTextureForInstagram.ReadPixels(new Rect(0.0f, 0.0f, width, orHeight), 0, (height - orHeight) / 2);
 		mMainTextureForInstagram.Apply();
 
 		mMainTexture = new Texture2D(width, orHeight, TextureFormat.ARGB32, false);
