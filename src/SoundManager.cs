@@ -165,7 +165,7 @@ public class SoundManager : MonoBehaviour
     /// </summary>
     System.Collections.Hashtable mSoundRecorder = new System.Collections.Hashtable(); //独自音を保存する
     /// <summary>
-    /// Maps a file name with extension to the id returned by the native loadSound call.
+    /// Maps a file name without its extension to the id returned by the native loadSound call.
     /// </summary>
     System.Collections.Hashtable mSoundListForNative = new System.Collections.Hashtable();
     void Awake()
@@ -191,10 +191,14 @@ public class SoundManager : MonoBehaviour
         mSoundRecorder.Add(7, "dmark");
         mSoundRecorder.Add(11, "tmark");
 
-        // These names carry extensions, but PlaySE looks them up by the bare SENames entry, so
-        // PlaySE only reaches PlayByNative when the keys match exactly.
-        PreLoadSound(new string[]{"07_cricket_double.wav", "10_cricket_single.wav",
-        "11_cricket_triple.wav","12_double.wav","19_inner_bull.mp3","20_outer_bull.wav","25_single.wav","28_triple.wav"});
+        // These names carry extensions; PreLoadSound stores them without, so PlaySE's lookup by
+        // the bare SENames entry matches and reaches PlayByNative. Only Android has the native
+        // player; elsewhere these channels play from Resources.
+        if (TeldaDor.MoMoUtils.AndroidPlatform)
+        {
+            PreLoadSound(new string[]{"07_cricket_double.wav", "10_cricket_single.wav",
+            "11_cricket_triple.wav","12_double.wav","19_inner_bull.mp3","20_outer_bull.wav","25_single.wav","28_triple.wav"});
+        }
     }
 
     /// <summary>
@@ -205,7 +209,7 @@ public class SoundManager : MonoBehaviour
         foreach (string sn in name)
         {
             int i= mAndroidSoundPlayer.Call<int>("loadSound", "/AndroidOnly/" + sn);
-            mSoundListForNative.Add(sn, i);
+            mSoundListForNative.Add(System.IO.Path.ChangeExtension(sn, null), i);
         }
     }
 
@@ -217,9 +221,10 @@ public class SoundManager : MonoBehaviour
     {
         foreach (string sn in name)
         {
-            if (mSoundListForNative.ContainsKey(sn))
+            string key = System.IO.Path.ChangeExtension(sn, null);
+            if (mSoundListForNative.ContainsKey(key))
             {
-                mAndroidSoundPlayer.Call("unloadSound", (int)mSoundListForNative[sn]);
+                mAndroidSoundPlayer.Call("unloadSound", (int)mSoundListForNative[key]);
             }
         }
     }
