@@ -129,6 +129,7 @@ public class StandardCricketAnimationContainer : MonoSingleton<StandardCricketAn
 	private void ShowColoseScore(StandardCricket.PlayerColor playerColor, UISprite sprite)
 	{
 		// Close sprites use colour names that differ from the player colours; no tint is applied.
+		sprite.color = new Color(1f, 1f, 1f);
 		switch (playerColor)
 		{
 		case StandardCricket.PlayerColor.Red:
