@@ -28,8 +28,7 @@ public class StandardCricketRoundScoreContainer : RoundScoreContainer
 	{
 		if (roundCount <= 8)
 		{
-			roundCount--;
-			SetScore(roundCount,shotCount,scoreStyle);
+			SetScore(roundCount - 1,shotCount,scoreStyle);
             
 		}
 		else
@@ -37,8 +36,7 @@ public class StandardCricketRoundScoreContainer : RoundScoreContainer
 			SetScore(8 - 1,shotCount,scoreStyle);
 		}
 
-		// On rounds up to eight the label receives the decremented value (round 3 passes 2),
-		// unlike SetRoundScore, which passes the round as given.
+		// The label receives the round as given, as SetRoundScore does.
 		GetComponentInChildren<RoundLabelGrid>().UpdateRoundCount(roundCount);
 	}
 
