@@ -310,7 +310,11 @@ namespace TeldaDor
 
 			// One font is cached at a time; asking for a different name drops the cache and
 			// reloads the bundle through recursion. If the bundle fails to load, or holds no asset
-			// of that name, mLocalizeFont stays null and this line throws.
+			// of that name, mLocalizeFont stays null and null is returned.
+			if (mLocalizeFont == null)
+			{
+				return null;
+			}
 			if (mLocalizeFont.name.Equals(name))
 			{
 				return mLocalizeFont;
@@ -651,6 +655,7 @@ namespace TeldaDor
 					// The old entries are cleared only after the JSON parses; a parse error is
 					// logged, and OnLocalize is still broadcast with whatever entries are left.
 					sLanEntities.Clear();
+					mLanTable.Clear();
 					if (jd.IsArray)
 					{
 						for (int i = 0; i < jd.Count; i++)
