@@ -321,10 +321,13 @@ namespace TeldaDor{
             Dictionary<GBPlayer, int> winLists = new Dictionary<GBPlayer, int>();
             for (int i = 1; i <= mMedleyGameCount; i ++) {
                 MedleyGameResultEntity result = GetMedleyGameResult (i);
-                if (winLists.ContainsKey (result.Winner)) {
-                    winLists [result.Winner] ++;
-                } else {
-                    winLists.Add (result.Winner, 1);
+                List<GBPlayer> winners = result.Winner != null ? new List<GBPlayer> { result.Winner } : (result.TeamOfWinner ?? new List<GBPlayer> ());
+                foreach (GBPlayer winner in winners) {
+                    if (winLists.ContainsKey (winner)) {
+                        winLists [winner] ++;
+                    } else {
+                        winLists.Add (winner, 1);
+                    }
                 }
             }
         }
