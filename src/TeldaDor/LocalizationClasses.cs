@@ -8,7 +8,7 @@ namespace TeldaDor
         /// </summary>
         public static string[] LANGUAGE = new string[] { "Japanese", "English", "Chinese", "Korean", "Spain", "ChineseSimplified", "Francais" };
         public static string[] LANGUAGE_TAG = new string[] { "jp", "en", "zh", "kr", "esp", "zhcn", "fr" };
-        public static string[] FONTS = new string[] { "NotoSansCJKjp-Light", "NotoSansCJKtc-Light", "NotoSansCJKkr-Light", "NotoSansCJKkr-Light", "NotoSansCJKkr-Light", "NotoSansCJKkr-Light" };
+        public static string[] FONTS = new string[] { "NotoSansCJKjp-Light", "NotoSansCJKtc-Light", "NotoSansCJKkr-Light", "NotoSansCJKkr-Light", "NotoSansCJKkr-Light", "NotoSansCJKkr-Light", "NotoSansCJKkr-Light" };
 
         public class LanguageInfoEntity
         {
@@ -53,7 +53,7 @@ namespace TeldaDor
                 set
                 {
                     mFontIndex = value;
-                    // FONTS has six entries against seven languages, so an index of 6 or more, or
+                    // FONTS has one entry per language, so an index of 7 or more, or
                     // the default -1, throws IndexOutOfRangeException.
                     FontName = FONTS[mFontIndex];
                 }
