@@ -16,6 +16,11 @@ namespace TeldaDor.NGUI
             }
         }
 
+        void Update()
+        {
+            OnUpdate();
+        }
+
         void OnUpdate()
         {
             if (_ResizeOnUpdate)
