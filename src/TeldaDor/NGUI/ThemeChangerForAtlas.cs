@@ -21,7 +21,7 @@ namespace TeldaDor.NGUI
         public override void ChangTheme(int level)
         {
             base.ChangTheme(level);
-            GetComponent<UISprite>().atlas = _Unit[level];
+            GetComponent<UISprite>().atlas = _Unit[Mathf.Clamp(level, 0, mMaxLevel)];
             // An empty or whitespace sprite name keeps the current sprite and swaps only the
             // atlas.
             if(_SpriteName.Trim().Equals(string.Empty))
