@@ -12,9 +12,9 @@ namespace TeldaDor.NGUI
 
         void Awake()
         {
-            // Max level is set to Count, which is one past the last valid index; the list is
-            // indexed with the raw level.
-            mMaxLevel = _Colors.Count;
+            // Max level is set to the last valid index; the list is
+            // indexed with the clamped level.
+            mMaxLevel = _Colors.Count - 1;
         }
 
         void Start()
@@ -24,7 +24,7 @@ namespace TeldaDor.NGUI
         public override void ChangTheme(int level)
         {
             base.ChangTheme(level);
-            GetComponent<UITexture>().color = _Colors[level];
+            GetComponent<UITexture>().color = _Colors[Mathf.Clamp(level, 0, mMaxLevel)];
         }
 }
 }
