@@ -12,7 +12,7 @@ namespace TeldaDor.NGUI
 
         public virtual void ChangTheme(int level)
         {
-            // Only mCurrentLevel is clamped; subclasses still index with the raw level.
+            // Only mCurrentLevel is clamped here; subclasses clamp the level they index with.
             if (level < 0)
             {
                 mCurrentLevel = 0;

@@ -12,8 +12,8 @@ namespace TeldaDor.NGUI
 
         void Awake()
         {
-            // Max level is set to Count, so the clamp can still allow one past the last index.
-            mMaxLevel = _Unit.Count;
+            // Max level is set to the last index of the list.
+            mMaxLevel = _Unit.Count - 1;
         }
 
         void Start()
@@ -23,7 +23,7 @@ namespace TeldaDor.NGUI
         public override void ChangTheme(int level)
         {
             base.ChangTheme(level);
-            GetComponent<UITexture>().mainTexture = _Unit[level];
+            GetComponent<UITexture>().mainTexture = _Unit[Mathf.Clamp(level, 0, _Unit.Count - 1)];
         }
 }
 }
