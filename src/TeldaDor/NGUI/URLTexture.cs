@@ -16,6 +16,8 @@ namespace TeldaDor.NGUI
         private int mRetryTimes = 0;
         private HTTPRequest mRequest;
         private string mTextureName;
+        private bool mFullUrl;
+        private int mPriority = -1;
 
         [HideInInspector]
         public string LoadUr = string.Empty;
@@ -58,6 +60,7 @@ namespace TeldaDor.NGUI
             {
                 mRequest.Abort();
             }
+            mRequest = null;
             RemoveLoadEffect();
         }
 
@@ -72,6 +75,12 @@ namespace TeldaDor.NGUI
                 return;
             }
 
+            if (mRequest != null && mRequest.State != HTTPRequestStates.Finished)
+            {
+                mRequest.Abort();
+            }
+            mRequest = null;
+
             if (url.Contains("default.png"))
             {
                 Photo.mainTexture = GM.DBM.DefaultPortrait;
@@ -79,6 +88,8 @@ namespace TeldaDor.NGUI
             }
 
             LoadUr = url;
+            mFullUrl = fullUrl;
+            mPriority = priority;
 
             Uri uri = new Uri(NetManager.FILES_HOST);
             try
@@ -180,7 +191,7 @@ namespace TeldaDor.NGUI
         private void RetryLoadPic()
         {
             int retryTimes = mRetryTimes;
-            LoadPic(LoadUr);
+            LoadPic(LoadUr, mFullUrl, mPriority);
             mRetryTimes = retryTimes;
         }
 
@@ -194,6 +205,13 @@ namespace TeldaDor.NGUI
             if (Photo == null)
             {
                 //图书馆页面因为是对象池，所以每次离开此页面，都会销毁，所以在这加判断
+                return;
+            }
+            // A replaced or stopped request is ignored; its load effect goes unless a newer request
+            // still shows it.
+            if (req != mRequest)
+            {
+                if (mRequest == null) RemoveLoadEffect();
                 return;
             }
 

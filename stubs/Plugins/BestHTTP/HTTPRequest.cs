@@ -86,7 +86,15 @@ namespace BestHTTP
                 return;
             }
             mAborted = true;
-            mCancel.Cancel();
+            try
+            {
+                mCancel.Cancel();
+            }
+            catch (ObjectDisposedException)
+            {
+                // The work is already done and its final state is on its way to the main thread;
+                // BestHTTP leaves such a request as it is.
+            }
         }
 
         private void AddFieldData(HTTPFieldData field)
