@@ -462,13 +462,24 @@ namespace TeldaDor
             Log.i("Send To Sever by stream: **** <'" + api + "'>", Color.green);
 
             Uri uri = new Uri(API_FILE_URL + api);
+            bool fileStarted = false;
             HTTPRequest request = new HTTPRequest(uri, (req, resp) =>
             {
                 JsonData jsonData = new JsonData();
                 switch (req.State)
                 {
                     case HTTPRequestStates.Processing:
-                        break;
+                        var parts = resp.GetStreamedFragments();
+                        if (parts != null)
+                        {
+                            using (FileStream fs = new FileStream(path, fileStarted ? FileMode.Append : FileMode.Create))
+                                foreach (byte[] data in parts)
+                                {
+                                    fs.Write(data, 0, data.Length);
+                                }
+                            fileStarted = true;
+                        }
+                        return;
 
                     // The request finished without any problem.  
                     case HTTPRequestStates.Finished:
@@ -477,7 +488,8 @@ namespace TeldaDor
                             var dta = resp.GetStreamedFragments();
 
                             // Write out the downloaded data to a file:
-                            using (FileStream fs = new FileStream(path, FileMode.OpenOrCreate))
+                            if (dta != null)
+                            using (FileStream fs = new FileStream(path, fileStarted ? FileMode.Append : FileMode.Create))
                                 foreach (byte[] data in dta)
                                 {
                                     fs.Write(data, 0, data.Length);
