@@ -213,7 +213,8 @@ public class TimeAttackController : MonoBehaviour
     {
         // Turns off input, Reset and Decide while the finish animation plays. Reset is allowed
         // again once it ends.
-        keyBoard._IsGame = mUseReset = mGameOver = false;
+        keyBoard._IsGame = mUseReset = false;
+        mGameOver = true;
         keyBoard.SetTimeLabel("1:00:00");
         yield return new WaitForSeconds(1.0f);
         GameObject finishObject = NGUITools.AddChild(this.gameObject, _FinishAnimation, _FinishAnimation.transform.position);
