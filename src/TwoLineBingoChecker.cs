@@ -113,7 +113,7 @@ public static class TwoLineBingoChecker
     {
       TwoLineBlock targetBlock = targetArray2D[i, 4 - i];
 
-      if (targetBlock.Color == TwoLineColor.Blue) continue;
+      if (!IsValidColor(targetBlock.Color)) return TwoLineColor.None;
 
       if (targetBlock.Color == TwoLineColor.Blue) continue;
       if (bingoColor == TwoLineColor.Blue)
