@@ -61,6 +61,7 @@ public class URLTextureForUGUI : MonoBehaviour
         }
 
         mLoadUr = url;
+        mFullUrl = fullUrl;
         // A relative url is appended straight to the fixed host, so it needs its own leading '/'.
         Uri urlForBestHttp = fullUrl ? new Uri(url) : new Uri(TeldaDor.NetManager.FILE_HOST + url);
 
@@ -108,6 +109,7 @@ public class URLTextureForUGUI : MonoBehaviour
             datasa[0] = datasa[1];
             datasa[1] = a;
             ImageConversion.LoadImage( tex2dd ,datasa);
+            mRequest = null;
             Photo.texture = tex2dd;
 
             if (OnPicLoaded != null) OnPicLoaded();
@@ -153,6 +155,7 @@ public class URLTextureForUGUI : MonoBehaviour
     private void LoadPicBack(HTTPRequest req, HTTPResponse resp)
     {
         if (Photo == null) return;
+        if (req != mRequest) return;
         switch (req.State)
         {
             // The request finished without any problem.
@@ -216,7 +219,7 @@ public class URLTextureForUGUI : MonoBehaviour
                             // after the call. Without that, the three-retry limit would never be
                             // reached.
                             var retryTimes = mRetryTimes;
-                            LoadPic(mLoadUr);
+                            LoadPic(mLoadUr, mFullUrl);
                             mRetryTimes = retryTimes;
                         }
                         else
@@ -231,9 +234,12 @@ public class URLTextureForUGUI : MonoBehaviour
                 }
                 break;
 
+            // A request stopped through Stop or OnDestroy is not sent again.
+            case HTTPRequestStates.Aborted:
+                break;
+
             // The request finished with an unexpected error. The request's Exception property may contain more info about the error.
             case HTTPRequestStates.Error:
-            case HTTPRequestStates.Aborted:
             case HTTPRequestStates.ConnectionTimedOut:
             case HTTPRequestStates.TimedOut:
                 if (!mLoadUr.Equals(String.Empty))
@@ -242,7 +248,7 @@ public class URLTextureForUGUI : MonoBehaviour
                     {
                         mRetryTimes++;
                         var retryTimes = mRetryTimes;
-                        LoadPic(mLoadUr);
+                        LoadPic(mLoadUr, mFullUrl);
                         mRetryTimes = retryTimes;
                     }
                     else
@@ -282,4 +288,6 @@ public class URLTextureForUGUI : MonoBehaviour
     /// Stays empty until LoadPic(string) accepts a url. Retries are skipped while it is empty.
     /// </summary>
     private string mLoadUr = string.Empty;
+    ///    当前加载的url是否为完整网络地址
+    private bool mFullUrl;
 }
