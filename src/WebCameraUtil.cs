@@ -28,8 +28,16 @@ public class WebCameraUtil : MonoBehaviour
             {
                 if (mCameraTexture.isPlaying)
                 {
-                    if (MoMoUtils.AndroidPlatform)
+                    int camWidth = mCameraTexture.width;
+                    int camHeight = mCameraTexture.height;
+                    // The direct copy fits only a camera that delivers the preview size; any other
+                    // size is scaled to it below.
+                    if (MoMoUtils.AndroidPlatform && camWidth == CameraPreviewWidth && camHeight == CameraPreviewHight)
                     {
+                        if (mCameraColor == null || mCameraColor.Length != camWidth * camHeight)
+                        {
+                            mCameraColor = new Color32[camWidth * camHeight];
+                        }
                         mCameraTexture.GetPixels32(mCameraColor);
                         mTex.SetPixels32(mCameraColor);
                         mTex.Apply();
