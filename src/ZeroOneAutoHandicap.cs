@@ -156,12 +156,13 @@ public class ZeroOneAutoHandicap : MonoBehaviour
         }
         List<string[]> rank = new List<string[]>();
 
-        // Max and min start from players[0], so an empty list throws; if players[0] is a guest its
-        // rating and rank can still end up as the minimum.
+        // Max and min start from players[0], so an empty list throws; if every player is a guest,
+        // players[0]'s rating and rank stay as the minimum.
         double maxSumofRound = players[0].PlayerEntiy.rating;
         string maxRank = players[0].PlayerEntiy.rank;
         double minSumofRound = players[0].PlayerEntiy.rating;
         string minRank = players[0].PlayerEntiy.rank;
+        bool minFound = false;
 
         for (int i = 0; i < players.Count; i++)
         {
@@ -174,8 +175,9 @@ public class ZeroOneAutoHandicap : MonoBehaviour
 
             // Guests, marked by an empty dranetecId, are excluded when picking the lowest-rated
             // player.
-            if (minSumofRound > players[i].PlayerEntiy.rating && !players[i].PlayerEntiy.dranetecId.Equals(string.Empty))    //granid不為"",表示該玩家不為訪客
+            if ((!minFound || minSumofRound > players[i].PlayerEntiy.rating) && !players[i].PlayerEntiy.dranetecId.Equals(string.Empty))    //granid不為"",表示該玩家不為訪客
             {
+                minFound = true;
                 minSumofRound = players[i].PlayerEntiy.rating;
                 minRank = players[i].PlayerEntiy.rank;
             }
@@ -216,12 +218,14 @@ public class ZeroOneAutoHandicap : MonoBehaviour
         //先找出最低分數的ball player
         double minplayerRating = players[0].PlayerEntiy.rating;
         string minplayerRank = players[0].PlayerEntiy.rank;
+        bool minplayerFound = false;
 
         for (int i = 0; i < players.Count; i++)
         {
             // Guests are skipped so the minimum comes from registered players only.
-            if (minplayerRating > players[i].PlayerEntiy.rating && !players[i].PlayerEntiy.dranetecId.Equals(string.Empty))
+            if ((!minplayerFound || minplayerRating > players[i].PlayerEntiy.rating) && !players[i].PlayerEntiy.dranetecId.Equals(string.Empty))
             {
+                minplayerFound = true;
                 minplayerRating = players[i].PlayerEntiy.rating;
                 minplayerRank = players[i].PlayerEntiy.rank;
             }
