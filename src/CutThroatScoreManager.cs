@@ -482,7 +482,7 @@ public class CutThroatScoreManager : MonoSingleton<CutThroatScoreManager>
         }
         // Mirrors UpdateScore, which sends the count award only on the third dart with 5 or more
         // marks.
-        if(gotCount >= 5 && MonoSingleton<CutThroatSceneManager>.instance.ThrewDartsCount == 3){
+        if(gotCount >= 5 && MonoSingleton<CutThroatSceneManager>.instance.ThrewDartsCount >= 3){
             Log.i("5Count以上なのでCountAward削除");
             standardCRResult.AwardList.RemoveAt(standardCRResult.AwardList.Count - 1);
         }
