@@ -125,7 +125,8 @@ namespace DRAVOVIA.PlayerSelect.UI
 		
 		void OnClick()
 		{
-			// Assumes EntryPlayer has already run, since mUser is dereferenced here.
+			// A slot with no player entered does nothing.
+			if (mUser == null) return;
 			if (mUser.isFamily) {				
 				filterObject = GM.PM.GetPage<PlayerListContainer>().SelectFamilyButtonArray[mUserId]._Filter;
 			} else {				
