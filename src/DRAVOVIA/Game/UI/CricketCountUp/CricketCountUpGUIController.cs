@@ -398,14 +398,14 @@ namespace DRAVOVIA.Game.UI.CricketCountUp
 
         /// <summary>
         /// Shows awards for the given player and round, and returns whether any was given. The keys
-        /// are read from CurrentRound, not from the round argument.
+        /// are read from the round argument.
         /// </summary>
         public bool CheckAward(int index, int round)
         {
             bool award = false;
             Award.GetComponentInChildren<CricketCountUpAwardController>().mPlayerIndex = index;
             Award.GetComponentInChildren<CricketCountUpAwardController>().mRoundIndex = round;
-            Award.ShowAward(GM.GJ.GetPlayer(index).GetKeys(GM.GJ.CurrentRound), out award);
+            Award.ShowAward(GM.GJ.GetPlayer(index).GetKeys(round), out award);
             return award;
         }
 

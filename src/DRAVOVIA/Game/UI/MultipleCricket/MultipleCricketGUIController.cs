@@ -362,7 +362,7 @@ namespace DRAVOVIA.Game.UI.MultipleCricket
 			bool gainAward = false;
 			Award.GetComponentInChildren<CricketCountUpAwardController>().mPlayerIndex = index;
 			Award.GetComponentInChildren<CricketCountUpAwardController>().mRoundIndex = round;
-			Award.ShowAward( GM.GJ.GetPlayer(index).GetKeys(GM.GJ.CurrentRound), out gainAward);
+			Award.ShowAward( GM.GJ.GetPlayer(index).GetKeys(round), out gainAward);
 			return gainAward;
 		}
 

@@ -462,7 +462,7 @@ namespace DRAVOVIA.Game.UI.StandardCR
             bool checkAward = false;
             Award.GetComponentInChildren<StandardCRAwardController>()._PlayerIndex = index;
             Award.GetComponentInChildren<StandardCRAwardController>()._RoundIndex = round;
-            Award.ShowAward(GJ.GetPlayer(index).GetKeys(GJ.CurrentRound), out checkAward);
+            Award.ShowAward(GJ.GetPlayer(index).GetKeys(round), out checkAward);
             return checkAward;
         }
     }

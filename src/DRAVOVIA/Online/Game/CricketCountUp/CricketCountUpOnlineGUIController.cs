@@ -330,15 +330,14 @@ namespace DRAVOVIA.Online.Game.CricketCountUp
 		static Dictionary<string,int> my;
 		
 		/// <summary>
-		/// Shows the award for a given player and round; the keys checked are always taken from the
-		/// current round, not from round.
+		/// Shows the award for a given player and round, checking that round's keys.
 		/// </summary>
 		public bool CheckAward(int index, int round)
 		{
 			bool flag = false;
 			Award.GetComponentInChildren<CricketCountUpAwardController>().mPlayerIndex = index;
 			Award.GetComponentInChildren<CricketCountUpAwardController>().mRoundIndex = round;
-			Award.ShowAward(GM.GJ.GetPlayer(index).GetKeys(GM.GJ.CurrentRound), out flag);
+			Award.ShowAward(GM.GJ.GetPlayer(index).GetKeys(round), out flag);
 			return flag;
 		}
 		
