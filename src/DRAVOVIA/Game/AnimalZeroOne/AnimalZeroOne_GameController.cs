@@ -955,6 +955,8 @@ namespace DRAVOVIA.Game.AnimalZeroOne
             GJ.GameCtl.GUI.GetComponentInChildren<AnimalZeroOne_GUIController>().PlayAnimalAnimation(_AnimalState);
             GJ.GameCtl.GUI.GetComponentInChildren<AnimalZeroOne_GUIController>().ShowVirtualBoard();
             Log.i("animalScore:" + animalscore);
+            if (mStartAnimalArrangeTurn != null)
+                StopCoroutine(mStartAnimalArrangeTurn);
             mStartAnimalArrangeTurn = AnimalArrangeThrow();
 
             StartCoroutine(mStartAnimalArrangeTurn);
