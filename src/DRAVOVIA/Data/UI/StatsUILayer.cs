@@ -96,7 +96,7 @@ namespace DRAVOVIA.Data.UI
             if (PrefsUtil.IphoneXSupported)
             {
                 TxtRating.fontSize = 40;
-                _StatsContainer.transform.localScale = new Vector3(0.8f, 0.8f, 0);
+                _StatsContainer.transform.localScale = new Vector3(0.8f, 0.8f, 1);
             }
 
         }
