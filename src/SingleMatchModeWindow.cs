@@ -26,11 +26,15 @@ public class SingleMatchModeWindow : MonoBehaviour{
 		}
 		else
 		{
-			// Without an image, the sixth character of the nickname must be a digit from 1 upward;
-			// it picks the default sprite at index digit-1.
-			string target = TeldaDor.GM.GJ.GetPlayer(id).PlayerEntiy.nickname.Substring(5, 1);
-			id = int.Parse(target);
-			playerSprite.LoadPic( defautPlayerSpriteArray[id - 1]);
+			// Without an image, a last character from 1 upward picks the default sprite at index
+			// digit-1; any other nickname uses the player's own number.
+			string nickname = TeldaDor.GM.GJ.GetPlayer(id).PlayerEntiy.nickname;
+			int number;
+			if (string.IsNullOrEmpty(nickname) || !int.TryParse(nickname.Substring(nickname.Length - 1), out number) || number < 1 || number > defautPlayerSpriteArray.Length)
+			{
+				number = id;
+			}
+			playerSprite.LoadPic( defautPlayerSpriteArray[number - 1]);
 		}
 	}
 }

@@ -82,10 +82,10 @@ namespace DRAVOVIA.Game.UI
 					if(GJ.AnimalGame == false)
 					{
 						// Outside the animal game, the default portrait number is read from the
-						// sixth character of the nickname, which must be a digit from 1 up; a
-						// shorter nickname throws.
-						string numStr = mTeamList [i].nickname.Substring(5, 1);
-						playNumber = int.Parse(numStr);
+						// last character of the nickname; any other nickname keeps the player's
+						// own number.
+						string numStr = mTeamList [i].nickname.Substring(Mathf.Max(mTeamList [i].nickname.Length - 1, 0));
+						if (!int.TryParse(numStr, out playNumber) || playNumber < 1 || playNumber > _DefaultPortraits.Length) playNumber = index;
 					}
 					//如果用Default头像，则使用默认头像
 					_Portraits[i].LoadPic(_DefaultPortraits[playNumber-1]);

@@ -61,8 +61,10 @@ namespace DRAVOVIA.Game.UI
                     int originalIndex = 0;
                     if (!GJ.AnimalGame)
                     {
-                        string tIndex = player.PlayerEntiy.nickname.Substring(5, 1);
-                        originalIndex = int.Parse(tIndex);
+                        // The last character of the nickname numbers the default portrait; any
+                        // other nickname loads none.
+                        string tIndex = player.PlayerEntiy.nickname.Substring(Mathf.Max(player.PlayerEntiy.nickname.Length - 1, 0));
+                        if (!int.TryParse(tIndex, out originalIndex) || originalIndex > _DefaultPortraits.Length) originalIndex = 0;
                     }
 
                     if (originalIndex > 0)
