@@ -92,14 +92,17 @@ namespace DRAVOVIA.Game.UI.TargetShooting {
 		}
 		public void Clean()
 		{
-			// Only UISprite children under each anchor are destroyed, and every first-hit flag is
-			// reset.
+			// UISprite children under each anchor and the clear or miss stamp are destroyed, and
+			// every first-hit flag is reset.
 			foreach (var item in _Items) {
 				item.flag = false;
 				var sprites = item._Anchor.GetComponentsInChildren<UISprite> ();
 				foreach (var s in sprites) {
 					Destroy (s.gameObject);
 				}
+			}
+			foreach (Transform child in _Anchors [1]) {
+				Destroy (child.gameObject);
 			}
 		}
 		public GameObject Clear;
