@@ -274,6 +274,10 @@ namespace DRAVOVIA.Account.UI
         private void Download_CallBack(JsonData data)
         {
             GM.NM.ShopNet.UnReg_GetDownloadInfo();
+            if (data == null)
+            {
+                return;
+            }
             string url = data["url"].ToString();
             Log.i("down load url is: " + url);
             Uri uri = new Uri(url);
@@ -286,6 +290,15 @@ namespace DRAVOVIA.Account.UI
                 {
                     // The request is currently processed. With Streaming enabled you can access the so far downloaded content
                     case HTTPRequestStates.Processing:
+                        {
+                            System.Collections.Generic.List<byte[]> partFragments = resp.GetStreamedFragments();
+                            if (partFragments != null)
+                            {
+                                using (FileStream fs = new FileStream(GM.DBM.GetAndMakeGoodFile(mType, mCategory, mGoodItemEntity.itemCode), FileMode.Append))
+                                    foreach (byte[] fragment in partFragments)
+                                        fs.Write(fragment, 0, fragment.Length);
+                            }
+                        }
                         break;
 
                     // The request finished without any problem.
@@ -304,13 +317,12 @@ namespace DRAVOVIA.Account.UI
                             }
 
                             // Only the last fragment applies the good; Set finds the file present
-                            // now and calls GoBack itself, so GoBack runs a second time here.
+                            // now and calls GoBack itself.
                             if (resp.IsStreamingFinished)
                             {
                                 _DownLoadContainer.gameObject.SetActive(false);
                                 Set();
                                 _Progress.value = 0;
-                                GoBack();
                             }
                         }
                         else
