@@ -36,6 +36,10 @@ public class AccountSocialTests
         Assert.True(Stage.RunUntil(() => GM.DBM.Heart_FriendCount == 1 && Stage.OnScreen<Panel_Home>()._FriendCount.text == "1"));
 
         Assert.True(Stage.Do("tap Panel_Home.OnFriendsClick", () => Stage.OnScreen<PlayerItemByMessage>() != null));
+        // One request fits one page: neither Next nor Previous is shown.
+        Panel_Account_Friends friends = Stage.OnScreen<Panel_Account_Friends>();
+        Assert.True(Stage.RunUntil(() => HostScreen.Texts(friends._Panel_StrangerBoard.gameObject).Contains("Bob")));
+        Assert.False(friends._Btn_NextInvite.activeSelf || friends._Btn_PreInvite.activeSelf);
         Stage.Do("tap PlayerItemByMessage.OnClick Bob", () => Stage.OnScreen<Panel_Player_Card>() != null);
         Assert.True(Stage.Do("tap Panel_Player_Card.AgreeMakeFriend", () => ann.Friends.Any(f => f.Nickname == "Bob")));
         Assert.Empty(ann.Requests);
@@ -60,6 +64,33 @@ public class AccountSocialTests
         Stage.Do("tap Panel_Account_Friend_Delete.Delete");
         Assert.True(Toasted("Friend_Deleted"));
         Assert.Empty(ann.Friends);
+    }
+
+    [Fact]
+    public void SixFriendRequestsArePagedFiveAtATime()
+    {
+        GameServer server = Open();
+        server.Command("account ann@b.c secret1 annann1 Ann");
+        server.Command("account pals@b.c secret1 pal0001,pal0002,pal0003,pal0004,pal0005,pal0006");
+        for (int i = 1; i <= 6; i++)
+        {
+            Stage.Ask(server, "playdata/group/invite", "dranetecId", "pal000" + i, "friendDranetecId", "annann1");
+        }
+        Stage.LogIn("annann1");
+        Assert.True(Stage.RunUntil(() => GM.DBM.Heart_FriendCount == 6));
+
+        Stage.Do("tap Panel_Home.OnFriendsClick", () => Stage.OnScreen<PlayerItemByMessage>() != null);
+        Panel_Account_Friends friends = Stage.OnScreen<Panel_Account_Friends>();
+        GameObject board = friends._Panel_StrangerBoard.gameObject;
+        Assert.True(Stage.RunUntil(() => HostScreen.Texts(board).Contains("pal0001")));
+        Assert.True(friends._Btn_NextInvite.activeSelf && !friends._Btn_PreInvite.activeSelf);
+        Assert.True(Stage.Do("tap Panel_Account_Friends.NextInvitePage"));
+        Assert.Contains("pal0006", HostScreen.Texts(board));
+        Assert.True(!friends._Btn_NextInvite.activeSelf && friends._Btn_PreInvite.activeSelf);
+        Assert.True(Stage.Do("tap Panel_Account_Friends.PreInvitePage"));
+        Assert.Contains("pal0001", HostScreen.Texts(board));
+        Assert.True(friends._Btn_NextInvite.activeSelf && !friends._Btn_PreInvite.activeSelf);
+        Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]
