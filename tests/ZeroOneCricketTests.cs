@@ -107,6 +107,36 @@ public class ZeroOneCricketTests
         Assert.Equal(3, animal.GetKeys(1).Count(k => !string.IsNullOrEmpty(k)));
         Assert.Equal(701 - animal.SumOfRound(1), Remain(2));
         Assert.True(animal.SumOfRound(1) > 0);
+
+        Throw("3.4@", "3.4@", "3.4@", "BTN@");
+        UndoTheAnimalsFirstDart(2);
+    }
+
+    // Undo tapped after the animal's first dart of the round: it throws that round anew, once, and hands back
+    // to the player once (a second throw run would add darts in the player's next round and change again).
+    static void UndoTheAnimalsFirstDart(int round)
+    {
+        GBPlayer animal = GM.GJ.GetPlayer(2);
+        Assert.True(Stage.RunUntil(() => GM.GJ.CurrentPlayerIndex == 2 && !string.IsNullOrEmpty(animal.GetKey(round, 1))));
+        Assert.True(Stage.Do("tap Panel_GameOption.ReverseRound"));
+        float undone = UnityEngine.Time.time;
+        Stage.RunUntil(() => UnityEngine.Time.time > undone + 20);
+
+        Assert.Equal(new[] { round + 1, 1, 1 }, new[] { GM.GJ.CurrentRound, GM.GJ.CurrentPlayerIndex, GM.GJ.CurrentThrow });
+        Assert.Equal(3, animal.GetKeys(round).Count(k => !string.IsNullOrEmpty(k)));
+        Assert.All(animal.GetKeys(round + 1), k => Assert.True(string.IsNullOrEmpty(k)));
+    }
+
+    [Fact]
+    public void UndoDuringTheAnimalsCricketTurnLetsItThrowTheRoundOnce()
+    {
+        Pick(3, 21);
+        Start(1, "OnGameStartButtonClicked", "AnimalButtleReady");
+        Stage.Do("tap AnimalButtleReadyUIManager.OnPlayerWindowClicked");
+        Assert.True(Stage.Do("tap AnimalButtleReadyUIManager.OnAnimalCricketClick", () => SceneManager.GetActiveScene().name == "AnimalStandardCR" && GM.GJ.IsGaming));
+
+        Throw("3.4@", "3.4@", "3.4@", "BTN@");
+        UndoTheAnimalsFirstDart(1);
     }
 
     // A 501 leg of the medley won by the player throwing first while the other only changes.
@@ -120,8 +150,8 @@ public class ZeroOneCricketTests
         Stage.RunUntil(() => UnityEngine.Time.realtimeSinceStartup > open + 1.5f);
     }
 
-    [Fact]
-    public void AMedleyLegsWinnerGetsAWinAndTheOtherThrowsFirstTwoWinsEndIt()
+    // A medley of 501, 501 and Cricket for two guests, on the cork once its roulette has stopped.
+    static void ToTheMedleyCork()
     {
         Pick(6, 43);
         foreach (string leg in new[] { "501", "501", "Cricket" })
@@ -130,6 +160,12 @@ public class ZeroOneCricketTests
         }
         Start(2, "OnSingleModeButtonClicked", "MedleyCork");
         Assert.True(Stage.RunUntil(() => Stage.OnScreen<MedleyReferee>()?.IsFinishedRoulette == true));
+    }
+
+    [Fact]
+    public void AMedleyLegsWinnerGetsAWinAndTheOtherThrowsFirstTwoWinsEndIt()
+    {
+        ToTheMedleyCork();
         Stage.Do("tap MedleySingleModeWindow.OnClick Left(Clone)");
         Assert.True(Stage.Do("BTN@", () => SceneManager.GetActiveScene().name == "ZeroOneGame"));
 
@@ -147,10 +183,23 @@ public class ZeroOneCricketTests
     }
 
     [Fact]
+    public void AMedleyStartsWithThePlayerChosenOnTheCorkThoughTheRedButtonIsPressedTwice()
+    {
+        ToTheMedleyCork();
+        Stage.Do("tap MedleySingleModeWindow.OnClick Right(Clone)");
+        Assert.True(Stage.Do("BTN@"));
+        Assert.True(Stage.Do("BTN@", () => SceneManager.GetActiveScene().name == "ZeroOneGame"));
+
+        Assert.Equal("Guest2", GM.GJ.GetPlayer(1).PlayerEntiy.nickname);
+    }
+
+    [Fact]
     public void DoublesAlternateTheTeamsAndShareTheTeamsScore()
     {
         Pick(1, 1);
         Stage.Do("tap Panel_GameSelect.GoPlayerSelect", () => Stage.OnScreen<PlayerListContainer>() != null);
+        // The first selected-player slot, still empty, takes a tap and does nothing.
+        Assert.True(Stage.Do("tap SelectedPlayerWindow.OnClick"));
         Stage.Do("tap DoublesButton.SwitchMode");
         for (int i = 0; i < 4; i++)
         {
