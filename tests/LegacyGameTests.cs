@@ -50,6 +50,21 @@ public class LegacyGameTests : System.IDisposable
         Assert.Contains("| 60 |", result);
     }
 
+    // Closing a target with a double from two marks counts one mark, the third: the round has three marks and
+    // so has the player on that target.
+    [Fact]
+    public void CutThroatClosingWithADoubleFromTwoMarksCountsOnlyTheThirdMark()
+    {
+        Play(2, 11, 2);
+        Turn("3.4@");
+
+        Hit(GM.GJ.GetJaldaNixKey("S20"), GM.GJ.GetJaldaNixKey("S20"), GM.GJ.GetJaldaNixKey("D20"));
+        Assert.Equal(3, CutThroatTargetManager.instance.RoundMarkCount);
+        Turn();
+        Assert.Equal(3, StandardCRRonudReverseCache.instance.TargetMarkArray[1, 5].MarkCount);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
     [Theory]
     [InlineData(12, "27 | 0")]
     [InlineData(13, "0 | 27")]
@@ -83,6 +98,27 @@ public class LegacyGameTests : System.IDisposable
         Assert.Empty(EngineLoop.Exceptions);
     }
 
+    // From the ninth round on the round board shows only its last eight rounds; undoing there clears the last cell.
+    [Fact]
+    public void OnirenUndoesARoundFromTheNinthRoundOn()
+    {
+        Play(4, 33, 1);
+        while (OnirenRoundManager.instance.CurrentRoundCount < 9)
+        {
+            string key = BoardAreaNameDictionary.GetKey((int)OnirenTargetManager.instance.CurrentTargetName);
+            Turn(key, key, key);
+        }
+        string score = Scores();
+
+        Hit(BoardAreaNameDictionary.GetKey((int)OnirenTargetManager.instance.CurrentTargetName));
+        Assert.NotEqual(score, Scores());
+        Tap("OptionButton.OnClick", "OptionDialog.OnRoundReverseButtonClicked", "RoundReverseDialog.OnYesButtonClicked");
+
+        Assert.Empty(EngineLoop.Exceptions);
+        Assert.Equal(score, Scores());
+        Assert.Equal(9, OnirenRoundManager.instance.CurrentRoundCount);
+    }
+
     [Fact]
     public void TwoLineBattleScoresClaimedCellsAndTwoLinesWinTheResult()
     {
@@ -108,6 +144,20 @@ public class LegacyGameTests : System.IDisposable
 
         Assert.Contains("SCORE:" + numbers.Sum(), Result<TwoLineResultScoreContainer>());
         Assert.Equal(new[] { 1, 2 }, new[] { GBB.player_info[0].result_order, GBB.player_info[1].result_order });
+    }
+
+    // A TON80 also raises the common award manager's add-event, which nothing in this game listens to.
+    [Fact]
+    public void TwoLineBattleTakesATonEightyAndTheTurnEnds()
+    {
+        Play(5, 41, 2);
+        string t20 = GM.GJ.GetJaldaNixKey("T20");
+
+        Hit(t20, t20, t20);
+
+        Assert.Empty(EngineLoop.Exceptions);
+        Assert.Equal("60", Scores());
+        Assert.NotNull(Stage.OnScreen<PlayerChangeButton>());
     }
 
     [Fact]
