@@ -172,6 +172,11 @@ public class PaidGameTests
         Assert.Equal("7", game.CurrentPlayerTarget(1));
         Hits("BTN@");
         Assert.Equal(1, GM.GJ.CurrentRound);
+        // Once the extra turn's pause is over, two misses then a hit on the third dart give no extra turn.
+        Assert.True(Stage.RunUntil(() => !GM.GJ.IsPause));
+        Hits(Key("S5"), Key("S5"), Key("S7"), "BTN@");
+        Assert.Equal("8", game.CurrentPlayerTarget(1));
+        Assert.Equal(2, GM.GJ.CurrentRound);
     }
 
     [Fact]

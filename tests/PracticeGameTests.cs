@@ -222,12 +222,33 @@ public class PracticeGameTests
     public void TheHatChallengeCountsTurnsOfThreeBullsForEachPlayer()
     {
         // Both single-bull keys count toward a hat trick; a T20 spoils one. Each player's turns are kept apart.
-        Play(4, 36, 2, "HatChallenge", "tap Panel_GameSelect.ShowSettingMenu", "tap SettingPanel.OnBull5Click");
+        // Player 1 is logged in (its rate is sent), player 2 a guest.
+        AccountTests.Open().Command("account ann@b.c secret1 annann1 Ann");
+        Stage.LogIn("annann1");
+        Assert.True(Stage.Do("tap Panel_Home.OnGameSelectBtnClick", () => Stage.OnScreen<GameItem>() != null));
+        foreach (string line in new[] { "GameCatogryItem.ChangeButtonColor 4", "GameItem.OnClick 36", "Panel_GameSelect.ShowSettingMenu", "SettingPanel.OnBull5Click" })
+        {
+            Assert.True(Stage.Do("tap " + line));
+        }
+        Assert.True(Stage.Do("tap Panel_GameSelect.GoPlayerSelect", () => Stage.OnScreen<FamilyPlayerItem>() != null));
+        Assert.True(Stage.Do("tap FamilyPlayerItem.OnClick 0"));
+        Assert.True(Stage.Do("tap PlayerSelectButton.OnClick 0"));
+        Start("HatChallenge");
         Turns(Darts("8.0@", "4.0@", "3.4@"), Darts("8.0@", "4.0@", "8.1@"), Darts("4.0@", "8.0@", "4.0@"));
         Assert.Equal(1, GM.GJ.GameCtl.GUI.Award.GetAwardCount(1, BaseAwardControllor.AwardType.HatTrick));
         Assert.Equal(1, GM.GJ.GameCtl.GUI.Award.GetAwardCount(2, BaseAwardControllor.AwardType.HatTrick));
         Assert.Equal(2, GM.GJ.CurrentPlayerIndex);
         Assert.True(EngineLoop.Exceptions.Count == 0, string.Join("\n", EngineLoop.Exceptions));
+        // A recorded round's row shows one clear or miss stamp.
+        Assert.All(Object.FindObjectsOfType<DRAVOVIA.Game.UI.TargetShooting.TargetShoot_ScoreBoardItem>(), row => Assert.InRange(row._Anchors[1].childCount, 0, 1));
+        // Player 2's fifth hat trick ends round 5: each card and player 1's rate sent are its own (1 and 5 in 5).
+        string[] hat = { "8.0@", "4.0@", "8.1@" };
+        Turns(hat, None, hat, None, hat, None);
+        Throw(hat);
+        string result = Result();
+        Assert.Contains("100.0%", result);
+        Assert.Contains("20.0%", result);
+        Assert.Equal("20.00", GM.GJ.GetPlayer(1).GBResult.Score1);
     }
 
     [Fact]
