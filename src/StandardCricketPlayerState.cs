@@ -1,63 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// Despite its name, this state tints every sprite with the yellow used by the animation container.
+/// Implementations receive the sprites used for the triple, double and single marks and the
+/// background.
 /// </summary>
-public class StandardCricketPlayerStateGreen : StandardCricketPlayerState
-{
-	public void SetTripleSprite(UISprite sprite)
-	{
-		sprite.spriteName = "Cr_Triple";
-		SetYellowColor(sprite);
-	}
-	public void SetDoubleSprite(UISprite sprite)
-	{
-		sprite.spriteName = "Cr_Double";
-		SetYellowColor(sprite);
-	}
-	public void SetSingleSprite(UISprite sprite)
-	{
-		sprite.spriteName = "Cr_Single";
-		SetYellowColor(sprite);
-	}
-	public void SetBackGround(UISprite sprite)
-	{
-		sprite.spriteName = "Cr_Base";
-		SetYellowColor(sprite);
-	}
-	private void SetYellowColor(UISprite sprite)
-	{
-		sprite.color = new Color(1f, 190f / 255f, 0f);
-	}
-}
-
-/// <summary>
-/// Despite its name, this state tints every sprite green.
-/// </summary>
-public class StandardCricketPlayerStateOrange : StandardCricketPlayerState
-{
-	public void SetTripleSprite(UISprite sprite)
-	{
-		sprite.spriteName = "Cr_Triple";
-		SetGreenColor(sprite);
-	}
-	public void SetDoubleSprite(UISprite sprite)
-	{
-		sprite.spriteName = "Cr_Double";
-		SetGreenColor(sprite);
-	}
-	public void SetSingleSprite(UISprite sprite)
-	{
-		sprite.spriteName = "Cr_Single";
-		SetGreenColor(sprite);
-	}
-	public void SetBackGround(UISprite sprite)
-	{
-		sprite.spriteName = "Cr_Base";
-		SetGreenColor(sprite);
-	}
-	private void SetGreenColor(UISprite sprite)
-	{
-		sprite.color = new Color(40f / 255f, 1f, 40f / 255f);
-	}
+public interface StandardCricketPlayerState {
+    void SetTripleSprite(UISprite sprite);
+    void SetDoubleSprite(UISprite sprite);
+    void SetSingleSprite(UISprite sprite);
+    void SetBackGround(UISprite sprite);
 }
