@@ -129,8 +129,8 @@ public class CutThroatUIManager : UIManager {
 
             foreach (KeyValuePair<int, int> pair in temp)
             {
-                string taiyaki = pair.Key + "," + pair.Value + ";";
-                awards += taiyaki;
+                string awardEntry = pair.Key + "," + pair.Value + ";";
+                awards += awardEntry;
                 Log.i("award id " + pair.Key);
                 Log.i("award count " + pair.Value);
                 Log.i("awards.Length:" + awards.Length);

@@ -124,9 +124,9 @@ public class GamePlayerImage : MonoBehaviour {
 	bool IsAnimal(int userId)
 	{
 		string nowScene = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
-		string zetaSceneName = CommonConstants.SceneName.AnimalZeroOne.ToString();
+		string zeroOneSceneName = CommonConstants.SceneName.AnimalZeroOne.ToString();
 		string crSceneName = CommonConstants.SceneName.AnimalStandardCR.ToString();
-		if(nowScene == zetaSceneName || nowScene == crSceneName)
+		if(nowScene == zeroOneSceneName || nowScene == crSceneName)
 		{		
 			// Id 0 is never treated as an animal, even in the animal scenes.
 			if( userId == 0 ) {

@@ -19,7 +19,7 @@ public class HiddenRandomTargetManager : MonoBehaviour
         int i = 0;
         while (true)
         {
-            var zone = false;
+            var duplicate = false;
             var hogehoge = Random.Range(1, 22);
             var target = hogehoge.ToString();
             var point = hogehoge;
@@ -38,7 +38,7 @@ public class HiddenRandomTargetManager : MonoBehaviour
                     {
                         if (item == target)
                         {
-                            zone = true;
+                            duplicate = true;
                         }
                     }
                 }
@@ -48,12 +48,12 @@ public class HiddenRandomTargetManager : MonoBehaviour
                     {
                         if (item == target)
                         {
-                            zone = true;
+                            duplicate = true;
                         }
                     }
                 }
             }
-            if (!zone)
+            if (!duplicate)
             {
                 if (TeldaDor.GM.DBM.gameInfo.game == GameInfo.Game.HIDDEN_CUT_THORAT)
                 {

@@ -548,8 +548,8 @@ namespace TeldaDor
                 {
                     // l can be 0 before the total length is known, which yields NaN or infinity in
                     // float division.
-                    float props = (float)d / l;
-                    progressCallback.Invoke(props);
+                    float progress = (float)d / l;
+                    progressCallback.Invoke(progress);
                 }
             };
             request.Send();

@@ -393,11 +393,11 @@ namespace DRAVOVIA.Game.UI.StandardCR
                     NGUITools.SetActive(this._DoublesMedleyResultBoard.gameObject, true);
                     this._DoublesMedleyResultBoard.GetComponentInChildren<Panel_DoublesMedleyGameResult>().TeamRank = _StandardCRGtl.TeamRank;
                     this._DoublesMedleyResultBoard.Refresh();
-                    var receptacle = this._DoublesMedleyResultBoard._Score_Grid.GetChildList();
+                    var scoreItems = this._DoublesMedleyResultBoard._Score_Grid.GetChildList();
                     // Grid children are matched to players by position, with child 0 as player 1.
-                    for (int i = 1; i <= receptacle.Count; i++)
+                    for (int i = 1; i <= scoreItems.Count; i++)
                     {
-                        var score = receptacle[i - 1].GetComponent<MedleyDoublesStandardCRResultScoreItem>();
+                        var score = scoreItems[i - 1].GetComponent<MedleyDoublesStandardCRResultScoreItem>();
                         score.SetScore(_StandardCRGtl.GetCRGBPlayer(i));
                         score.SetMPR(score.teamPPRLabel.text);
                     }
@@ -408,12 +408,12 @@ namespace DRAVOVIA.Game.UI.StandardCR
                     GJ.IsOver = true;
                     NGUITools.SetActive(this._MedleyResultBoard.gameObject, true);
                     this._MedleyResultBoard.Refresh();
-                    var receptacle = this._MedleyResultBoard._Score_Grid.GetChildList();
-                    for (int i = 1; i <= receptacle.Count; i++)
+                    var scoreItems = this._MedleyResultBoard._Score_Grid.GetChildList();
+                    for (int i = 1; i <= scoreItems.Count; i++)
                     {
-                        var score = receptacle[i - 1].GetComponent<StandardCRResultScoreItem>();
+                        var score = scoreItems[i - 1].GetComponent<StandardCRResultScoreItem>();
                         score.SetScore(_StandardCRGtl.GetCRGBPlayer(i));
-                        var medleyscore = receptacle[i - 1].GetComponent<MedleyStandardCRResultScoreItem>();
+                        var medleyscore = scoreItems[i - 1].GetComponent<MedleyStandardCRResultScoreItem>();
                         medleyscore.SetMPR(score.pprLabel.text);
                     }
                 }
@@ -427,10 +427,10 @@ namespace DRAVOVIA.Game.UI.StandardCR
                     NGUITools.SetActive(this._DoublesResultBoard.gameObject, true);
                     this._DoublesResultBoard.GetComponentInChildren<Panel_DoublesGameResult>().TeamRank = _StandardCRGtl.TeamRank;
                     this._DoublesResultBoard.Refresh();
-                    var receptacle = this._DoublesResultBoard._Score_Grid.GetChildList();
-                    for (int i = 1; i <= receptacle.Count; i++)
+                    var scoreItems = this._DoublesResultBoard._Score_Grid.GetChildList();
+                    for (int i = 1; i <= scoreItems.Count; i++)
                     {
-                        var score = receptacle[i - 1].GetComponent<DoublesStandardCRResultItem>();
+                        var score = scoreItems[i - 1].GetComponent<DoublesStandardCRResultItem>();
                         score.SetScore(_StandardCRGtl.GetCRGBPlayer(i));
                     }
                 }
@@ -438,10 +438,10 @@ namespace DRAVOVIA.Game.UI.StandardCR
                 {
                     NGUITools.SetActive(this.ResultBoard.gameObject, true);
                     this.ResultBoard.Refresh();
-                    var receptacle = this.ResultBoard._Score_Grid.GetChildList();
-                    for (int i = 1; i <= receptacle.Count; i++)
+                    var scoreItems = this.ResultBoard._Score_Grid.GetChildList();
+                    for (int i = 1; i <= scoreItems.Count; i++)
                     {
-                        var score = receptacle[i - 1].GetComponent<StandardCRResultScoreItem>();
+                        var score = scoreItems[i - 1].GetComponent<StandardCRResultScoreItem>();
                         score.SetScore(_StandardCRGtl.GetCRGBPlayer(i));
                     }
                 }

@@ -34,8 +34,8 @@ namespace DRAVOVIA.Game.UI.StandardCR
         
             // The item's index in its grid is used as the player index, so the grid order must
             // match player order.
-            var receptacle = GetComponentInParent<UIGrid>();
-            var index = receptacle.GetIndex(this.transform);
+            var grid = GetComponentInParent<UIGrid>();
+            var index = grid.GetIndex(this.transform);
             this.scoreLabel.text = player.GetPlayerScore().ToString();
             this.pprLabel.text = player.MPR80Persent.ToString("F");
             this.ppdLabel.text = player.MPR100Persent.ToString("F");
