@@ -52,7 +52,7 @@ public class ColorTest : MonoBehaviour {
 		Vector3 mouseWorldPos =  _camera.ScreenToWorldPoint ( Input.mousePosition );
 		Vector3 selecterPos = _targetPanel.transform.InverseTransformPoint (mouseWorldPos);
 		Selecter.transform.localPosition = new Vector2 (selecterPos.x, selecterPos.y);
-		color = (Color)tex.GetPixel (1, 1);
+		color = tex.GetPixel (1, 1);
 		outputImage.color = color;
 		imagelabel.text = ColorUtility.ToHtmlStringRGB (color);
 	}
@@ -70,7 +70,7 @@ public class ColorTest : MonoBehaviour {
 		Vector3 mouseWorldPos =  _camera.ScreenToWorldPoint ( Input.mousePosition );
 		Vector3 selecterPos = _targetPanel.transform.InverseTransformPoint (mouseWorldPos);
 		Selecter.transform.localPosition = new Vector2 (selecterPos.x, selecterPos.y);
-		color = (Color)tex.GetPixel (1, 1);
+		color = tex.GetPixel (1, 1);
 	}
 
 

@@ -37,7 +37,7 @@ public class RoundResultContainer : MonoSingleton<RoundResultContainer>
     /// </summary>
     public void SetResultScore(int shotNumber, string areaKey)
     {
-        string areaName = (string)GBB.ble_nm_dic[areaKey];
+        string areaName = GBB.ble_nm_dic[areaKey];
         Color color;
         if (BoardAreaNameDictionary.GetBoardAreaName(areaKey) == BoardAreaName.Single_Bull)
             color = Color.yellow;

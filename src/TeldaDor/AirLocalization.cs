@@ -36,7 +36,7 @@ namespace TeldaDor
             }
             else
             {
-                label.trueTypeFont = (Font)Resources.Load<Font>("Fonts/" + entity.FontName);
+                label.trueTypeFont = Resources.Load<Font>("Fonts/" + entity.FontName);
             }
 
 

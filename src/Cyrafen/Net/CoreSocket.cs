@@ -100,7 +100,7 @@ namespace Cyrafen.Net
 												break;
 										}
 										if (size == 4) {
-												int len = (int)ByteUtil.convertInt (header, 0) - 4;
+												int len = ByteUtil.convertInt (header, 0) - 4;
 												if (len > 0) {
 														MemoryStream body = new MemoryStream ();
 														byte[] chunk = new byte[Math.Min (len, 4096)];

@@ -120,7 +120,7 @@ namespace Cyrafen.Net
 										}
 								}
 								//head
-								int len1 = (int)(5 + len);
+								int len1 = 5 + len;
 								byte[] dt = ByteUtil.convertByte (len1);
 								outins.Write (dt, 0, 4);
 								//#注互端加密

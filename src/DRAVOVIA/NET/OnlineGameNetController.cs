@@ -1440,7 +1440,7 @@ namespace DRAVOVIA.NET
                     }
                     else
                     {
-                        tJsonData[datas[i].ToString()] = (string) datas[i + 1].ToString();
+                        tJsonData[datas[i].ToString()] = datas[i + 1].ToString();
                     }
                 }
 

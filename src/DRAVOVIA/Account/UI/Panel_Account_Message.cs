@@ -204,7 +204,7 @@ namespace DRAVOVIA.Account.UI
                                 chat.receiveId.Equals(GM.DBM.DranetecId)
                                 )
                             {
-                                GameObject go = (NGUITools.AddChild(_ChatGrid.gameObject, _Pre_MessageItem) as GameObject);
+                                GameObject go = NGUITools.AddChild(_ChatGrid.gameObject, _Pre_MessageItem);
 
                                 DRAVOVIA.Account.UI.Message.MessageItem mMessage = go.GetComponent<DRAVOVIA.Account.UI.Message.MessageItem>();
 
@@ -282,7 +282,7 @@ namespace DRAVOVIA.Account.UI
                         int count = 0;
                         foreach (ChatEntity chat in talkerList)
                         {
-                            GameObject go = NGUITools.AddChild(_ChatGrid.gameObject, _Pre_MessageItem) as GameObject;
+                            GameObject go = NGUITools.AddChild(_ChatGrid.gameObject, _Pre_MessageItem);
 
                             DRAVOVIA.Account.UI.Message.MessageItem mMessage = go.GetComponent<DRAVOVIA.Account.UI.Message.MessageItem>();
                             mMessage.Init(chat, mPlayer);

@@ -358,7 +358,7 @@ namespace DRAVOVIA.Online.Game.CR
                     for (int i = 1; i <= loadTotalThrow; i++)
                     {
                         // 取得key
-                        string key = player.GetKey((int)r, i);
+                        string key = player.GetKey(r, i);
                         // A null key means this player has no further darts recorded for the
                         // round, so the rest of the round is skipped.
                         if (key == null) { break; }
@@ -377,8 +377,8 @@ namespace DRAVOVIA.Online.Game.CR
                         ThrowCount = i;
 
                         //打的階段
-                        mRemainCount = SetRemainCount(mPlayerIndex, key, (int)r);
-                        MarkRecode(mPlayerIndex, (int)r);
+                        mRemainCount = SetRemainCount(mPlayerIndex, key, r);
+                        MarkRecode(mPlayerIndex, r);
                         if(mRemainCount < 4)
                         {
                             _ScoreFlag = false;
@@ -392,7 +392,7 @@ namespace DRAVOVIA.Online.Game.CR
 
                         if (!key.Equals(string.Empty))
                         {
-                            AddRoundMark(mPlayerIndex, (int)r, i, mRemainKey);
+                            AddRoundMark(mPlayerIndex, r, i, mRemainKey);
                         }
                         else
                         {
@@ -400,12 +400,12 @@ namespace DRAVOVIA.Online.Game.CR
 
                             if (backcurrentthowcount != r)
                             {
-                                AddMissMark(mPlayerIndex, (int)r);
+                                AddMissMark(mPlayerIndex, r);
                             }
 
 
                         }
-                        mRemainScore = SetRemainScore(mPlayerIndex, mRemainKey, (int)r);
+                        mRemainScore = SetRemainScore(mPlayerIndex, mRemainKey, r);
                         //勝負檢查
                         OverKillCheck();
                         CRSJ.AllMarkCheck(standardCRResultArray[mPlayerIndex - 1]);
