@@ -437,6 +437,18 @@ namespace TeldaDor
         /// seconds. The callback gets "result": 1 on success, -2 for an unsuccessful response, -1
         /// for an error or abort, and 0 for a timeout.
         /// </summary>
+        /// <summary>
+        /// Writes a streamed download's fragments to the file, opened with the given mode.
+        /// </summary>
+        public static void WriteFragments(string path, System.Collections.Generic.List<byte[]> fragments, FileMode mode)
+        {
+            using (FileStream fs = new FileStream(path, mode))
+                foreach (byte[] data in fragments)
+                {
+                    fs.Write(data, 0, data.Length);
+                }
+        }
+
         public void CallNetByStream(string api, string path, Del_RequestBack callback, Del_RequestProgressBack progressCallback = null, int size = 5, int time = 60)
         {
             if (!IsNetReachable())//无网络直接回调
@@ -472,11 +484,7 @@ namespace TeldaDor
                         var parts = resp.GetStreamedFragments();
                         if (parts != null)
                         {
-                            using (FileStream fs = new FileStream(path, fileStarted ? FileMode.Append : FileMode.Create))
-                                foreach (byte[] data in parts)
-                                {
-                                    fs.Write(data, 0, data.Length);
-                                }
+                            WriteFragments(path, parts, fileStarted ? FileMode.Append : FileMode.Create);
                             fileStarted = true;
                         }
                         return;
@@ -489,11 +497,7 @@ namespace TeldaDor
 
                             // Write out the downloaded data to a file:
                             if (dta != null)
-                            using (FileStream fs = new FileStream(path, fileStarted ? FileMode.Append : FileMode.Create))
-                                foreach (byte[] data in dta)
-                                {
-                                    fs.Write(data, 0, data.Length);
-                                }
+                                WriteFragments(path, dta, fileStarted ? FileMode.Append : FileMode.Create);
                             // If streaming is not finished, jsonData has no fields when the
                             // callback runs.
                             if (resp.IsStreamingFinished)

@@ -294,9 +294,7 @@ namespace DRAVOVIA.Account.UI
                             System.Collections.Generic.List<byte[]> partFragments = resp.GetStreamedFragments();
                             if (partFragments != null)
                             {
-                                using (FileStream fs = new FileStream(GM.DBM.GetAndMakeGoodFile(mType, mCategory, mGoodItemEntity.itemCode), FileMode.Append))
-                                    foreach (byte[] fragment in partFragments)
-                                        fs.Write(fragment, 0, fragment.Length);
+                                NetManager.WriteFragments(GM.DBM.GetAndMakeGoodFile(mType, mCategory, mGoodItemEntity.itemCode), partFragments, FileMode.Append);
                             }
                         }
                         break;
@@ -308,13 +306,7 @@ namespace DRAVOVIA.Account.UI
                             System.Collections.Generic.List<byte[]> fragments = resp.GetStreamedFragments();
 
                             string outPath = GM.DBM.GetAndMakeGoodFile(mType, mCategory, mGoodItemEntity.itemCode);
-                            using (FileStream fs = new FileStream(outPath, FileMode.Append))
-                            {
-                                foreach (byte[] fragment in fragments)
-                                {
-                                    fs.Write(fragment, 0, fragment.Length);
-                                }
-                            }
+                            NetManager.WriteFragments(outPath, fragments, FileMode.Append);
 
                             // Only the last fragment applies the good; Set finds the file present
                             // now and calls GoBack itself.

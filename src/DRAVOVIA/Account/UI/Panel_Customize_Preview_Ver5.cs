@@ -378,10 +378,7 @@ namespace DRAVOVIA.Account.UI
                             List<byte[]> partFragments = resp.GetStreamedFragments();
                             if (partFragments != null)
                             {
-                                string partPath = GM.DBM.GetAndMakeGoodFile(mType, mCategory, mGoodItemEntity.itemCode);
-                                using (System.IO.FileStream fs = new System.IO.FileStream(partPath, System.IO.FileMode.Append))
-                                    foreach (byte[] fragment in partFragments)
-                                        fs.Write(fragment, 0, fragment.Length);
+                                NetManager.WriteFragments(GM.DBM.GetAndMakeGoodFile(mType, mCategory, mGoodItemEntity.itemCode), partFragments, System.IO.FileMode.Append);
                             }
                         }
                         break;
@@ -395,9 +392,7 @@ namespace DRAVOVIA.Account.UI
                             string filePath = GM.DBM.GetAndMakeGoodFile(mType, mCategory, mGoodItemEntity.itemCode);
 
                             // Save the fragments
-                            using (System.IO.FileStream fs = new System.IO.FileStream(filePath, System.IO.FileMode.Append))
-                                foreach (byte[] fragment in fragments)
-                                    fs.Write(fragment, 0, fragment.Length);
+                            NetManager.WriteFragments(filePath, fragments, System.IO.FileMode.Append);
 
                             // Completely finished
                             if (resp.IsStreamingFinished)
