@@ -17,10 +17,18 @@ namespace DRAVOVIA.Game.TargetShoot
 		/// </summary>
 		public int GetAwardTargetCount()
 		{
+			return GetAwardTargetCount(GM.GJ.CurrentPlayerIndex);
+		}
+
+		/// <summary>
+		/// Sums the given player's awards of every type in _TargetAwards.
+		/// </summary>
+		public int GetAwardTargetCount(int player)
+		{
 			int count = 0;
             foreach (var type in _TargetAwards)
             {
-                count += GUI.Award.GetAwardCount(GM.GJ.CurrentPlayerIndex, type);
+                count += GUI.Award.GetAwardCount(player, type);
             }
 			return count;
 		}

@@ -59,11 +59,7 @@ namespace DRAVOVIA.Game.TargetShoot.Hat
 				GBPlayer player = GM.GJ.GetPlayer(i);
 				int round = GM.GJ.CurrentRound;
 				// Each player's rate counts that player's own awards.
-				int awardCount = 0;
-				foreach (var type in _TargetAwards)
-				{
-					awardCount += GUI.Award.GetAwardCount(i, type);
-				}
+				int awardCount = GetAwardTargetCount(i);
 				// Hit rate is awards per round, rounded to one decimal: 7 awards in 20 rounds give
 				// 35.0.
 				float scorePer = ((float)awardCount / (float)round) * 100;
