@@ -520,22 +520,8 @@ namespace DRAVOVIA.Account.UI
 
                 // The view starts at page one: no Previous, and Next only when a second page exists.
                 int count = PlayerEntityArray.Length;
-                if (count < 1)
-                {
-                    _Btn_NextInvite.SetActive(false);
-                    _Btn_PreInvite.SetActive(false);
-                }
-                else
-                {
-                    _Btn_NextInvite.SetActive(true);
-                    _Btn_PreInvite.SetActive(true);
-
-                    if (count <= 5)
-                    {
-                        _Btn_NextInvite.SetActive(false);
-                    }
-                    _Btn_PreInvite.SetActive(false);
-                }
+                _Btn_NextInvite.SetActive(count > 5);
+                _Btn_PreInvite.SetActive(false);
             }
             catch (Exception)
             {
