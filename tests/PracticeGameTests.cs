@@ -218,6 +218,18 @@ public class PracticeGameTests
         Result();
     }
 
+    // The first player reaches the target on her own turn: her row wears the crown, the other's does not.
+    [Fact]
+    public void TheBullChallengesWinnerWearsTheCrownThoughSheIsTheFirstPlayer()
+    {
+        Play(4, 34, 2, "BullChallenge", "tap Panel_GameSelect.ShowSettingMenu", "tap SettingPanel.OnBull5Click");
+        Turns(Darts("8.0@", "4.0@", "4.0@"), None);
+        Throw("4.0@", "4.0@");
+        Result();
+        var rows = Object.FindObjectsOfType<DRAVOVIA.Game.UI.TargetShoot.BullChallenge.BullChallengeResultScoreItem>().OrderBy(r => r.transform.GetSiblingIndex());
+        Assert.Equal(new[] { true, false }, rows.Select(r => r.crownObject.activeSelf));
+    }
+
     [Fact]
     public void TheHatChallengeCountsTurnsOfThreeBullsForEachPlayer()
     {

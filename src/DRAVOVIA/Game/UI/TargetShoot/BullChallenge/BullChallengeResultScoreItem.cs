@@ -84,7 +84,7 @@ namespace DRAVOVIA.Game.UI.TargetShoot.BullChallenge {
 
 			Log.i ("PLAERANK" + GM.GJ.CurrentPlayerIndex);
 
-			if (GM.GJ.CurrentPlayerIndex > 1) {
+			if (GM.GJ.PlayerCount > 1) {
 				ShowCrown (player.Rank);
 			} else {
 				crownObject.SetActive (false);

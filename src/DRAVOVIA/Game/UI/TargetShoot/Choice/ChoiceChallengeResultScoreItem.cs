@@ -90,8 +90,8 @@ namespace DRAVOVIA.Game.UI.TargetShoot.Choice
             }
 
             Log.i("PLAERANK" + GM.GJ.CurrentPlayerIndex);
-            // Shows the crown by rank only when CurrentPlayerIndex is above 1.
-            if (GM.GJ.CurrentPlayerIndex > 1)
+            // Shows the crown by rank only with more than one player.
+            if (GM.GJ.PlayerCount > 1)
             {
                 ShowCrown(player.Rank);
             }

@@ -65,9 +65,8 @@ namespace DRAVOVIA.Game.UI.TargetShoot.T20 {
 
 				Log.i ("PLAERANK"+GM.GJ.CurrentPlayerIndex);
 
-				// The crown appears only when the current player index is above 1, and only for
-				// rank 1.
-				if (GM.GJ.CurrentPlayerIndex > 1) {
+				// The crown appears only with more than one player, and only for rank 1.
+				if (GM.GJ.PlayerCount > 1) {
 					ShowCrown (player.Rank);
 				} else {
 					crownObject.SetActive (false);
