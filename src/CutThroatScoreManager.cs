@@ -185,7 +185,7 @@ public class CutThroatScoreManager : MonoSingleton<CutThroatScoreManager>
         }
         else
         {
-            OverKillFlag[overKillPlayer] = false;
+            System.Array.Clear(OverKillFlag, 0, OverKillFlag.Length);
             overKillPlayer = 5;
         }
         Log.i("overkillPlayer :" + overKillPlayer + " この人と2位の差" + (gotScore2ndPlace - gotScore1stPlace));
@@ -401,7 +401,7 @@ public class CutThroatScoreManager : MonoSingleton<CutThroatScoreManager>
         Log.i("リセットカウント->" + mprCount[nowPlayNumber]);
 
         //オーバーキル関連もリセット
-        if (overKillPlayer != 5)
+        // Ranked again even with no overkill left (5): the turn taken back may have ended one.
         {
             int[] scoreArray = new int[VELVATOR.player_num];
 
@@ -460,7 +460,7 @@ public class CutThroatScoreManager : MonoSingleton<CutThroatScoreManager>
             }
             else
             {
-                OverKillFlag[overKillPlayer] = false;
+                System.Array.Clear(OverKillFlag, 0, OverKillFlag.Length);
                 overKillPlayer = 5;
             }
             Log.i("overkillPlayer :" + overKillPlayer + " この人と2位の差" + (gotScore2ndPlace - gotScore1stPlace));

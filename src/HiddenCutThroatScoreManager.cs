@@ -174,9 +174,8 @@ public class HiddenCutThroatScoreManager : MonoSingleton<HiddenCutThroatScoreMan
             OverKillFlag[overKillPlayer] = true;
         }else
         {
-            // When overKillPlayer is already 5, this line writes index 5 and would go past a
-            // four-player array.
-            OverKillFlag[overKillPlayer] = false;
+            // Every flag is cleared, a former leader's too.
+            System.Array.Clear(OverKillFlag, 0, OverKillFlag.Length);
             overKillPlayer = 5;
         }
         Log.i("overkillPlayer :" + overKillPlayer +" この人と2位の差" + (tmpSecondPlay - tmpfirstPlay));
@@ -364,7 +363,7 @@ public class HiddenCutThroatScoreManager : MonoSingleton<HiddenCutThroatScoreMan
         Log.i("リセットカウント->" + this.mprCount[currentPlayerNumber]);
 
         //オーバーキルのやり直しのために用の関数
-        if (overKillPlayer != 5)
+        // Ranked again even with no overkill left (5): the turn taken back may have ended one.
         {
             int[] tmpscore = new int[GBB.player_num];
             for (int i = 0; i < GBB.player_num; i++)
@@ -415,7 +414,7 @@ public class HiddenCutThroatScoreManager : MonoSingleton<HiddenCutThroatScoreMan
             }
             else
             {
-                OverKillFlag[overKillPlayer] = false;
+                System.Array.Clear(OverKillFlag, 0, OverKillFlag.Length);
                 overKillPlayer = 5;
             }
             Log.i("overkillPlayer :" + overKillPlayer + " この人と2位の差" + (tmpSecondPlay - tmpfirstPlay));

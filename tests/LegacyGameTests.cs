@@ -80,6 +80,36 @@ public class LegacyGameTests : System.IDisposable
         Assert.Equal(scores.Replace("27", (3 * int.Parse(target)).ToString()), Scores());
     }
 
+    // A lead of 200 is an overkill: the leader's darts score no more. A turn that brought the lead under 200, taken
+    // back, gives the overkill back.
+    [Theory]
+    [InlineData(11)]
+    [InlineData(13)]
+    public void ACutThroatOverkillComesBackWhenTheTurnThatEndedItIsUndone(int game)
+    {
+        Play(2, game, 2);
+        string[] targets = game == 11 ? new[] { "19", "20" } : HiddenCutThroatTargetManager.instance.RandomTargets;
+        int[] numbers = targets.Where(t => t != "BULL").Select(int.Parse).OrderByDescending(n => n).ToArray();
+        string leaders = GM.GJ.GetJaldaNixKey("T" + numbers[1]), others = GM.GJ.GetJaldaNixKey("T" + numbers[0]);
+        // Player 1 scores on her target until player 2 has 200.
+        Turn(leaders, leaders, leaders);
+        while (int.Parse(Scores().Split(" | ")[1]) < 200)
+        {
+            Turn();
+            Turn(leaders, leaders, leaders);
+        }
+
+        // Player 2 brings the lead under 200 and takes her turn back; player 1's next dart scores nothing.
+        Hit(others, others);
+        Tap("OptionButton.OnClick", "OptionDialog.OnRoundReverseButtonClicked", "RoundReverseDialog.OnYesButtonClicked");
+        Turn();
+        string scores = Scores();
+        Hit(leaders);
+
+        Assert.Equal(scores, Scores());
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
     [Fact]
     public void OnirenScoresTheTargetAndEndsWhenTheLivesAreGone()
     {
