@@ -132,6 +132,8 @@ public static partial class Prefabs
         Add("LineChart.GoImage", Holding(typeof(UnityEngine.UI.Image)));
         Add("AwardUILayer.TextValues", Items(7));
         Add("AwardUILayer.ImageBars", Items(9, typeof(UnityEngine.UI.Text), typeof(RectTransform)));
+        // The award list's 14 rows (two columns of seven), each with its three counts.
+        Add("AwardUILayer._AwardItem", Named(Enumerable.Range(0, 14).Select(i => i.ToString()).ToArray()));
         Add("StatsUILayer.ImgProBg", Holding(typeof(UnityEngine.UI.Image), typeof(RectTransform)));
         Add("RankingListItemLayer.RatingBgs", Items(6));
         Add("PanelDetail._StatsUILayer", (owner, field) => owner.GetComponentInParent<DRAVOVIA.Data.UI.StatsUILayer>());

@@ -11,7 +11,6 @@ public static partial class Prefabs
         Add("AnimalMedleyResultPlayerWindow.items", Items(2));
         Add("AnimalMedleyZeroOneResultScoreItem.Stars", Items(2));
         Add("AnimalZeroOne_GUIController._Lab_Settings", Items(2));
-        Add("AwardUILayer._AwardItem", Items(8));
         Add("BeaconProkitItem._BgColor", Items(2));
         Add("BeyondTopScoreitem._Anchors", Items(2));
         Add("BullChallengeResultScoreItem.hitPLabel", Items(3));

@@ -148,8 +148,12 @@ public class AccountPlayTests
         string ppr = ann.Results[0].Score1.ToString("F2", System.Globalization.CultureInfo.InvariantCulture);
         Assert.True(Stage.RunUntil(() => HostScreen.Texts(Stage.OnScreen<StatsUILayer>().gameObject).Contains(ppr)));
         Stage.Do("tap OperateUILayer.onBtnAwardClick", () => Stage.OnScreen<AwardUILayer>() != null);
+        // The list tab, tapped before the awards arrive, fills once it is tapped again after.
+        Stage.Do("tap AwardUILayer.onBtnListClick");
         // Two TON 80s (three treble 20s in a round) today.
         Assert.True(Stage.RunUntil(() => PlayDataNetManager.Instance.AwardDatas?[1]?.value[0] == 2));
+        Stage.Do("tap AwardUILayer.onBtnListClick");
+        Assert.EndsWith("| 2", HostScreen.Texts(Stage.OnScreen<AwardUILayer>()._AwardItem[1].gameObject));
         Stage.Do("tap OperateUILayer.onBtnRankingClick", () => Stage.OnScreen<RankingUILayer>() != null);
         Stage.Do("tap RankingButtonType.onBtnClick A01_GAME");
         Assert.True(Stage.RunUntil(() => HostScreen.Texts(Stage.OnScreen<RankingUILayer>().gameObject).StartsWith("1 | Ann | " + ppr)));

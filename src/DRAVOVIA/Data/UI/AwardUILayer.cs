@@ -169,13 +169,14 @@ namespace DRAVOVIA.Data.UI
             BtnMonth.interactable = true;
             BtnList.interactable = false;
 
-            // The list is filled only once; later clicks just switch panels.
+            // The list is filled only once, when the awards have arrived; later clicks just switch
+            // panels.
             if (initListed) return;
-            initListed = true;
             if (PlayDataNetManager.Instance.AwardDatas == null)
             {
                 return;
             }
+            initListed = true;
 
             float width = _LeftListContainer.rect.width;
             // Each column holds seven rows, so the cell height is a seventh of the container.
