@@ -36,8 +36,8 @@ public class PlayerHeartGrid : MonoBehaviour
 			child.gameObject.SetActive(false);
 		}
 		this.mCurrentHeartCount = currentHeartCount;
-		// While the opening reveal runs, only the count is stored; the coroutine then shows every
-		// child, not this count.
+		// While the opening reveal runs, only the count is stored; the coroutine shows this count
+		// when it ends.
 		if (this.OpeningPlaying)
 			return;
 
@@ -64,6 +64,7 @@ public class PlayerHeartGrid : MonoBehaviour
 			index++;
 		}
 		this.OpeningPlaying = false;
+		UpdateHeartCount(this.mCurrentHeartCount);
 	}
 
 	public void GrayOut(float delay)

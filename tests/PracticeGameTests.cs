@@ -332,6 +332,18 @@ public class PracticeGameTests
         Assert.Equal(2, GM.GJ.GetPlayer(2).GBResult.Rank);
     }
 
+    // A heart lost while the hearts are still coming in one by one: once they are in, the five left show.
+    [Fact]
+    public void BeyondTopShowsTheHeartsLeftAfterOneIsLostDuringTheOpening()
+    {
+        Play(5, 40, 2, "BeyondTop");
+        Turns(None);
+        Assert.Equal(5, Ctl<BeyondTopGameController>().GetBeyondTopGBplayer(1).HeartCount);
+        Stage.RunUntil(() => false, 1.5);
+        var players = Object.FindObjectsOfType<BeyondTopPlayerItem>().OrderBy(p => p.transform.GetSiblingIndex());
+        Assert.Equal(new[] { "11111-", "111111" }, players.Select(p => string.Concat(p.heartGrid._HeartGrid.GetChildList().Select(h => h.gameObject.activeSelf ? "1" : "-"))));
+    }
+
     [Fact]
     public void ALoggedInPlayersResultIsPostedAtTheEnd()
     {
