@@ -5,10 +5,22 @@ public static class AreaTypeChecker
 {
     public static AreaType CheckAreaType(string areaKey)
     {
-        // Throws KeyNotFoundException for a key that is not in the table. The letters are checked
-        // in the order S, D, T, and the first match wins.
+        // Throws KeyNotFoundException for a key that is not in the table. Out and the bulls are
+        // named whole; then the letters are checked in the order S, D, T, and the first match wins.
         string name = GBB.ble_nm_dic[areaKey];
-        if (name.Contains("S"))
+        if (name == "OUT")
+        {
+            return AreaType.Out;
+        }
+        else if (name == "S-BULL")
+        {
+            return AreaType.SingleBull;
+        }
+        else if (name == "D-BULL")
+        {
+            return AreaType.DoubleBull;
+        }
+        else if (name.Contains("S"))
         {
             return AreaType.Single;
         }
