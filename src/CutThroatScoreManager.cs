@@ -298,8 +298,8 @@ public class CutThroatScoreManager : MonoSingleton<CutThroatScoreManager>
         //ラウンド数上昇
         Log.i(currentPlayerNumber+"番目のプレイヤーのマーク数" + mprCount[currentPlayerNumber]);
 
-        // Only the player who just threw gains a round, so mprRound counts each player's own
-        // turns.
+        // The player whose turn now starts gains a round (Start counted the first player's first),
+        // so mprRound counts each player's own turns, the one in play included.
         mprRound[currentPlayerNumber]++;
     }
 
