@@ -152,7 +152,7 @@ public class AccountPlayTests
         Stage.Do("tap AwardUILayer.onBtnListClick");
         // Two TON 80s (three treble 20s in a round) today.
         Assert.True(Stage.RunUntil(() => PlayDataNetManager.Instance.AwardDatas?[1]?.value[0] == 2));
-        Stage.Do("tap AwardUILayer.onBtnListClick");
+        Assert.True(Stage.Do("tap AwardUILayer.onBtnListClick"));
         Assert.EndsWith("| 2", HostScreen.Texts(Stage.OnScreen<AwardUILayer>()._AwardItem[1].gameObject));
         Stage.Do("tap OperateUILayer.onBtnRankingClick", () => Stage.OnScreen<RankingUILayer>() != null);
         Stage.Do("tap RankingButtonType.onBtnClick A01_GAME");

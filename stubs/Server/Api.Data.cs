@@ -46,14 +46,14 @@ namespace ServerStandIn
                 Player p = Store.Player(call.Str("dranetecId"));
                 return new JsonObject { ["type101"] = Chart(p, "101"), ["type102"] = Chart(p, "102") };
             });
-            // Awards of each kind today, this week, this month, last month and in all.
+            // Awards of each of the 14 kinds today, this week, this month, last month and in all.
             Api("playdata/award/get", call =>
             {
                 Player p = Store.Player(call.Str("dranetecId"));
                 DateTime now = DateTime.Now;
                 DateTime[] from = { now.Date, now.Date.AddDays(-(int)now.DayOfWeek), new DateTime(now.Year, now.Month, 1), new DateTime(now.Year, now.Month, 1).AddMonths(-1), DateTime.MinValue };
                 DateTime[] until = { DateTime.MaxValue, DateTime.MaxValue, DateTime.MaxValue, new DateTime(now.Year, now.Month, 1), DateTime.MaxValue };
-                return new JsonArray(Enumerable.Range(1, 9).Select(kind => (JsonNode)new JsonObject
+                return new JsonArray(Enumerable.Range(1, 14).Select(kind => (JsonNode)new JsonObject
                 {
                     ["index"] = kind,
                     ["value"] = new JsonArray(Enumerable.Range(0, 5).Select(i => (JsonNode)p.Results.Where(r => r.Time >= from[i] && r.Time < until[i]).Sum(r => Awards(r, kind))).ToArray()),
